@@ -1,0 +1,33 @@
+using LISSDataManager1V0.ImportTypes.Liss;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace LISSDataManager1V0.Comparers.Liss
+{
+    public class LissClassDataComparer
+    {
+        public static ComparerResult MergeDataLists(List<LissClassImportItem> mainList, List<LissClassImportItem> newList)
+        {
+            var result = new ComparerResult()
+            {
+                unchangedItems = mainList.Count
+            };
+            List<LissClassImportItem> newItems = new List<LissClassImportItem>();
+            foreach (var newItem in newList)
+            {
+                // Only a ClassCode absent from mainList counts as new; existing classes are never
+                // updated or flagged changed.
+                if (mainList.All(mainItem => mainItem.ClassCode != newItem.ClassCode))
+                {
+                    newItems.Add(newItem);
+                    result.newItems++;
+                }
+                // Runs for every imported item, new or not, so unchangedItems can go below zero.
+                result.unchangedItems--;
+            }
+            // New classes go at the front; no Type sort is applied here.
+            mainList.InsertRange(0, newItems);
+            return result;
+        }
+    }
+}

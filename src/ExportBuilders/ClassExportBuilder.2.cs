@@ -1,0 +1,355 @@
+using LISSDataManager1V0.Files;
+using LISSDataManager1V0.Collections.Liss;
+using LISSDataManager1V0.Collections.TD;
+using LISSDataManager1V0.ExportTypes;
+using LISSDataManager1V0.ImportTypes.Liss;
+using LISSDataManager1V0.Utilities;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace LISSDataManager1V0.ExportBuilders
+{
+    public class ClassExportBuilder
+    {
+        #region PublicBuilders
+
+        /// <summary>
+        /// Builds export records from a timetable file. When classItems has entries, only the
+        /// selected classes, duty areas and meetings are exported. Otherwise the whole timetable is
+        /// exported. Start times are set to AM and end times to PM. The startDate and finishDate
+        /// arguments are only used where no date is available from a class or item. A null or empty
+        /// classItems list takes the whole-timetable branch.
+        /// </summary>
+        public static List<ClassExportItem> BuildClassItemList(TimetableDevelopmentFile file, List<LissClassImportItem> classItems, TtStructureCollection ttStructures, DateTime startDate, DateTime finishDate, bool includeMeetings)
+        {
+            var list = new List<ClassExportItem>();
+            var filedata = file.TimetableData;
+            if (classItems != null && classItems.Count != 0)
+            {
+                // Only selected items with valid dates and a valid code are used. This query is
+                // deferred and is run again by each of the joins below.
+                var validClassItems = classItems.Where(x => x.Edit && x.ValidDates && x.HasValidCode);
+
+                // A class is matched by its subject code and suffix, joined with one space,
+                // upper-cased and trimmed, for example "MAT" + "10A" becomes "MAT 10A". The whole
+                // join key is trimmed again, so a blank suffix still matches a bare subject code.
+                // The join to courses is an inner join, so a class with no course is left out. The
+                // later joins are left joins, so a missing class group, roll class, year level,
+                // teacher or faculty gives an empty string, or "1" for the structure.
+                var result = from ci
+                             in validClassItems
+                             join cl
+                             in filedata.Classes.Class
+                             on ci.ClassCode.ToUpper().Trim()
+                             equals (cl.SubjectCode.ToUpper().Trim() + " " + cl.Suffix.ToUpper().Trim()).Trim()
+                             join co
+                             in filedata.Courses.Course
+                             on cl.ClassID
+                             equals co.ClassID
+                             join cg
+                             in filedata.ClassGroups.ClassGroup
+                             on co.ClassGroupID
+                             equals cg.ClassGroupID
+                             into grp_cg
+                             from d_grp in grp_cg.DefaultIfEmpty()
+                             join rm
+                             in filedata.RollClasses.RollClass
+                             on d_grp.RollClassID
+                             equals rm.RollClassID
+                             into e_grp
+                             from e in e_grp.DefaultIfEmpty()
+                             join yl
+                             in filedata.YearLevels.YearLevel
+                             on e.YearLevelID
+                             equals yl.YearLevelID
+                             into f_grp
+                             from f in f_grp.DefaultIfEmpty()
+                             join tchr
+                             in filedata.Teachers.Teacher
+                             on co.TeacherID
+                             equals tchr.TeacherID
+                             into g_grp
+                             from g in g_grp.DefaultIfEmpty()
+                             join f_fclt
+                             in filedata.Faculties.Faculty
+                             on cl.FacultyID
+                             equals f_fclt.FacultyID
+                             into h_grp
+                             from h in h_grp.DefaultIfEmpty()
+                             select new ClassExportItem
+                             {
+                                 ClassCode = ci.ClassCode,
+                                 CourseName = co.Name,
+                                 YearLevel = f?.Code ?? "",
+                                 RollClass = e?.Code ?? "",
+                                 DefaultTeacher = g?.Code ?? "",
+                                 StartDate = (cl?.StartDate != null)
+                                                     ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(cl.StartDate))
+                                                     : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(startDate)),
+                                 EndDate = (cl?.EndDate != null)
+                                                     ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(cl.EndDate))
+                                                     : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(finishDate)),
+                                 TtStructure = h?.Site ?? "1",
+                             };
+                // Several timetable rows can yield the same class code, for example one row per
+                // course or teacher. Only the first row for each code is kept, so the year level,
+                // roll class and teacher come from whichever joined row happens to come first.
+                // Rows with an empty code are dropped before grouping.
+                list.AddRange(result.Where(x => x.ClassCode != string.Empty).GroupBy(x => x.ClassCode)
+                    .Select(y => y.First()).ToList());
+
+                // Duty areas are only exported when both areas and duties exist. When they don't,
+                // meetings are skipped too, even if includeMeetings is set.
+                if (filedata.YardDutyAreas == null || filedata.YardDutyAreas.YardDutyArea.Count == 0 || filedata.YardDuties == null || filedata.YardDuties.YardDuty.Count == 0)
+                {
+                    return list;
+                }
+
+                // Here the teacher join is an inner join, so a duty with no matching teacher drops
+                // out entirely. In the whole-timetable branch the same join is a left join
+                // instead.
+                var yardDutyAreaResult = from ci
+                             in validClassItems
+                             join cl
+                             in filedata.YardDutyAreas.YardDutyArea
+                             on ci.ClassCode.ToUpper().Trim()
+                             equals cl.Code.ToUpper().Trim()
+                             join yd
+                             in filedata.YardDuties.YardDuty
+                             on cl.YardDutyAreaID
+                             equals yd.YardDutyAreaID
+                             join t
+                             in filedata.Teachers.Teacher
+                             on yd.TeacherID
+                             equals t.TeacherID
+                             select new
+                             {
+                                 clss = ci,
+                                 yda = cl,
+                                 yd,
+                                 tchr = t
+                             };
+
+
+                // The results are grouped by selected item and area, so an area gets one record
+                // for each selected item that matches it. The teacher comes from the first duty in
+                // the group.
+                foreach (var grp in from r in yardDutyAreaResult
+                                    group new { r.yd, r.tchr } by new { r.clss, r.yda })
+                {
+                    list.Add(new ClassExportItem
+                    {
+                        ClassCode = "DUTY " + grp.Key.yda.Code.ToUpper().Trim(),
+                        CourseName = grp.Key.yda.Name,
+                        StartDate = (grp.Key.clss != null)
+                                                    ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(grp.Key.clss.StartDate))
+                                                    : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(startDate)),
+                        EndDate = (grp.Key.clss != null)
+                                            ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(grp.Key.clss.EndDate))
+                                            : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(finishDate)),
+                        TtStructure = grp.Key.yda.Site,
+                        DefaultTeacher = grp.First().tchr != null ? grp.First().tchr.Code : ""
+                        , Type = "Duty"
+                    });
+                }
+
+                if (includeMeetings)
+                {
+                    if (filedata.Meetings == null || filedata.Meetings.Meeting.Count == 0)
+                    {
+                        return list;
+                    }
+                    // Meeting codes are compared as stored. Only the selected code is upper-cased
+                    // and trimmed, so a meeting code in lower case or with spaces will not match.
+                    var yardMeetingsResult = from ci in validClassItems
+                                             join mtng in filedata.Meetings.Meeting
+                                             on ci.ClassCode.ToUpper().Trim()
+                                             equals mtng.Code
+                                             select new
+                                             {
+                                                 clss = ci,
+                                                 mt = mtng,
+                                             };
+
+
+                    foreach (var y in yardMeetingsResult)
+                    {
+                        list.Add(new ClassExportItem
+                        {
+                            ClassCode = y.mt.Code.ToUpper().Trim(),
+                            CourseName = y.mt.Name,
+                            StartDate = (y.clss != null)
+                                                ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(y.clss.StartDate))
+                                                : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(startDate)),
+                            EndDate = (y.clss != null)
+                                                ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(y.clss.EndDate))
+                                                : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(finishDate)),
+                            TtStructure = ttStructures.Count > 0 ? ttStructures.GetTtStructureKeyfromDateTime(y.clss != null ? y.clss.StartDate : startDate, y.clss.Campus) : y.clss.Campus,
+                            DefaultTeacher = "",
+                            Type = "StaffMeeting"
+                        });
+                    }
+
+                }
+                return list;
+
+            }
+            else
+            {
+                // In this branch every timetable row with a teacher ID is used. Rows are grouped
+                // per timetable entry and class, which keeps one teacher per entry. Classes that
+                // only appear in timetable rows with no teacher are not exported.
+                var result = from cl
+                             in filedata.Timetables.Timetable
+                             join d
+                             in filedata.Classes.Class
+                             on cl.ClassID
+                             equals d.ClassID
+                             join tchr
+                             in filedata.Teachers.Teacher
+                             on cl.TeacherID
+                             equals tchr.TeacherID
+                             where !string.IsNullOrWhiteSpace(cl.TeacherID)
+                             group tchr by new { tt = cl, clss = d } into grp
+                             select new { clss = grp.Key.clss, tchr = grp.First() } into a
+
+                             join cg
+                             in filedata.Courses.Course
+                             on a.clss.ClassID
+                             equals cg.ClassID
+                             join cgrp
+                             in filedata.ClassGroups.ClassGroup
+                             on cg.ClassGroupID
+                             equals cgrp.ClassGroupID
+                             into d_grp
+                             from d in d_grp.DefaultIfEmpty()
+                             join rm
+                             in filedata.RollClasses.RollClass
+                             on d.RollClassID
+                             equals rm.RollClassID
+                             into e_grp
+                             from e in e_grp.DefaultIfEmpty()
+                             join yl
+                             in filedata.YearLevels.YearLevel
+                             on e.YearLevelID
+                             equals yl.YearLevelID
+                             into f_grp
+                             from f in f_grp.DefaultIfEmpty()
+                             join tchr
+                             in filedata.Teachers.Teacher
+                             on a.tchr.TeacherID
+                             equals tchr.TeacherID
+                             into g_grp
+                             from g in g_grp.DefaultIfEmpty()
+                             join f_fclt
+                             in filedata.Faculties.Faculty
+                             on a.clss.FacultyID
+                             equals f_fclt.FacultyID
+                             into h_grp
+                             from h in h_grp.DefaultIfEmpty()
+                             select new ClassExportItem
+                             {
+                                 // Here the export code is the class ID rather than the
+                                 // subject-and-suffix code built in the selected-items branch.
+                                 ClassCode = a.clss.ClassID,
+                                 CourseName = cg.Name,
+                                 YearLevel = f?.Code ?? "",
+                                 RollClass = e?.Code ?? "",
+                                 DefaultTeacher = g?.Code ?? "",
+                                 StartDate = (a.clss?.StartDate != null)
+                                                     ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(a.clss.StartDate))
+                                                     : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(startDate)),
+                                 EndDate = (a.clss?.EndDate != null)
+                                                     ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(a.clss.EndDate))
+                                                     : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(finishDate)),
+                                 TtStructure = h?.Site ?? "1",
+                             };
+                // As above, duplicate codes keep only their first row.
+                list.AddRange(result.Where(x => x.ClassCode != string.Empty).GroupBy(x => x.ClassCode)
+                    .Select(y => y.First()).ToList());
+
+                // This only checks for areas and never for YardDuties, so areas present without a
+                // duties collection would fail at the join. Teachers are left-joined, so a duty
+                // with no matching teacher gets an empty DefaultTeacher. Each duty gives its own
+                // record, so an area covered by several duties appears more than once.
+                if (filedata.YardDutyAreas != null && filedata.YardDutyAreas.YardDutyArea.Count != 0)
+                {
+                    var yardDutyAreaResult = from cl
+                                 in filedata.YardDutyAreas.YardDutyArea
+                                 join yd
+                                 in filedata.YardDuties.YardDuty
+                                 on cl.YardDutyAreaID
+                                 equals yd.YardDutyAreaID
+                                 join t
+                                 in filedata.Teachers.Teacher
+                                 on yd.TeacherID
+                                 equals t.TeacherID
+                                 into grp_c
+                                 from t in grp_c.DefaultIfEmpty()
+                                 select new
+                                 {
+                                     yda = cl,
+                                     yd,
+                                     tchr = t
+                                 };
+
+
+                    // No TtStructure is set on duty records in this branch, unlike the
+                    // selected-items branch, which uses the area's site.
+                    foreach (var grp in yardDutyAreaResult)
+                    {
+                        list.Add(new ClassExportItem
+                        {
+                            ClassCode = "DUTY " + grp.yda.Code.ToUpper().Trim(),
+                            CourseName = grp.yda.Name,
+                            StartDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(startDate)),
+                            EndDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(finishDate)),
+                            DefaultTeacher = grp.tchr != null ? grp.tchr.Code : ""
+                            ,
+                            Type = "Duty"
+                        });
+                    }
+                }
+                if (includeMeetings)
+                {
+                    if (filedata.Meetings == null || filedata.Meetings.Meeting.Count == 0)
+                    {
+                        return list;
+                    }
+                    // Without selected items, every meeting in the file is exported using the
+                    // requested date range and structure "1".
+                    var yardMeetingsResult = from mtng in filedata.Meetings.Meeting
+                                             select new
+                                             {
+                                                 mt = mtng,
+                                             };
+
+
+                    foreach (var y in yardMeetingsResult)
+                    {
+                        list.Add(new ClassExportItem
+                        {
+                            ClassCode = y.mt.Code.ToUpper().Trim(),
+                            CourseName = y.mt.Name,
+                            StartDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(startDate)),
+                            EndDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(finishDate)),
+                            TtStructure = "1",
+                            DefaultTeacher = "",
+                            Type = "StaffMeeting"
+                        });
+                    }
+
+                }
+
+                return list;
+            }
+
+        }
+
+        #endregion
+
+
+
+    }
+}

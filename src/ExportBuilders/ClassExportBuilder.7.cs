@@ -1,0 +1,84 @@
+using LISSDataManager1V0.Collections.Generic;
+using LISSDataManager1V0.Collections.Liss;
+using LISSDataManager1V0.ExportTypes;
+using LISSDataManager1V0.XMLSerialisation.TD;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Collections.Generic;
+using System.IO.Compression;
+using System.Linq;
+using System.Windows;
+
+namespace LISSDataManager1V0.ExportBuilders
+{
+    public partial class ClassExportBuilder 
+    {
+        /// <summary>
+        /// Create a List of Room Export Items from the TD Data.
+        /// </summary>
+
+        public static List<RoomExportItem> BuildRoomItemList(TimetableDevelopmentData data)
+        {
+            var lst = new List<RoomExportItem>();
+
+            // Builds one item per Room element, in document order. An empty Rooms list yields an
+            // empty result.
+            lst.AddRange((from Room room in data.Rooms.Room
+                          select new RoomExportItem
+                          {
+                              RoomId = room.RoomID,
+                              RoomCode = room.Code,
+                              Name = room.Name,
+                              Capacity = room.Seats,
+                              Campus = room.SiteNo
+                          })
+                          .ToList()
+                );
+
+            return lst;
+        }
+
+        /// <summary>
+        /// Create a List of Room Export Items from the TD Data.
+        /// </summary>
+
+        public static List<RoomExportItem> BuildV10RoomItemList(Newtonsoft.Json.Linq.JToken data)
+        {
+            var lst = new List<RoomExportItem>();
+
+            // JSON export path. Every field is read as a string, so seat count and site number
+            // stay text, as Capacity and Campus expect.
+            lst.AddRange((from room in data["Rooms"]
+                          select new RoomExportItem
+                          {
+                              RoomId = room["RoomID"].Value<string>(),
+                              RoomCode = room["Code"].Value<string>(),
+                              Name = room["Name"].Value<string>(),
+                              Capacity = room["Seats"].Value<string>(),
+                              Campus = room["SiteNo"].Value<string>()
+                          })
+                          .ToList()
+                );
+
+            return lst;
+        }
+
+        private static string BuildLissTimestamp(string timeStr)
+        {
+            // Hours keep the text before the first colon as written, with no padding, so "9:05"
+            // gives "9".
+            var hrs = timeStr.Substring(0, timeStr.IndexOf(':'));
+            // The minutes are always the two characters after the first colon, so "9:05 AM" gives
+            // "05". A string with no colon, or with fewer than two characters after it, makes
+            // Substring throw.
+            var mins = timeStr.Substring(timeStr.IndexOf(':') + 1, 2);
+
+            if (timeStr.IndexOf("AM") <= 4)
+            {
+                hrs = (Int32.Parse(hrs) + 12).ToString();
+            }
+
+            return String.Format("{0}:{1}", hrs, mins);
+        }
+    }
+}

@@ -1,0 +1,414 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Shapes;
+
+namespace LISSDataManager1V0.UI
+{
+
+    public partial class LissInterface : UserControl
+    {
+        /// <summary>
+        /// Builds the whole control tree in code and assigns it to Content, so every named field is
+        /// created here. Fields such as connectTitle or tbFileName exist only after this runs, and
+        /// handlers that touch them must not fire earlier.
+        /// </summary>
+        private void BuildLayout()
+        {
+            // Start-up panel
+            image = new Image();
+            connectionProgress = new ProgressBar();
+            connectionValidation = new Grid();
+            // connectionProgress is nested in connectionValidation so the grid can be shown or
+            // hidden as a unit around the bar.
+            connectionValidation.Children.Add(connectionProgress);
+            pnlInitialisation = new Grid();
+            pnlInitialisation.Children.Add(Stack(image, connectionValidation));
+
+            // Connection page
+            connectTitle = new TextBlock();
+            connectionSubHeading = new TextBlock();
+
+            lbUrl = new TextBlock();
+            tbUrl = new TextBox();
+            tbUrl.TextChanged += tbUrl_TextChanged;
+            serverUrlBorder = new Border { Child = tbUrl };
+            rfServerUrl = new Ellipse();
+
+            // schoolIdCol is kept as a field, so its width can be changed at run time, for example
+            // to hide the school id column.
+            schoolIdCol = new ColumnDefinition();
+            lbId = new TextBlock();
+            tbId = new TextBox();
+            tbId.TextChanged += tbId_TextChanged;
+            schoolIdBorder = new Border { Child = tbId };
+            rfSchoolId = new Ellipse();
+            var schoolIdGrid = new Grid();
+            // With one column defined, all children of schoolIdGrid share column 0.
+            schoolIdGrid.ColumnDefinitions.Add(schoolIdCol);
+            schoolIdGrid.Children.Add(Stack(lbId, schoolIdBorder, rfSchoolId));
+
+            lbUserName = new TextBlock();
+            tbUserName = new TextBox();
+            tbUserName.TextChanged += tbUserName_TextChanged;
+            userNameBorder = new Border { Child = tbUserName };
+            rfUserName = new Ellipse();
+
+            lbPassword = new TextBlock();
+            tbPassword = new PasswordBox();
+            // PasswordBox has no TextChanged event, and its Password is not a dependency property,
+            // so changes are watched through PasswordChanged.
+            tbPassword.PasswordChanged += tbPassword_PasswordChanged;
+            passwordBorder = new Border { Child = tbPassword };
+            rfPassword = new Ellipse();
+
+            lbVersion = new TextBlock();
+            tbVersion = new TextBox();
+            tbVersion.TextChanged += tbVersion_TextChanged;
+            lissVersionBorder = new Border { Child = tbVersion };
+            rfLissVersion = new Ellipse();
+            lbAgent = new TextBlock();
+            tbAgent = new TextBox();
+            tbAgent.TextChanged += tbAgent_TextChanged;
+            userAgentBorder = new Border { Child = tbAgent };
+            rfUserAgent = new Ellipse();
+            // The version and user-agent inputs are grouped in one panel, so both can be hidden
+            // together.
+            lissVersionDetails = Fill(new StackPanel(), lbVersion, lissVersionBorder, rfLissVersion, lbAgent, userAgentBorder, rfUserAgent);
+
+            serverProgress = new ProgressBar();
+            requiredFieldWarning = new Grid();
+            connectBtn = new Button();
+            connectBtn.Click += button_Click;
+            lbError = new TextBlock();
+            brdError = new Border { Child = lbError };
+            compasshelp_3 = new TextBlock();
+
+            connectionPage = new Grid();
+            connectionPage.Children.Add(Stack(
+                connectTitle, connectionSubHeading,
+                lbUrl, serverUrlBorder, rfServerUrl,
+                schoolIdGrid,
+                lbUserName, userNameBorder, rfUserName,
+                lbPassword, passwordBorder, rfPassword,
+                lissVersionDetails,
+                serverProgress, requiredFieldWarning, connectBtn, brdError, compasshelp_3));
+
+            // Open file page
+            tbFileName = new TextBox();
+            var browseButton = new Button();
+            browseButton.Click += Button_Click_2;
+
+            dpttStart = new DatePicker();
+            dpttFinish = new DatePicker();
+            // This pair of date pickers has no change handlers, unlike dpStart and dpFinish, so
+            // picking a date here triggers no code.
+            pnlttStartFinish = new GroupBox { Content = Stack(dpttStart, dpttFinish) };
+
+            dpStart = new DatePicker();
+            dpStart.SelectedDateChanged += dpStart_SelectedDateChanged;
+            dpFinish = new DatePicker();
+            dpFinish.SelectedDateChanged += dpFinish_SelectedDateChanged;
+            pnlStartFinish = new Grid();
+            pnlStartFinish.Children.Add(Stack(dpStart, dpFinish));
+
+            cbStart = new ComboBox();
+            cbStart.SelectionChanged += cbStart_SelectionChanged;
+            cbFinish = new ComboBox();
+            cbFinish.SelectionChanged += cbFinish_SelectionChanged;
+            pnlDayNumber = new Grid();
+            pnlDayNumber.Children.Add(Stack(cbStart, cbFinish));
+
+            lbSlidingScale = new TextBlock();
+            grdSlidingScale = new Grid();
+            grdSlidingScale.Children.Add(lbSlidingScale);
+
+            lbToggleDates = new TextBlock();
+            lbToggleDates.MouseLeftButtonDown += TextBlock_MouseLeftButtonDown_1;
+            grdDateError = new Grid();
+            // The date-range group holds both the date pickers and the day-number combos. The
+            // toggle text switches between them, and grdDateError is the place where range errors
+            // are shown.
+            grpDateRanges = new GroupBox { Content = Stack(pnlStartFinish, pnlDayNumber, grdSlidingScale, lbToggleDates, grdDateError) };
+
+            pnlOpenFile = Fill(new StackPanel(), pnlttStartFinish, grpDateRanges);
+
+            btnOpen = new Button();
+            btnOpen.Click += btnOpen_Click;
+            progress = new ProgressBar();
+            var resetConnectionLink = new TextBlock();
+            resetConnectionLink.MouseLeftButtonDown += TextBlock_MouseLeftButtonDown;
+            lbResetConnection = new Label { Content = resetConnectionLink };
+            compasshelp_1 = new TextBlock();
+            versionNoLbl = new TextBlock();
+
+            openFilePage = new Grid();
+            openFilePage.Children.Add(Stack(tbFileName, browseButton, pnlOpenFile, btnOpen, progress, lbResetConnection, compasshelp_1, versionNoLbl));
+
+            // File page
+            doImage = new Image();
+            tdImage = new Image();
+            soImage = new Image();
+            fileTitle = new TextBlock();
+            fileDescription = new TextBlock();
+
+            // Students import
+            btnAddStudents = new Button();
+            btnAddStudents.Click += btnAddStudents_Click;
+            btnDeleteStudents = new Button();
+            btnDeleteStudents.Click += btnDeleteStudents_Click;
+            headerCheckBox_student = new CheckBox();
+            headerCheckBox_student.Click += headerCheckBox_Click;
+            studentDataGrid = new DataGrid();
+            // The check column holds a CheckBox as its header, so the header click toggles
+            // selection and does not sort. No Binding is set on it, so the ticks are not tied to
+            // any row property here.
+            studentDataGrid.Columns.Add(new DataGridCheckBoxColumn { Header = headerCheckBox_student });
+            // The column order here is the order the cells appear in each row. Handlers are tied
+            // by position, so reordering these lines moves which edit handler serves which column.
+            studentDataGrid.Columns.Add(TextColumn(tbStudentId_TextChanged));
+            studentDataGrid.Columns.Add(TextColumn(tbFirstName_TextChanged));
+            studentDataGrid.Columns.Add(TextColumn(tbPreferedName_TextChanged));
+            studentDataGrid.Columns.Add(TextColumn(tbSurname_TextChanged));
+            studentDataGrid.Columns.Add(TextColumn(tbForm_TextChanged));
+            studentDataGrid.Columns.Add(TextColumn(tbRollGroup_TextChanged));
+            studentDataGrid.Columns.Add(TextColumn(tbHouse_TextChanged));
+            studentDataGrid.Columns.Add(TextColumn(tbGender_TextChanged));
+            studentsImportTab = new TabItem { Content = Stack(btnAddStudents, btnDeleteStudents, studentDataGrid) };
+
+            // Teachers import
+            btnAddTeachers = new Button();
+            btnAddTeachers.Click += btnAddTeachers_Click;
+            btnDeleteTeachers = new Button();
+            btnDeleteTeachers.Click += btnDeleteTeachers_Click;
+            headerCheckBox_teacher = new CheckBox();
+            headerCheckBox_teacher.Click += teacher_headerCheckBox_Click;
+            teacherDataGrid = new DataGrid();
+            teacherDataGrid.Columns.Add(new DataGridCheckBoxColumn { Header = headerCheckBox_teacher });
+            teacherDataGrid.Columns.Add(TextColumn(tbTeacherCode_TextChanged));
+            teacherDataGrid.Columns.Add(TextColumn(tbTeacherFirstName_TextChanged));
+            teacherDataGrid.Columns.Add(TextColumn(tbTeacherSurname_TextChanged));
+            teachersImportTab = new TabItem { Content = Stack(btnAddTeachers, btnDeleteTeachers, teacherDataGrid) };
+
+            // Rooms import
+            btnAddRooms = new Button();
+            btnAddRooms.Click += BtnAddRooms_OnClick;
+            btnDeleteRooms = new Button();
+            btnDeleteRooms.Click += BtnDeleteRooms_OnClick;
+            headerCheckBox_room = new CheckBox();
+            headerCheckBox_room.Click += HeaderCheckBox_room_OnClick;
+            roomsDataGrid = new DataGrid();
+            roomsDataGrid.Columns.Add(new DataGridCheckBoxColumn { Header = headerCheckBox_room });
+            roomsDataGrid.Columns.Add(TextColumn(tbRoomCode_OnTextChanged));
+            roomsDataGrid.Columns.Add(TextColumn(tbRoomName_OnTextChanged));
+            roomsDataGrid.Columns.Add(TextColumn(tbRoomCapacity_OnTextChanged));
+            roomsImportTab = new TabItem { Content = Stack(btnAddRooms, btnDeleteRooms, roomsDataGrid) };
+
+            // Teacher data export
+            btnExportAllClasses = new Button();
+            btnExportAllClasses.Click += btnExportAllClasses_Click;
+
+            btnExportClasses_compass = new Button();
+            // The compass and liss export buttons share btnExportClasses_Click. The handler has to
+            // tell them apart by its sender.
+            btnExportClasses_compass.Click += btnExportClasses_Click;
+            tbClassesTotal_compass = new TextBlock();
+            compassClassStats = new Grid();
+            compassClassStats.Children.Add(Stack(btnExportClasses_compass, tbClassesTotal_compass));
+
+            btnExportClasses_liss = new Button();
+            // This is the same handler as btnExportClasses_compass, on purpose.
+            btnExportClasses_liss.Click += btnExportClasses_Click;
+            tbClassesTotal_liss = new TextBlock();
+            lissClassStats = new Grid();
+            lissClassStats.Children.Add(Stack(btnExportClasses_liss, tbClassesTotal_liss));
+
+            btnExportStudentClasses = new Button();
+            btnExportStudentClasses.Click += btnExportStudentClasses_Click;
+            tbstudentClassTotal = new TextBlock();
+            tbStudentClassTallies = new TextBlock();
+
+            btnExportRooms = new Button();
+            btnExportRooms.Click += btnExportRooms_Click;
+            tbRoomsTotal = new TextBlock();
+
+            btnTimetableClasses = new Button();
+            btnTimetableClasses.Click += btnTimetableClasses_Click;
+            tbTimetableClassTotal = new TextBlock();
+            tbTimetableCLassTallies = new TextBlock();
+
+            lbTDLogFiles = new Label();
+            lbTDLogFiles.MouseLeftButtonDown += lbTDLogFiles_MouseLeftButtonDown;
+
+            roomsCtrls = new RowDefinition();
+            grdClassStats = new Grid();
+            // roomsCtrls is the only row of grdClassStats, and its height can be changed to show
+            // or hide content at run time.
+            grdClassStats.RowDefinitions.Add(roomsCtrls);
+            grdClassStats.Children.Add(Stack(
+                btnExportAllClasses, compassClassStats, lissClassStats,
+                btnExportStudentClasses, tbstudentClassTotal, tbStudentClassTallies,
+                btnExportRooms, tbRoomsTotal,
+                btnTimetableClasses, tbTimetableClassTotal, tbTimetableCLassTallies,
+                lbTDLogFiles));
+
+            btnAddClasses = new Button();
+            btnAddClasses.Click += btnAddClasses_Click;
+            btnCancelClasses = new Button();
+            btnCancelClasses.Click += btnCancelClasses_Click;
+            btnClearSorting = new Button();
+            btnClearSorting.Click += btnClearSorting_Click;
+            btnClassQuickEdit = new Button();
+            btnClassQuickEdit.Click += btnClassQuickEdit_Click;
+            btnClassQuickEditAll = new Button();
+            btnClassQuickEditAll.Click += btnClassQuickEditAll_Click;
+            classesDataGrid = new DataGrid();
+            // CurrentCellChanged and Sorting are hooked only on the classes grid, so cell tracking
+            // and custom sort handling apply to classes only.
+            classesDataGrid.CurrentCellChanged += classesDataGrid_CurrentCellChanged;
+            classesDataGrid.Sorting += classesDataGrid_Sorting;
+            classesDataGrid.Columns.Add(TextColumn(tbClassCode_TextChanged));
+            classesDataGrid.Columns.Add(TextColumn(tbStartDate_TextChanged));
+            classesDataGrid.Columns.Add(TextColumn(tbEndDate_TextChanged));
+            classesDataGrid.Columns.Add(TextColumn(tbCampus_TextChanged));
+            grdClassCodes = new Grid();
+            grdClassCodes.Children.Add(Stack(btnAddClasses, btnCancelClasses, btnClearSorting, btnClassQuickEdit, btnClassQuickEditAll, classesDataGrid));
+
+            teacherexportTab = new TabItem { Content = Stack(grdClassStats, grdClassCodes) };
+
+            // Daily organiser export
+            btnExportReplacements = new Button();
+            btnExportReplacements.Click += btnExportReplacements_Click;
+            repsAndCancellationsLb = new TextBlock();
+            tbReplacementsTotal = new TextBlock();
+            tbReplacementTallies = new TextBlock();
+            btnExportAbsences = new Button();
+            btnExportAbsences.Click += btnExportAbsences_Click;
+            tbAbsencesTotal = new TextBlock();
+            tbAbsenceTallies = new TextBlock();
+            btnExportAllDeltas = new Button();
+            btnExportAllDeltas.Click += btnExportAllDeltas_Click;
+            btnExportDeltasAndTimetable = new Button();
+            btnExportDeltasAndTimetable.Click += btnExportDeltasAndTimetable_Click;
+            doAndTTLb = new TextBlock();
+            lbDOLogFiles = new Label();
+            lbDOLogFiles.MouseLeftButtonDown += lbDOLogFiles_MouseLeftButtonDown_1;
+
+            // The three row definitions are kept in fields, so their sizes can be changed after
+            // layout, for example to collapse a group of upload controls. Grid rows are indexed by
+            // the order in which they are added.
+            absAndActivityCtrls = new RowDefinition();
+            uploadAllCtrls = new RowDefinition();
+            timetableUploadCtrls = new RowDefinition();
+            var doExportGrid = new Grid();
+            doExportGrid.RowDefinitions.Add(absAndActivityCtrls);
+            doExportGrid.RowDefinitions.Add(uploadAllCtrls);
+            doExportGrid.RowDefinitions.Add(timetableUploadCtrls);
+            var absencesPanel = Stack(btnExportReplacements, repsAndCancellationsLb, tbReplacementsTotal, tbReplacementTallies, btnExportAbsences, tbAbsencesTotal, tbAbsenceTallies);
+            var uploadAllPanel = Stack(btnExportAllDeltas);
+            var timetablePanel = Stack(btnExportDeltasAndTimetable, doAndTTLb, lbDOLogFiles);
+            // Only the second and third panels get a row. absencesPanel keeps the default row 0,
+            // so it lines up with the first RowDefinition, absAndActivityCtrls. Adding these row
+            // definitions in a different order would move the panels with them.
+            Grid.SetRow(uploadAllPanel, 1);
+            Grid.SetRow(timetablePanel, 2);
+            doExportGrid.Children.Add(absencesPanel);
+            doExportGrid.Children.Add(uploadAllPanel);
+            doExportGrid.Children.Add(timetablePanel);
+            doExportTab = new TabItem { Content = doExportGrid };
+
+            tabControl = new TabControl();
+            tabControl.Items.Add(studentsImportTab);
+            tabControl.Items.Add(teachersImportTab);
+            tabControl.Items.Add(roomsImportTab);
+            tabControl.Items.Add(teacherexportTab);
+            tabControl.Items.Add(doExportTab);
+
+            exportProgress = new ProgressBar();
+            connectionHistory = new RichTextBox();
+            // The log RichTextBox sits inside a ScrollViewer, so long connection histories scroll
+            // instead of growing the page.
+            scroller = new ScrollViewer { Content = connectionHistory };
+            compasshelp_2 = new TextBlock();
+            var firstFooterButton = new Button();
+            firstFooterButton.Click += Button_Click_1;
+            var secondFooterButton = new Button();
+            secondFooterButton.Click += Button_Click_3;
+
+            // The status items are added left to right as dates, status, then version.
+            statusDates = new StatusBarItem();
+            statusBar = new StatusBarItem();
+            statusVersionNo = new StatusBarItem();
+            var footer = new StatusBar();
+            footer.Items.Add(statusDates);
+            footer.Items.Add(statusBar);
+            footer.Items.Add(statusVersionNo);
+
+            pnlFile = new Grid();
+            pnlFile.Children.Add(Stack(
+                doImage, tdImage, soImage, fileTitle, fileDescription,
+                tabControl, exportProgress, scroller, compasshelp_2,
+                firstFooterButton, secondFooterButton, footer));
+
+            // Error dialog
+            closebtn = new Button();
+            closebtn.Click += closebtn_Click;
+            label = new Label();
+            errorMessage = new TextBlock();
+            stackTracer = new TextBox();
+            errordialog = new Grid();
+            errordialog.Children.Add(Stack(closebtn, label, errorMessage, stackTracer));
+
+            // The five page grids share one root Grid cell and sit on top of each other. Later
+            // children draw above earlier ones, so errordialog covers the other pages wherever it
+            // is visible. The children have no visibility set here, so which page shows has to be
+            // switched elsewhere.
+            var root = new Grid();
+            root.Children.Add(pnlInitialisation);
+            root.Children.Add(connectionPage);
+            root.Children.Add(openFilePage);
+            root.Children.Add(pnlFile);
+            root.Children.Add(errordialog);
+            Content = root;
+        }
+
+        /// <summary>
+        /// This helper wraps any number of elements in a new vertical StackPanel. A UIElement can
+        /// have only one parent, so each element can go into just one Stack or Fill call.
+        /// </summary>
+        private static StackPanel Stack(params UIElement[] children)
+        {
+            return Fill(new StackPanel(), children);
+        }
+
+        /// <summary>
+        /// Fill returns the panel it was given, typed as T, so a caller can keep the concrete type,
+        /// for example a StackPanel field. Children are added in argument order, which is their
+        /// stacking order.
+        /// </summary>
+        private static T Fill<T>(T panel, params UIElement[] children) where T : Panel
+        {
+            foreach (var child in children)
+            {
+                panel.Children.Add(child);
+            }
+            return panel;
+        }
+
+        /// <summary>
+        /// Each text column is a template column whose cell is a TextBox built by
+        /// FrameworkElementFactory. The handler is attached to the routed TextChangedEvent on the
+        /// factory, so every generated cell TextBox raises it, once per cell and per edit. No
+        /// binding is set here, so the cell text does not come from the row item through this
+        /// template.
+        /// </summary>
+        private static DataGridTemplateColumn TextColumn(TextChangedEventHandler handler)
+        {
+            var factory = new FrameworkElementFactory(typeof(TextBox));
+            // TextChangedEvent is registered on TextBoxBase, so this handler type also covers the
+            // RichTextBox class of controls. Here the factory builds only TextBox.
+            factory.AddHandler(TextBoxBase.TextChangedEvent, handler);
+            return new DataGridTemplateColumn { CellTemplate = new DataTemplate { VisualTree = factory } };
+        }
+    }
+}

@@ -1,0 +1,119 @@
+using LISSDataManager1V0.Compass;
+using LISSDataManager1V0.Compress;
+using LISSDataManager1V0.Json;
+using LISSDataManager1V0.JsonModels;
+using LISSDataManager1V0.Planner;
+using LISSDataManager1V0.Schools;
+using LISSDataManager1V0.Sentral;
+using LISSDataManager1V0.Utilities;
+
+using Microsoft.Win32;
+
+using Newtonsoft.Json;
+
+using PasteHelper;
+using PasteHelper.UI;
+
+using System;
+using System.Net.NetworkInformation;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace LISSDataManager1V0.UI
+{
+    public partial class LissInterface : UserControl
+    {
+
+        /// <summary>
+        /// Runs on load: with saved connection details it connects at once, otherwise it shows the
+        /// setup form worded for the school's management system. Any exception is logged, shown in
+        /// an error dialog, and closing that dialog shuts the application down.
+        /// </summary>
+        private async void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            // Always false here, so the saved-details check alone decides the branch; setting it
+            // true would force the setup form even when details are saved.
+            bool force = false;
+            try
+            {
+                this.versionNoLbl.Text = "Version No - " + ((App)Application.Current).VersionNo;
+                this.statusVersionNo.Content = "Version No - " + ((App)Application.Current).VersionNo;
+
+                // The password box is filled before branching so the setup form also shows any
+                // saved password.
+                this.tbPassword.Password = this.LissConnectionSettings.Password;
+
+                if (!force && this.LissConnectionSettings.HasConnectionDetails())
+                {
+                    this.connectionValidation.Visibility = Visibility.Visible;
+                    this.serverProgress.Visibility = Visibility.Collapsed;
+                    this.pnlInitialisation.Visibility = Visibility.Visible;
+                    this.pnlFile.Visibility = Visibility.Collapsed;
+                    this.openFilePage.Visibility = Visibility.Collapsed;
+                    this.connectionPage.Visibility = Visibility.Collapsed;
+                    this.tbPassword.Password = this.LissConnectionSettings.Password;
+                    // Not awaited, so this handler returns at once and exceptions thrown inside
+                    // the connection work are not caught by the catch below.
+                    this.ConnectToLissServer();
+                }
+                else
+                {
+                    this.connectionValidation.Visibility = Visibility.Collapsed;
+                    this.serverProgress.Visibility = Visibility.Collapsed;
+                    this.pnlInitialisation.Visibility = Visibility.Visible;
+                    this.pnlFile.Visibility = Visibility.Collapsed;
+                    this.openFilePage.Visibility = Visibility.Collapsed;
+                    this.connectionPage.Visibility = Visibility.Visible;
+                    // The case labels are compared with ordinal, case-sensitive matching, so
+                    // "compass" and "Sentral" must match the stored value exactly; anything else,
+                    // including null, falls through to the generic LISS form.
+                    switch (((App)Application.Current).SMS)
+                    {
+                        case "compass":
+                            // A zero width hides the school ID column, because this system does
+                            // not use it.
+                            schoolIdCol.Width = new GridLength(0);
+                            connectTitle.Text = "Please enter in your Compass connection details";
+                            lissVersionDetails.Visibility = Visibility.Collapsed;
+                            lbUrl.Text = "Compass LISS URL";
+                            connectBtn.Content = "Save Compass Configuration";
+                            connectionSubHeading.Text = "Please contact Compass to obtain your connection details";
+                            lbPassword.Text = "API Key";
+                            compasshelp_3.Visibility = Visibility.Visible;
+                            break;
+                        case "Sentral":
+                            schoolIdCol.Width = new GridLength(0);
+                            connectTitle.Text = "Please enter in your Sentral connection details";
+                            lissVersionDetails.Visibility = Visibility.Collapsed;
+                            lbUrl.Text = "Compass LISS URL";
+                            connectBtn.Content = "Test connection to LISS server";
+                            connectionSubHeading.Text = "Please contact your system administration provider to obtain your connection details";
+                            lbPassword.Text = "Password";
+                            compasshelp_3.Visibility = Visibility.Collapsed;
+                            break;
+                        default:
+                            // The star width gives the school ID column the remaining space again,
+                            // which undoes a zero width set on an earlier load.
+                            schoolIdCol.Width = new GridLength(1, GridUnitType.Star);
+                            connectTitle.Text = "Please enter in your LISS server connection details";
+                            lissVersionDetails.Visibility = Visibility.Visible;
+                            lbUrl.Text = "LISS Server URL";
+                            connectBtn.Content = "Test connection to LISS server";
+                            connectionSubHeading.Text = "Please contact your system administration provider to obtain your connection details";
+                            lbPassword.Text = "Password";
+                            compasshelp_3.Visibility = Visibility.Collapsed;
+                            break;
+                    }
+                }
+            }
+            catch (Exception error)
+            {
+                Logger.LogException(error, "");
+                // The shutdown runs as the dialog's callback, so the user sees the error before
+                // the application closes.
+                this.OpenErrorDialog(error.Message, error.StackTrace, () => Application.Current.Shutdown());
+            }
+        }
+    }
+}
