@@ -1,6 +1,5 @@
 using LISSDataManager1V0.Files;
 using LISSDataManager1V0.Collections.Liss;
-using LISSDataManager1V0.Collections.TD;
 using LISSDataManager1V0.ExportTypes;
 using LISSDataManager1V0.ImportTypes.Liss;
 using LISSDataManager1V0.Utilities;
@@ -10,7 +9,7 @@ using System.Linq;
 
 namespace LISSDataManager1V0.ExportBuilders
 {
-    public class ClassExportBuilder
+    public partial class ClassExportBuilder
     {
         #region PublicBuilders
 

@@ -1,22 +1,19 @@
 using LISSDataManager1V0.Collections.Liss;
-using LISSDataManager1V0.Collections.Lims;
 using LISSDataManager1V0.Files;
 using LISSDataManager1V0.ExportBuilders;
 using LISSDataManager1V0.ExportTypes;
 using LISSDataManager1V0.ImportTypes.Liss;
 using LISSDataManager1V0.Utilities;
-using LISSDataManager1V0.Utilities.UIUtils;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Win32;
-using LISSDataManager1V0.Dialogs;
 
 
 namespace LISSDataManager1V0.ExportBuilders
 {
-    public class ClassExportBuilder
+    public partial class ClassExportBuilder
     {
         /// <summary>
         /// Builds the export rows for classes and yard duties. When edited class items are

@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace LISSDataManager1V0.ExportBuilders
 {
-    public class ClassExportBuilder
+    public partial class ClassExportBuilder
     {
         /// <summary>
         /// Returns an empty list when nothing matches.

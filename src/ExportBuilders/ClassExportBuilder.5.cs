@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace LISSDataManager1V0.ExportBuilders
 {
-    public class ClassExportBuilder
+    public partial class ClassExportBuilder
     {
         /// <summary>
         /// Returns a new list, never null: timetable rows first, then supervision rows.

@@ -10,7 +10,7 @@ namespace LISSDataManager1V0.ExportBuilders
     /// This produces one flat row per lesson or yard duty. Day and room values are positions in the
     /// source lists, not IDs.
     /// </summary>
-    public class ClassExportBuilder
+    public partial class ClassExportBuilder
     {
         /// <summary>
         /// Missing sections become empty lists, so absent data yields no rows rather than an

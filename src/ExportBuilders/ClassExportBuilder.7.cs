@@ -1,4 +1,3 @@
-using LISSDataManager1V0.Collections.Generic;
 using LISSDataManager1V0.Collections.Liss;
 using LISSDataManager1V0.ExportTypes;
 using LISSDataManager1V0.XMLSerialisation.TD;

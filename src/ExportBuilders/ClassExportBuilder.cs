@@ -4,10 +4,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using LISSDataManager1V0.Collections.Liss;
 using LISSDataManager1V0.Files;
-using LISSDataManager1V0.XMLSerialisation.Liss;
 using LISSDataManager1V0.XMLSerialisation.TD;
-using Classe = LISSDataManager1V0.ExportTypes.Classe;
-using ToTeacher = LISSDataManager1V0.ExportTypes.ToTeacher;
 using BellTimeItem = LISSDataManager1V0.ExportTypes.BellTimeItem;
 
 namespace LISSDataManager1V0.ExportBuilders

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LISSDataManager1V0.XMLSerialisation.CC;
-using LISSDataManager1V0.XMLSerialisation.EX;
 using LISSDataManager1V0.XMLSerialisation.TD;
-using LISSDataManager1V0.XMLSerialisation.TT;
 
 namespace LISSDataManager1V0.ExportBuilders
 {

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using LISSDataManager1V0.ExportTypes;
 using LISSDataManager1V0.Files;
-using LISSDataManager1V0.SettingsScreen;
 using LISSDataManager1V0.Utilities;
 using LISSDataManager1V0.XMLSerialisation.DO;
 using LISSDataManager1V0.XMLSerialisation.TD;

@@ -5,7 +5,6 @@ using LISSDataManager1V0.XMLSerialisation.TD;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static LISSDataManager1V0.Messages.SP;
 
 namespace LISSDataManager1V0.ExportBuilders
 {

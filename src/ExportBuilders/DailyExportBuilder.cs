@@ -9,7 +9,7 @@ using LISSDataManager1V0.XMLSerialisation.TD;
 
 namespace LISSDataManager1V0.ExportBuilders
 {
-    public class DailyExportBuilder
+    public partial class DailyExportBuilder
     {
         public static List<ReplacementExportItem> BuildReplacementAndCancelItemList(DateTime date, DailyOrganiserFile data)
         {

@@ -7,17 +7,13 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
-using LISSDataManager1V0.Clients;
 using LISSDataManager1V0.Files;
 using LISSDataManager1V0.ImportTypes;
 using LISSDataManager1V0.ImportTypes.Liss;
 using LISSDataManager1V0.Models;
-using LISSDataManager1V0.Models.Migrate;
-using LISSDataManager1V0.Models.PublishTimetable;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using SubjectItem = LISSDataManager1V0.Models.Migrate.SubjectItem;
 
 namespace LISSDataManager1V0.UI
 {

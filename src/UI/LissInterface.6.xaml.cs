@@ -1,4 +1,3 @@
-using LISSDataManager1V0.Dialogs;
 using LISSDataManager1V0.Files;
 using LISSDataManager1V0.ImportTypes.Liss;
 using LISSDataManager1V0.Models;
@@ -15,7 +14,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using static LISSDataManager1V0.UI.MainWindow;
 
 namespace LISSDataManager1V0.UI
 {

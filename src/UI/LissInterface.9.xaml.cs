@@ -1,18 +1,9 @@
-using LISSDataManager1V0.Compass;
-using LISSDataManager1V0.Compress;
-using LISSDataManager1V0.Json;
-using LISSDataManager1V0.JsonModels;
-using LISSDataManager1V0.Planner;
-using LISSDataManager1V0.Schools;
-using LISSDataManager1V0.Sentral;
 using LISSDataManager1V0.Utilities;
 
 using Microsoft.Win32;
 
 using Newtonsoft.Json;
 
-using PasteHelper;
-using PasteHelper.UI;
 
 using System;
 using System.Net.NetworkInformation;

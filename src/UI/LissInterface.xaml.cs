@@ -9,15 +9,11 @@ using System.Windows.Documents;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using LISSDataManager1V0.Collections.Liss;
-using LISSDataManager1V0.Extensions;
 using LISSDataManager1V0.Files;
 using LISSDataManager1V0.ImportTypes.Liss;
 using LISSDataManager1V0.Models;
-using LISSDataManager1V0.Parser;
-using LISSDataManager1V0.Parser.Configuration;
 using LISSDataManager1V0.ServerActions;
 using LISSDataManager1V0.Utilities;
-using Log = LISSDataManager1V0.Parser.Logging.Log;
 
 namespace LISSDataManager1V0.UI
 {
