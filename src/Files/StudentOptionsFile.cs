@@ -110,7 +110,7 @@ namespace LISSDataManager1V0.Files
                 RollGroup = dataItem?.RollClass ?? "",
                 House = dataItem?.House ?? "",
                 Gender = dataItem?.Gender ?? "",
-                Type = (int)ImportItem.ImportItemType.Deleted,
+                Type = ListItemStatus.DELETED,
             }).ToList();
         }
 
@@ -143,7 +143,7 @@ namespace LISSDataManager1V0.Files
                 SpareField3 = dataItem?.SpareField3 ?? "",
                 StudentKey = dataItem?.StudentID ?? "",
                 YearLevel = dataItem?.YearLevel ?? "",
-                Type = (int)ImportItem.ImportItemType.Deleted,
+                Type = ListItemStatus.DELETED,
             }).ToList();
         }
 
@@ -166,7 +166,7 @@ namespace LISSDataManager1V0.Files
                 MaxClassSize = int.Parse(dataItem?.ClassSizeMaximum ?? "0"),
                 BOSCode = dataItem?.BOSCode ?? "",
                 NoOfSubgrids = int.Parse(dataItem?.Subgrids ?? "0"),
-                Type = (int)ImportItem.ImportItemType.Deleted,
+                Type = ListItemStatus.DELETED,
             }).ToList();
         }
 
@@ -187,7 +187,7 @@ namespace LISSDataManager1V0.Files
                 this.StudentData.Students.Student = new List<Student>();
 
             //Apply any edited changes first
-            var editedList = data.Where(x => x.Type == (int)ImportItem.ImportItemType.Existing && x.Edit).ToList();
+            var editedList = data.Where(x => x.Type == ListItemStatus.CHANGED && x.Edit).ToList();
             // Edits are matched on StudentCode. Every file record with that code is updated, and
             // if several edits share a code, the last one in the list wins. PreferredName is not
             // updated from the LISS data.
@@ -208,7 +208,7 @@ namespace LISSDataManager1V0.Files
             }
 
             //Add any completely new items.
-            this.StudentData.Students.Student.AddRange(data.Where(x => x.Type ==(int)ImportItem.ImportItemType.New && x.Edit).Select(y=> new Student()
+            this.StudentData.Students.Student.AddRange(data.Where(x => x.Type ==ListItemStatus.NEW && x.Edit).Select(y=> new Student()
             {
                 //Liss files doesnt have student key set before import.
                 StudentID = Guid.NewGuid().ToString(),
@@ -245,7 +245,7 @@ namespace LISSDataManager1V0.Files
         /// </summary>
         public void DeleteLissStudentDataFromFile(List<LissStudentImportItem> data)
         {
-            var deleteable = data.Where(x => x.Type == (int)ImportItem.ImportItemType.Deleted && x.Edit).Select(y => y.StudentId).ToList();
+            var deleteable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.StudentId).ToList();
             this.StudentData.Students.Student.RemoveAll(x=>deleteable.Contains(x.StudentCode));
             SaveData(this.StudentData, typeof(StudentOptionsData));
         }
@@ -268,7 +268,7 @@ namespace LISSDataManager1V0.Files
                 this.StudentData.Students.Student = new List<Student>();
 
             //Apply any edited changes first
-            var editedList = data.Where(x => x.Type == (int)ImportItem.ImportItemType.Existing && x.Edit).ToList();
+            var editedList = data.Where(x => x.Type == ListItemStatus.CHANGED && x.Edit).ToList();
             foreach (var item in this.StudentData.Students.Student)
             {
                 foreach (var itemUpdate in editedList)
@@ -300,7 +300,7 @@ namespace LISSDataManager1V0.Files
             }
 
             //Add any completely new items.
-            this.StudentData.Students.Student.AddRange(data.Where(x => x.Type == (int)ImportItem.ImportItemType.New && x.Edit).Select(y => new Student()
+            this.StudentData.Students.Student.AddRange(data.Where(x => x.Type == ListItemStatus.NEW && x.Edit).Select(y => new Student()
             {
                 //Same fields as liss
                 StudentID = y.StudentKey,
@@ -338,7 +338,7 @@ namespace LISSDataManager1V0.Files
         /// </summary>
         public void DeleteTdsStudentDataFromFile(List<TdsStudentImportModel> data)
         {
-            var deleteable = data.Where(x => x.Type == (int)ImportItem.ImportItemType.Deleted && x.Edit).Select(y => y.Code).ToList();
+            var deleteable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.Code).ToList();
             this.StudentData.Students.Student.RemoveAll(x => deleteable.Contains(x.StudentCode));
             SaveData(this.StudentData, typeof(StudentOptionsData));
         }
@@ -356,7 +356,7 @@ namespace LISSDataManager1V0.Files
                 this.StudentData.Subjects.Subject = new List<Subject>();
 
             //Apply any edited changes first
-            var editedList = data.Where(x => x.Type == (int)ImportItem.ImportItemType.Existing && x.Edit).ToList();
+            var editedList = data.Where(x => x.Type == ListItemStatus.CHANGED && x.Edit).ToList();
             foreach (var item in this.StudentData.Subjects.Subject)
             {
                 foreach (var itemUpdate in editedList)
@@ -380,7 +380,7 @@ namespace LISSDataManager1V0.Files
             }
 
             //Add any completely new items.
-            this.StudentData.Subjects.Subject.AddRange(data.Where(x => x.Type == (int)ImportItem.ImportItemType.New && x.Edit).Select(y => new Subject()
+            this.StudentData.Subjects.Subject.AddRange(data.Where(x => x.Type == ListItemStatus.NEW && x.Edit).Select(y => new Subject()
             {
                 SubjectCode = y.Code,
                 SubjectID = y.SubjectKey,
@@ -402,7 +402,7 @@ namespace LISSDataManager1V0.Files
         /// </summary>
         public void DeleteTdsSubjectDataFromFile(List<TdsSubjectImportModel> data)
         {
-            var deleteable = data.Where(x => x.Type == (int)ImportItem.ImportItemType.Deleted && x.Edit).Select(y => y.Code).ToList();
+            var deleteable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.Code).ToList();
             this.StudentData.Subjects.Subject.RemoveAll(x => deleteable.Contains(x.SubjectCode));
             SaveData(this.StudentData, typeof(StudentOptionsData));
         }

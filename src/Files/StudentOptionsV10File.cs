@@ -100,7 +100,7 @@ namespace LISSDataManager1V0.Files
                     RollGroup = dataItem["RollClass"].Value<string>(),
                     House = dataItem["House"].Value<string>(),
                     Gender = dataItem["Gender"].Value<string>(),
-                    Type = (int)ImportTypeEnum.Imported
+                    Type = ListItemStatus.DELETED
                 })
                 .ToList();
         }
@@ -111,9 +111,9 @@ namespace LISSDataManager1V0.Files
         /// <param name="data">The LISS student items to save</param>
         public void SaveLissStudentDataToFile(List<LissStudentImportItem> data)
         {
-            // Only items both marked Edited and flagged Edit are written back. Anything else in
+            // Only items both marked CHANGED and flagged Edit are written back. Anything else in
             // the list is ignored.
-            var editList = data.Where(x => x.Type == (int)ImportTypeEnum.Edited && x.Edit).ToList();
+            var editList = data.Where(x => x.Type == ListItemStatus.CHANGED && x.Edit).ToList();
             // Creating the array first lets the edit loop and the appends below work on a file
             // that has no students yet.
             if (!StudentData.ContainsKey("Students"))
@@ -143,13 +143,13 @@ namespace LISSDataManager1V0.Files
             // Each save gives every new item a fresh CloudId. Saving the same new item twice
             // therefore appends two separate records.
             var newItemsList = data
-                .Where(x => x.Type == (int)ImportTypeEnum.New && x.Edit)
+                .Where(x => x.Type == ListItemStatus.NEW && x.Edit)
                 .Select(y => JToken.FromObject(new
                 {
                     CloudId = Guid.NewGuid().ToString(),
-                    StudentId = y.StudentId,
+                    StudentCode = y.StudentId,
                     FirstName = y.FirstName,
-                    Preferred = y.PreferedName,
+                    PreferredName = y.PreferedName,
                     LastName = y.Surname,
                     YearLevel = y.Form,
                     RollClass = y.RollGroup,
@@ -185,8 +185,8 @@ namespace LISSDataManager1V0.Files
         /// <param name="data">The LISS student items to delete</param>
         public void DeleteLissStudentDataFromFile(List<LissStudentImportItem> data)
         {
-            // Only items marked Imported and flagged Edit are deleted.
-            var deleteable = data.Where(x => x.Type == (int)ImportTypeEnum.Imported && x.Edit).Select(y => y.StudentId).ToList();
+            // Only items still DELETED and flagged Edit are deleted.
+            var deleteable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.StudentId).ToList();
 
             // The array is rebuilt rather than edited in place. Every record with a listed code is
             // dropped, including duplicates.

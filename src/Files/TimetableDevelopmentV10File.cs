@@ -91,7 +91,7 @@ namespace LISSDataManager1V0.Files
                 FirstName = dataItem["FirstName"].Value<string>(),
                 DisplayName = "",
                 Gender = "",
-                Type = (int)ImportItemType.Delete,
+                Type = ListItemStatus.DELETED,
             }).ToList();
         }
 
@@ -111,7 +111,7 @@ namespace LISSDataManager1V0.Files
                 RoomCode = dataItem["Code"].Value<string>(),
                 RoomName = dataItem["Name"].Value<string>(),
                 Capacity = dataItem["Seats"].Value<string>(),
-                Type = (int)ImportItemType.Delete,
+                Type = ListItemStatus.DELETED,
             }).ToList();
         }
 
@@ -212,7 +212,7 @@ namespace LISSDataManager1V0.Files
         //Liss Saves
         public void SaveLissTeacherDataToFile(List<LissTeacherImportItem> data)
         {
-            var toEdit = data.Where(x => x.Type == (int)ImportItemType.Edit && x.Edit).ToList();
+            var toEdit = data.Where(x => x.Type == ListItemStatus.CHANGED && x.Edit).ToList();
 
             if (TimetableData["Teachers"] == null)
             {
@@ -234,7 +234,7 @@ namespace LISSDataManager1V0.Files
             // This is null if "Teachers" exists but is not an array, and Add would then throw.
             JArray teachersArray = TimetableData["Teachers"] as JArray;
 
-            foreach (var jobject in data.Where(x => x.Type == (int)ImportItemType.New && x.Edit).Select(y => JToken.FromObject(new
+            foreach (var jobject in data.Where(x => x.Type == ListItemStatus.NEW && x.Edit).Select(y => JToken.FromObject(new
             {
                 TeacherID = Guid.NewGuid().ToString("B"),
                 Code = y.TeacherCode,
@@ -265,7 +265,7 @@ namespace LISSDataManager1V0.Files
 
         public void DeleteLissTeacherDataFromFile(List<LissTeacherImportItem> data)
         {
-            var deleteable = data.Where(x => x.Type == (int)ImportItemType.Delete && x.Edit).Select(y => y.TeacherId).ToList();
+            var deleteable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.TeacherId).ToList();
 
             // Rebuilds the array without the selected TeacherIDs. If "Teachers" is absent, Where
             // throws, because this method does not create it as the save method does.
@@ -276,7 +276,7 @@ namespace LISSDataManager1V0.Files
 
         public void SaveLissRoomDataToFile(List<LissRoomImportItem> data)
         {
-            var toEdit = data.Where(x => x.Type == (int)ImportItemType.Edit && x.Edit).ToList();
+            var toEdit = data.Where(x => x.Type == ListItemStatus.CHANGED && x.Edit).ToList();
 
             if (TimetableData["Rooms"] == null)
             {
@@ -304,7 +304,7 @@ namespace LISSDataManager1V0.Files
 
             // New rooms always get SiteNo 1. A non-numeric Capacity throws before any new room is
             // added.
-            foreach (var jobject in data.Where(x => x.Type == (int)ImportItemType.New && x.Edit).Select(y => JToken.FromObject(new
+            foreach (var jobject in data.Where(x => x.Type == ListItemStatus.NEW && x.Edit).Select(y => JToken.FromObject(new
             {
                 RoomID = Guid.NewGuid().ToString("B"),
                 Code = y.RoomCode,
@@ -322,7 +322,7 @@ namespace LISSDataManager1V0.Files
 
         public void DeleteLissRoomDataFromFile(List<LissRoomImportItem> data)
         {
-            var deleteable = data.Where(x => x.Type == (int)ImportItemType.Delete && x.Edit).Select(y => y.RoomId).ToList();
+            var deleteable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.RoomId).ToList();
 
             // This behaves like the teacher delete, but keyed on RoomID.
             TimetableData["Rooms"] = new JArray(TimetableData["Rooms"].Where(x => !deleteable.Contains(x["RoomID"].Value<string>())));

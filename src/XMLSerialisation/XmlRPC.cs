@@ -35,6 +35,16 @@ namespace LISSDataManager1V0.XMLSerialisation
     {
         [XmlElement(ElementName = "member")]
         public List<Member> Member { get; set; }
+
+        /// <summary>
+        /// The text of the named member's value, whatever its XML-RPC type, or null when the
+        /// struct has no such member.
+        /// </summary>
+        public string GetMemberText(string name)
+        {
+            var value = Member?.Find(x => x.Name == name)?.Value;
+            return value?.String ?? value?.Int ?? value?.Int4 ?? value?.dateTime_iso8601 ?? value?.Boolean;
+        }
     }
 
     /// <summary>

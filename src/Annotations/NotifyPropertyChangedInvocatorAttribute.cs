@@ -1,0 +1,15 @@
+using System;
+
+namespace LISSDataManager1V0.Annotations
+{
+    /// <summary>
+    /// Marks the method that raises PropertyChanged for the property named by its argument.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class NotifyPropertyChangedInvocatorAttribute : Attribute
+    {
+        public NotifyPropertyChangedInvocatorAttribute()
+        {
+        }
+    }
+}
