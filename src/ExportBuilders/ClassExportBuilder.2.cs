@@ -35,7 +35,7 @@ namespace LISSDataManager1V0.ExportBuilders
                 // join key is trimmed again, so a blank suffix still matches a bare subject code.
                 // The join to courses is an inner join, so a class with no course is left out. The
                 // later joins are left joins, so a missing class group, roll class, year level,
-                // teacher or faculty gives an empty string, or "1" for the structure.
+                // teacher or faculty gives an empty string.
                 var result = from ci
                              in validClassItems
                              join cl
@@ -79,17 +79,14 @@ namespace LISSDataManager1V0.ExportBuilders
                              select new ClassExportItem
                              {
                                  ClassCode = ci.ClassCode,
-                                 CourseName = co.Name,
-                                 YearLevel = f?.Code ?? "",
-                                 RollClass = e?.Code ?? "",
+                                 CourseName = cl.SubjectName,
+                                 Form = f?.Code ?? "",
                                  DefaultTeacher = g?.Code ?? "",
-                                 StartDate = (cl?.StartDate != null)
-                                                     ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(cl.StartDate))
-                                                     : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(startDate)),
-                                 EndDate = (cl?.EndDate != null)
-                                                     ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(cl.EndDate))
-                                                     : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(finishDate)),
-                                 TtStructure = h?.Site ?? "1",
+                                 // The selected class item's own dates are used.
+                                 StartDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(ci.StartDate)),
+                                 EndDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(ci.EndDate)),
+                                 TtStructure = ttStructures.Count > 0 ? ttStructures.GetTtStructureKeyfromDateTime(ci.StartDate, ci.Campus) : ci.Campus,
+                                 Faculty = h?.Name ?? "",
                              };
                 // Several timetable rows can yield the same class code, for example one row per
                 // course or teacher. Only the first row for each code is kept, so the year level,
@@ -252,17 +249,15 @@ namespace LISSDataManager1V0.ExportBuilders
                                  // Here the export code is the class ID rather than the
                                  // subject-and-suffix code built in the selected-items branch.
                                  ClassCode = a.clss.ClassID,
-                                 CourseName = cg.Name,
-                                 YearLevel = f?.Code ?? "",
-                                 RollClass = e?.Code ?? "",
+                                 CourseName = a.clss.SubjectName,
+                                 Form = f?.Code ?? "",
                                  DefaultTeacher = g?.Code ?? "",
-                                 StartDate = (a.clss?.StartDate != null)
-                                                     ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(a.clss.StartDate))
-                                                     : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(startDate)),
-                                 EndDate = (a.clss?.EndDate != null)
-                                                     ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(a.clss.EndDate))
-                                                     : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(finishDate)),
-                                 TtStructure = h?.Site ?? "1",
+                                 // Classes carry no dates of their own, so every row spans the
+                                 // requested range.
+                                 StartDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(startDate)),
+                                 EndDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(finishDate)),
+                                 TtStructure = ttStructures.Count > 0 ? ttStructures.GetTtStructureKeyfromDateTime(startDate, "1") : "1",
+                                 Faculty = h?.Name ?? "",
                              };
                 // As above, duplicate codes keep only their first row.
                 list.AddRange(result.Where(x => x.ClassCode != string.Empty).GroupBy(x => x.ClassCode)

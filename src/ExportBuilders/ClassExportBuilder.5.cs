@@ -18,20 +18,21 @@ namespace LISSDataManager1V0.ExportBuilders
             if (data != null && data.Timetables != null)
             {
                 toReturn = (from x in data.Timetables.Timetable
-                    let teacher = data.Teachers.Teacher.FirstOrDefault(t => t.Id == x.TeacherId)
-                    let room = data.Rooms.Room.FirstOrDefault(r => r.Id == x.RoomId)
-                    let period = data.Periods.Period.FirstOrDefault(p => p.Id == x.PeriodId)
-                    let day = data.Days.Day.FirstOrDefault(d => d.Id == x.DayId)
-                    let timetabledClass = data.Classes.Class.FirstOrDefault(c => c.Id == x.ClassId)
+                    let teacher = data.Teachers.Teacher.FirstOrDefault(t => t.TeacherID == x.TeacherID)
+                    let room = data.Rooms.Room.FirstOrDefault(r => r.RoomID == x.RoomID)
+                    let period = data.Periods.Period.FirstOrDefault(p => p.PeriodID == x.PeriodID)
+                    let day = data.Days.Day.FirstOrDefault(d => d.DayID == period.DayID)
+                    let timetabledClass = data.Classes.Class.FirstOrDefault(c => c.ClassID == x.ClassID)
                     select new TimetableExportItem
                     {
                         // Rows are built before filtering, so the where clause tests the exported
-                        // values rather than the source entry.
+                        // values rather than the source entry. The day number is the 1-based
+                        // position of the period's day in Days.
                         ClassCode = timetabledClass.Code,
-                        TeacherId = teacher.Id,
-                        RoomId = room.Id,
-                        DayNumber = day.Number.ToString(),
-                        Period = period.Id
+                        TeacherId = teacher.TeacherID,
+                        RoomId = room.RoomID,
+                        DayNumber = (data.Days.Day.IndexOf(day) + 1).ToString(),
+                        Period = period.PeriodID
                     } into e
                     where e.ClassCode.Trim() != String.Empty && e.Period != String.Empty && e.DayNumber != String.Empty
                     select e).ToList();
@@ -49,21 +50,21 @@ namespace LISSDataManager1V0.ExportBuilders
             // Supervision rows reuse the timetable row shape: RoomId carries the session Id and
             // ClassCode carries the area Id.
             toReturn.AddRange((from x in data.YardDuties.YardDuty
-                let teacher = data.Teachers.Teacher.FirstOrDefault(t => t.Id == x.TeacherId)
-                let area = data.YardDutyAreas.YardDutyArea.FirstOrDefault(a => a.Id == x.YardDutyAreaId)
-                let session = data.YardDutySessions.YardDutySession.FirstOrDefault(s => s.Id == x.YardDutySessionId)
-                let period = data.Periods.Period.FirstOrDefault(p => p.Id == x.PeriodId)
-                let day = data.Days.Day.FirstOrDefault(d => d.Id == x.DayId)
+                let teacher = data.Teachers.Teacher.FirstOrDefault(t => t.TeacherID == x.TeacherID)
+                let area = data.YardDutyAreas.YardDutyArea.FirstOrDefault(a => a.YardDutyAreaID == x.YardDutyAreaID)
+                let session = data.YardDutySessions.YardDutySession.FirstOrDefault(s => s.YardDutySessionID == x.YardDutySessionID)
+                let period = data.Periods.Period.FirstOrDefault(p => p.PeriodID == session.PeriodID)
+                let day = data.Days.Day.FirstOrDefault(d => d.DayID == period.DayID)
                 select new TimetableExportItem
                 {
                     // The "YARD_DUTY:" prefix marks supervision rows apart from real class codes
                     // and keeps ClassCode non-empty, so the empty check on it below never drops a
                     // row.
-                    ClassCode = "YARD_DUTY:" + area.Id,
-                    TeacherId = teacher.Id,
-                    RoomId = session.Id,
-                    DayNumber = day.Number.ToString(),
-                    Period = period.Id
+                    ClassCode = "YARD_DUTY:" + area.YardDutyAreaID,
+                    TeacherId = teacher.TeacherID,
+                    RoomId = session.YardDutySessionID,
+                    DayNumber = (data.Days.Day.IndexOf(day) + 1).ToString(),
+                    Period = period.PeriodID
                 } into e
                 where e.ClassCode != String.Empty && e.TeacherId != String.Empty && e.Period != String.Empty && e.DayNumber != String.Empty
                 select e).ToList());

@@ -36,10 +36,10 @@ namespace LISSDataManager1V0.ExportBuilders
             // Teacher IDs are compared as strings, with a missing ID read as "". A lesson without
             // TeacherID therefore pairs with the first teacher that also lacks one.
             outputList.AddRange(_ttableList.Select(ttable => new { ttable, teacher = _teachers.FirstOrDefault(x => (x?["TeacherID"]?.Value<string>() ?? "") == (ttable?["TeacherID"]?.Value<string>() ?? "")) })
-                .Select(a => new { a, room = _rooms.FirstOrDefault(_ => _?["RoomID"] == a.ttable?["RoomID"]) })
-                .Select(a => new { a, period = _periods.FirstOrDefault(_ => _?["PeriodID"] == a.a.ttable?["PeriodID"]) })
-                .Select(a => new { a, day = _days.FirstOrDefault(_ => _?["DayID"] == a.a.a.ttable?["DayID"]) })
-                .Select(a => new { a, className = _classes.FirstOrDefault(_ => _?["ClassNameID"] == a.a.a.a.ttable?["ClassNameID"]) })
+                .Select(a => new { a, room = _rooms.FirstOrDefault(_ => (string)_?["RoomID"] == (string)a.ttable?["RoomID"]) })
+                .Select(a => new { a, period = _periods.FirstOrDefault(_ => (string)_?["PeriodID"] == (string)a.a.ttable?["PeriodID"]) })
+                .Select(a => new { a, day = _days.FirstOrDefault(_ => (string)_?["DayID"] == (string)a.a.a.ttable?["DayID"]) })
+                .Select(a => new { a, className = _classes.FirstOrDefault(_ => (string)_?["ClassNameID"] == (string)a.a.a.a.ttable?["ClassNameID"]) })
                 .Select(a => new TimetableExportItem
                 {
                     DayNumber = (_days.ToList().IndexOf(a.a.day) + 1).ToString(),
@@ -58,10 +58,10 @@ namespace LISSDataManager1V0.ExportBuilders
             // Duty rows take their Period from the yard duty session's Code, not from the Periods
             // entry. Rows without a teacher code are dropped.
             outputList.AddRange(_ydList.Select(yardduty => new { yardduty, teacher = _teachers.FirstOrDefault(x => (x?["TeacherID"]?.Value<string>() ?? "") == (yardduty?["TeacherID"]?.Value<string>() ?? "")) })
-                .Select(a => new { a, yarddutyarea = _yarddutyareas.FirstOrDefault(_ => _?["YardDutyAreaID"] == a.yardduty?["YardDutyAreaID"]) })
-                .Select(a => new { a, yarddutysession = _yarddutysessions.FirstOrDefault(_ => _?["YardDutySessionID"] == a.a.yardduty?["YardDutySessionID"]) })
-                .Select(a => new { a, period = _periods.FirstOrDefault(_ => _?["PeriodID"] == a.a.a.yardduty?["PeriodID"]) })
-                .Select(a => new { a, day = _days.FirstOrDefault(_ => _?["DayID"] == a.a.a.a.yardduty?["DayID"]) })
+                .Select(a => new { a, yarddutyarea = _yarddutyareas.FirstOrDefault(_ => (string)_?["YardDutyAreaID"] == (string)a.yardduty?["YardDutyAreaID"]) })
+                .Select(a => new { a, yarddutysession = _yarddutysessions.FirstOrDefault(_ => (string)_?["YardDutySessionID"] == (string)a.a.yardduty?["YardDutySessionID"]) })
+                .Select(a => new { a, period = _periods.FirstOrDefault(_ => (string)_?["PeriodID"] == (string)a.a.a.yardduty?["PeriodID"]) })
+                .Select(a => new { a, day = _days.FirstOrDefault(_ => (string)_?["DayID"] == (string)a.a.a.a.yardduty?["DayID"]) })
                 .Select(a => new TimetableExportItem
                 {
                     DayNumber = (_days.ToList().IndexOf(a.day) + 1).ToString(),

@@ -72,7 +72,9 @@ namespace LISSDataManager1V0.ExportBuilders
             // Substring throw.
             var mins = timeStr.Substring(timeStr.IndexOf(':') + 1, 2);
 
-            if (timeStr.IndexOf("AM") <= 4)
+            // Afternoon times move to the 24-hour clock; 12 PM is already noon, and AM times keep
+            // their hour.
+            if (timeStr.IndexOf("PM", StringComparison.OrdinalIgnoreCase) >= 0 && Int32.Parse(hrs) < 12)
             {
                 hrs = (Int32.Parse(hrs) + 12).ToString();
             }
