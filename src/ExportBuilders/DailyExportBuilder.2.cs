@@ -19,21 +19,18 @@ namespace LISSDataManager1V0.ExportBuilders
         {
             var returnData = new List<AbsenceExportItem>();            
 
-            // Day without a leading zero but month with one, e.g. 5 March 2024 becomes
-            // "5/03/2024"; it must match the stored Day text exactly or no date entry is found.
-            var dateStr = date.ToString("d/MM/yyyy");
-
-            var dateDefine = data.OrganiserData.Dates.Date.FirstOrDefault(x => x.Day == dateStr);
+            // The organiser's Date element holds the day as a day count from 30 December 1899.
+            var dateDefine = data.OrganiserData.Dates.Date.FirstOrDefault(x => DelphiDaysToDate(x.Datex) == date.Date);
 
             if (dateDefine == null)
             {
                 return returnData;
             }
 
-            // Keys are ordered so that the earliest timetable on this calendar day is used. A
+            // The timetable in force is the latest one published to start on or before this day. A
             // missing match gives default(DateTime), which is what the MinValue check below
             // catches.
-            var ttDate = data.PublishTimetableData.Keys.OrderBy(x => x).FirstOrDefault(x => x.Date == date.Date);
+            var ttDate = data.PublishTimetableData.Keys.OrderByDescending(x => x).FirstOrDefault(x => x.Date <= date.Date);
 
             if (ttDate == DateTime.MinValue)
             {
@@ -42,20 +39,19 @@ namespace LISSDataManager1V0.ExportBuilders
 
             if (dateDefine.TeacherAbsences != null && dateDefine.TeacherAbsences.TeacherAbsence.Count > 0)
             {
-                // Only absences with TPDId "1" are exported. The join drops any absence whose
-                // reason code has no reason definition.
-                var taData = from ta in dateDefine.TeacherAbsences?.TeacherAbsence.Where(x => x.@TPDId == "1")
+                // Only absences without an archive error are exported. The join drops any absence
+                // whose reason has no reason definition.
+                var taData = from ta in dateDefine.TeacherAbsences?.TeacherAbsence.Where(x => x.ArchiveErrorType == "0")
                              join rsnDefine in data.OrganiserData.TeacherAbsenceReasons?.TeacherAbsenceReason
-                             on ta.AbsReasonNoCode equals rsnDefine.REFERENCE
+                             on ta.TeacherAbsenceReasonID equals rsnDefine.TeacherAbsenceReasonID
                              select new { ta, rsnDefine };
 
-                // When the day has three units only the "AM" period is matched; otherwise periods
-                // with StartTime "0" are left out. An absence whose PeriodA names no remaining
-                // period adds nothing.
+                // Periods with StartTime "0" are left out. An absence whose PeriodCode names no
+                // remaining period adds nothing.
                 var groupedPeriod = from p in taData
-                             join test in data.PublishTimetableData[ttDate].Periods?.Period.Where(x => x.@UnitsInDay == "3" ? x.@PeriodName == "AM" : x.@StartTime != "0")
-                             on p.ta.@PeriodA equals (test.@PeriodName)
-                             group test by new { p.ta.@TeacherCode, AbsReasonCode = p.rsnDefine.REFERENCE, AbsReasonName = p.rsnDefine.TITLE }
+                             join test in data.PublishTimetableData[ttDate].Periods?.Period.Where(x => x.@StartTime != "0")
+                             on p.ta.@PeriodCode equals (test.@Code)
+                             group test by new { p.ta.@TeacherCode, AbsReasonCode = p.rsnDefine.Code, AbsReasonName = p.rsnDefine.Name }
                              into grp
                              select grp;
 
@@ -63,12 +59,10 @@ namespace LISSDataManager1V0.ExportBuilders
                 // separate absences for one teacher with one reason come out as a single span.
                 foreach (var grp in groupedPeriod.ToList())
                 {
-                    // Times here are built from the file's StartDate rather than from the
-                    // requested date.
                     returnData.Add(new AbsenceExportItem
                     {
-                        start = BuildPeriodStartDate(data.StartDate, grp.ToList()),
-                        finish = BuildPeriodEndDate(data.StartDate, grp.ToList()),
+                        start = BuildPeriodStartDate(date, grp.ToList()),
+                        finish = BuildPeriodEndDate(date, grp.ToList()),
                         who = grp.Key.@TeacherCode,
                         reasonCode = grp.Key.AbsReasonCode,
                         text = grp.Key.AbsReasonName
@@ -78,39 +72,38 @@ namespace LISSDataManager1V0.ExportBuilders
 
             if (data.OrganiserData.CalendarActivityDays != null && data.OrganiserData.CalendarActivityDays.CalendarActivityDay.Count > 0)
             {
-                // CalDate is a day count that DelphiDaysToDate turns into a date; only the time
+                // Date is a day count that DelphiDaysToDate turns into a date; only the time
                 // part is discarded before comparing.
-                var calendarActivityDay = data.OrganiserData.CalendarActivityDays?.CalendarActivityDay.Where(x => DelphiDaysToDate(x.CalDate).Date == date.Date);
-                var calendarActivity = data.OrganiserData.CalendarActivities?.CalendarActivity.Where(x => x.@CalIsDisabled == "0");
+                var calendarActivityDay = data.OrganiserData.CalendarActivityDays?.CalendarActivityDay.Where(x => DelphiDaysToDate(x.Date).Date == date.Date);
+                var calendarActivity = data.OrganiserData.CalendarActivities?.CalendarActivity;
 
-                // Disabled activities drop out here because the join is inner.
                 var calendarActivityCalendarActivityDay = from d in calendarActivityDay
                                                           join @by in calendarActivity
-                                                              on d.@CalOrgId equals @by.@CalOrgId
+                                                              on d.@CalendarActivityID equals @by.@CalendarActivityID
                                                           select new { d, @by };
 
                 var groupedActivity = from cacad in calendarActivityCalendarActivityDay
                                       join a in data.OrganiserData.CalendarActivityPeriods?.CalendarActivityPeriod
-                                          on cacad.d.@CalOrgId equals a.@CalOrgId
+                                          on cacad.d.@CalendarActivityDayID equals a.@CalendarActivityDayID
                                       join p in data.PublishTimetableData[ttDate].Periods?.Period
-                                          on a.@PeriodA equals p.@PeriodName
+                                          on a.@PeriodCode equals p.@Code
                                       join b in data.OrganiserData.CalendarActivityTeachers?.CalendarActivityTeacher
-                                          on cacad.d.@CalOrgId equals b.@CalOrgId
+                                          on cacad.d.@CalendarActivityDayID equals b.@CalendarActivityDayID
                                       join t in data.PublishTimetableData[ttDate].Teachers?.Teacher
-                                          on b.@TeacherId equals t.@TeacherId
+                                          on b.@TeacherCode equals t.@Code
                                       join c in data.OrganiserData.TeacherAbsenceReasons?.TeacherAbsenceReason
-                                          on b.@CalActId equals c.REFERENCE
+                                          on cacad.@by.AbsenceReasonID equals c.TeacherAbsenceReasonID
                                       group p by new
                                       {
-                                          // Both CalOrgId and CalDate are in the key, so one
-                                          // teacher with two activities on the same day gets two
-                                          // items.
-                                          cacad.d.@CalOrgId,
-                                          cacad.d.CalDate,
-                                          t.@TeacherId,
-                                          t.Name,
-                                          AbsReasonCode = c.REFERENCE,
-                                          AbsReasonName = c.TITLE
+                                          // Both the activity day and its Date are in the key, so
+                                          // one teacher with two activities on the same day gets
+                                          // two items.
+                                          cacad.d.@CalendarActivityDayID,
+                                          cacad.d.Date,
+                                          t.@TeacherID,
+                                          t.Code,
+                                          AbsReasonCode = c.Code,
+                                          AbsReasonName = c.Name
                                       }
                                       into grp
                                       select grp;
@@ -119,9 +112,9 @@ namespace LISSDataManager1V0.ExportBuilders
                 {
                     returnData.Add(new AbsenceExportItem
                     {
-                        start = BuildPeriodStartDate(DelphiDaysToDate(grp.Key.CalDate), grp.ToList()),
-                        finish = BuildPeriodEndDate(DelphiDaysToDate(grp.Key.CalDate), grp.ToList()),
-                        who = grp.Key.Name,
+                        start = BuildPeriodStartDate(DelphiDaysToDate(grp.Key.Date), grp.ToList()),
+                        finish = BuildPeriodEndDate(DelphiDaysToDate(grp.Key.Date), grp.ToList()),
+                        who = grp.Key.Code,
                         reasonCode = grp.Key.AbsReasonCode,
                         text = grp.Key.AbsReasonName
                     }
@@ -129,27 +122,27 @@ namespace LISSDataManager1V0.ExportBuilders
                 }
             }
 
-            // This block repeats the day and activity filters to give one item per teaching group.
-            // These items carry no reason code or text.
+            // This block repeats the day and activity joins to give one item per activity. These
+            // items carry no reason code or text.
             if (data.OrganiserData.CalendarActivityDays != null && data.OrganiserData.CalendarActivityDays.CalendarActivityDay.Count > 0)
             {
-                var calendarActivityDay = data.OrganiserData.CalendarActivityDays?.CalendarActivityDay.Where(x => DelphiDaysToDate(x.CalDate).Date == date.Date);
-                var calendarActivity = data.OrganiserData.CalendarActivities?.CalendarActivity.Where(x => x.@CalIsDisabled == "0");
+                var calendarActivityDay = data.OrganiserData.CalendarActivityDays?.CalendarActivityDay.Where(x => DelphiDaysToDate(x.Date).Date == date.Date);
+                var calendarActivity = data.OrganiserData.CalendarActivities?.CalendarActivity;
 
                 returnData.AddRange((from cacad in calendarActivityDay
-                                            join @by in calendarActivity on cacad.@CalOrgId equals @by.@CalOrgId
-                                            join a in data.OrganiserData.CalendarActivityPeriods?.CalendarActivityPeriod on cacad.@CalOrgId equals a.@CalOrgId
-                                            join p in data.PublishTimetableData[ttDate].Periods?.Period on a.@PeriodA equals p.@PeriodName
-                                            group p by new { cacad.@CalDate, @by.@TeachGroupId }
+                                            join @by in calendarActivity on cacad.@CalendarActivityID equals @by.@CalendarActivityID
+                                            join a in data.OrganiserData.CalendarActivityPeriods?.CalendarActivityPeriod on cacad.@CalendarActivityDayID equals a.@CalendarActivityDayID
+                                            join p in data.PublishTimetableData[ttDate].Periods?.Period on a.@PeriodCode equals p.@Code
+                                            group p by new { cacad.@Date, @by.@Code }
                                         into w
                                             select new AbsenceExportItem
                                             {
-                                                // When several activities on the same day share a
-                                                // TeachGroupId, their periods are merged into one
-                                                // span.
-                                                start = BuildPeriodStartDate(DelphiDaysToDate(w.Key.CalDate), w.ToList()),
-                                                finish = BuildPeriodEndDate(DelphiDaysToDate(w.Key.CalDate), w.ToList()),
-                                                who = w.Key.TeachGroupId
+                                                // When several activity days on the same date share
+                                                // an activity code, their periods are merged into
+                                                // one span.
+                                                start = BuildPeriodStartDate(DelphiDaysToDate(w.Key.Date), w.ToList()),
+                                                finish = BuildPeriodEndDate(DelphiDaysToDate(w.Key.Date), w.ToList()),
+                                                who = w.Key.Code
                                             }).ToList());
             }
 

@@ -7,21 +7,21 @@ namespace LISSDataManager1V0.ExportBuilders
 {
     public partial class DailyExportBuilder
     {
-        private static string BuildReplacementTeacherType(XMLSerialisation.DO.PeriodReplacement rep)
+        internal static string BuildReplacementTeacherType(XMLSerialisation.DO.PeriodReplacement rep)
         {
             return (rep.NotRequired == "true") ? "no-cover" : Utilities.RegexString.ToAlphaOnlyString(rep.ReplacementTeacherCode);
         }
 
-        private static string BuildReferenceTeacherType(XMLSerialisation.DO.PeriodReplacement rep)
+        internal static string BuildReferenceTeacherType(XMLSerialisation.DO.PeriodReplacement rep)
         {
             return Utilities.RegexString.ToAlphaOnlyString(rep.ReferenceTeacherCode);
         }
 
-        private static string BuildYardDutyReplacementTeacherType(XMLSerialisation.DO.YardDutyReplacement rep)
+        internal static string BuildYardDutyReplacementTeacherType(XMLSerialisation.DO.YardDutyReplacement rep)
         {
             return (rep.NotRequired == "true") ? "no-cover" : Utilities.RegexString.ToAlphaOnlyString(rep.ReplacementTeacherCode);
         }
-        private static string BuildReplacementCoverType(XMLSerialisation.DO.PeriodReplacement rep)
+        internal static string BuildReplacementCoverType(XMLSerialisation.DO.PeriodReplacement rep)
         {
             // Any InLieu value other than "0", even an empty one, marks the cover as in lieu
             // before the load check.
@@ -34,12 +34,12 @@ namespace LISSDataManager1V0.ExportBuilders
             return String.Compare(rep.Count, rep.Load, StringComparison.Ordinal) == 0 ? "extra" : "underload";
         }
 
-        private static string BuildYardDutyReplacementCoverType(XMLSerialisation.DO.YardDutyReplacement rep)
+        internal static string BuildYardDutyReplacementCoverType(XMLSerialisation.DO.YardDutyReplacement rep)
         {
             return String.Compare(rep.Count, rep.Load, StringComparison.Ordinal) == 0 ? "extra" : "underload";
         }
 
-        private static string BuildYardDutyReferenceTeacherType(XMLSerialisation.DO.YardDutyReplacement rep)
+        internal static string BuildYardDutyReferenceTeacherType(XMLSerialisation.DO.YardDutyReplacement rep)
         {
             return Utilities.RegexString.ToAlphaOnlyString(rep.ReferenceTeacherCode);
         }

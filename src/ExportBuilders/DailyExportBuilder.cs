@@ -17,7 +17,8 @@ namespace LISSDataManager1V0.ExportBuilders
             {
                 var dailyExport = new List<ReplacementExportItem>();
 
-                var dateData = data.OrganiserData.Dates.Date.FirstOrDefault(x => x.Date1 == date);
+                // The organiser's Date element holds the day as a day count from 30 December 1899.
+                var dateData = data.OrganiserData.Dates.Date.FirstOrDefault(x => DelphiDaysToDate(x.Datex) == date.Date);
                 // A date with no organiser entry gives an empty list, not null.
                 if (dateData == null) return dailyExport;
 
@@ -37,31 +38,28 @@ namespace LISSDataManager1V0.ExportBuilders
                 {
                     var latestTimetable = data.PublishTimetableData[currentStartDate];
 
-                    // Inner joins on roll class, reference teacher, day and period drop any
-                    // replacement that has no match in this timetable. A key matching several rows
-                    // yields one item per combination.
+                    // Inner joins on roll class, reference teacher, period and its day drop any
+                    // replacement that has no match in this timetable, and so does a class code
+                    // the timetable lacks. A key matching several rows yields one item per
+                    // combination.
                     if (dateData.PeriodReplacements != null && dateData.PeriodReplacements.PeriodReplacement.Count > 0)
                     {
                         // Overriden Timetable Entries (Period Replacements)...
                         var allPeriodReplacements =
                             from cancellation in dateData.PeriodReplacements?.PeriodReplacement
-                            join rollClass in latestTimetable.RollClasses.RollClass on cancellation.RollClassID equals rollClass.RollClassID
+                            join rollClass in latestTimetable.RollClasses.RollClass on cancellation.RollClassCode equals rollClass.Code
                             join teacher in latestTimetable.Teachers.Teacher on cancellation.ReferenceTeacherCode equals teacher.Code
-                            join day in latestTimetable.Days.Day on cancellation.DayID equals day.DayID
-                            join period in latestTimetable.Periods.Period on cancellation.PeriodID equals period.PeriodID
-                            join timetable in latestTimetable.Timetables.Timetable on
-                                new { cancellation.ClassID, cancellation.RollClassID, cancellation.Employee1Code,
-                                    cancellation.Employee2Code, cancellation.DayID, cancellation.PeriodID, cancellation.Week,
-                                    CancelledToday = true }
-                                equals
-                                new { timetable.ClassID, timetable.RollClassID, timetable.Employee1Code,
-                                    timetable.Employee2Code, timetable.DayID, timetable.PeriodID, timetable.Week,
-                                    timetable.CancelledToday } into assoctimetable
-                            from a in assoctimetable.DefaultIfEmpty()
-                            join Class in latestTimetable.Classes.Class on rollClass.MainClassID equals Class.ClassID into jointClass
+                            join period in latestTimetable.Periods.Period on cancellation.PeriodCode equals period.Code
+                            join day in latestTimetable.Days.Day on period.DayID equals day.DayID
+                            join Class in latestTimetable.Classes.Class on cancellation.ClassCode equals Class.Code into jointClass
                             from clss in jointClass.DefaultIfEmpty()
+                            join timetable in latestTimetable.Timetables.Timetable on
+                                new { ClassID = clss?.ClassID, rollClass.RollClassID, period.PeriodID }
+                                equals
+                                new { timetable.ClassID, timetable.RollClassID, timetable.PeriodID } into assoctimetable
+                            from a in assoctimetable.DefaultIfEmpty()
                             where clss != null
-                            select new { cancellation, rollClass, day, period, clss};
+                            select new { date, cancellation, rollClass, day, period, clss};
 
                         var periodReplacements = allPeriodReplacements.Select(ItemSelectorUtils.BuildReplacementExportObject);
                         dailyExport.AddRange(periodReplacements);
@@ -76,7 +74,7 @@ namespace LISSDataManager1V0.ExportBuilders
                         // Overriden Yard Duty Entries...
                         var yardDutyCancellations =
                             from yardDutyReplacement in dateData.YardDutyReplacements?.YardDutyReplacement.Where(x => x.TimeframeOrderNo != null)
-                            join period in data.PublishTimetableData[currentStartDate].Periods.Period on yardDutyReplacement.PeriodID equals period.PeriodID
+                            join period in data.PublishTimetableData[currentStartDate].Periods.Period on yardDutyReplacement.PeriodCode equals period.Code
                             join ydSess in data.PublishTimetableData[currentStartDate].YardDutySessions.YardDutySession
                                 on new { period.PeriodID, yardDutyReplacement.Precedes, yardDutyReplacement.SessionNo }
                                 equals new { ydSess.PeriodID, ydSess.Precedes, ydSess.SessionNo }
@@ -86,7 +84,7 @@ namespace LISSDataManager1V0.ExportBuilders
                                 on new { ydSess.YardDutySessionID, teacher.TeacherID }
                                 equals new { yd.YardDutySessionID, yd.TeacherID }
                             join yda in data.PublishTimetableData[currentStartDate].YardDutyAreas.YardDutyArea on yd.YardDutyAreaID equals yda.YardDutyAreaID
-                            select new {yardDutyReplacement, period, yardDutyDay = ydSess, teacher, yardDutyArea = yda};
+                            select new {date, yardDutyReplacement, period, yardDutyDay = ydSess, teacher, yardDutyArea = yda};
                         var yardDutyReplacements = yardDutyCancellations.Select(ItemSelectorUtils.BuildYardDutyReplacementExportObject);
                         dailyExport.AddRange(yardDutyReplacements);
                     }
@@ -99,7 +97,7 @@ namespace LISSDataManager1V0.ExportBuilders
                         var allSpecialClasses =
                             from rep in dateData.RoomEdits?.RoomEdit.Where(x => !string.IsNullOrWhiteSpace(x.ClassCode))
                             let clss = latestTimetable.Classes.Class.FirstOrDefault(cls => cls.Code == rep.ClassCode)
-                            select new {rep, clss};
+                            select new {date, rep, clss};
                         var specialClasses = allSpecialClasses.Select(ItemSelectorUtils.BuildReplacementExportObject);
                         dailyExport.AddRange(specialClasses);
                     }
@@ -110,7 +108,7 @@ namespace LISSDataManager1V0.ExportBuilders
                         var allRoomReplacements =
                             from rep in dateData.RoomReplacements?.RoomReplacement.Where(x => !string.IsNullOrWhiteSpace(x.ClassCode))
                             let clss = latestTimetable.Classes.Class.FirstOrDefault(cls => cls.Code == rep.ClassCode)
-                            select new {rep, clss};
+                            select new {date, rep, clss};
                         // This repeats the blank check from the query above with IsNullOrEmpty. It
                         // is narrower than IsNullOrWhiteSpace, so it removes nothing further.
                         var roomReplacements =
@@ -123,9 +121,14 @@ namespace LISSDataManager1V0.ExportBuilders
                         // Class Cancellations...
                         foreach (var cancel in dateData.ClassCancellations.ClassCancellation)
                         {
-                            // Joins class groups to courses, roll classes and classes, then left
-                            // joins the timetable entry on class and roll class. The teacher comes
-                            // from the timetable entry when one exists, otherwise from the course.
+                            // The cancelled period comes from the cancellation's timeframe, and
+                            // the cancelled class is the one its teacher has in that period.
+                            var pd = latestTimetable.Periods.Period.FirstOrDefault(p => p.PeriodID == data.PeriodIdFromTimeframeOrderNo(int.Parse(cancel.TimeframeOrderNo)));
+                            var cancelTeacher = latestTimetable.Teachers.Teacher.FirstOrDefault(t => t.Code == cancel.TeacherCode);
+
+                            // Joins class groups to courses, roll classes and classes, then the
+                            // timetable entry on class and roll class. The teacher comes from the
+                            // timetable entry.
                             var allClassData =
                             from classGroup in latestTimetable.ClassGroups.ClassGroup
                             join course in latestTimetable.Courses.Course on classGroup.ClassGroupID equals course.ClassGroupID
@@ -133,7 +136,7 @@ namespace LISSDataManager1V0.ExportBuilders
                             join classobj in latestTimetable.Classes.Class on course.ClassID equals classobj.ClassID
                             join ttableObj in latestTimetable.Timetables.Timetable on new { course.ClassID, rollclass.RollClassID } equals new { ttableObj.ClassID, ttableObj.RollClassID } into g_ttableObj
                             from _ttableObj in g_ttableObj.DefaultIfEmpty()
-                            where classobj.Code == cancel.ClassCode
+                            where _ttableObj != null && _ttableObj.PeriodID == pd?.PeriodID && _ttableObj.TeacherID == cancelTeacher?.TeacherID
                             select
                                 new
                                 {
@@ -148,21 +151,16 @@ namespace LISSDataManager1V0.ExportBuilders
                             // appears under several class groups.
                             var classData = allClassData.FirstOrDefault();
 
-                            // The cancellation's Signal is matched against the period Name, and
-                            // the exported value is that period's Code.
-                            var pd = latestTimetable.Periods.Period.FirstOrDefault(p => p.Name == cancel.Signal);
-
-                            // An unknown reason code leaves the description null. Unlike a missing
+                            // An unknown reason leaves the description null. Unlike a missing
                             // period or class, it does not skip the item.
-                            var pnNo = data.OrganiserData.CancelReasons.CancelReason.FirstOrDefault(x => x.Code == cancel.PNNo);
+                            var pnNo = data.OrganiserData.CancelReasons.CancelReason.FirstOrDefault(x => x.CancelReasonID == cancel.CancellationReasonID);
 
                             if (pd == null || classData == null)
                                 continue;
 
-                            // A null teacher reference on the class never matches, so TeacherIds
-                            // is exported as null.
-                            var teacher = latestTimetable.Teachers.Teacher.FirstOrDefault(x => classData.TeacherIds != null && x.Code == classData.TeacherIds);
-                            var room = latestTimetable.Rooms.Room.FirstOrDefault(x => x.Code == classData.Rooms);
+                            // The class row holds teacher and room IDs; their codes are exported.
+                            var teacher = latestTimetable.Teachers.Teacher.FirstOrDefault(x => classData.TeacherIds != null && x.TeacherID == classData.TeacherIds);
+                            var room = latestTimetable.Rooms.Room.FirstOrDefault(x => x.RoomID == classData.Rooms);
                             dailyExport.Add(new ReplacementExportItem
                             {
                                 Date = date.ToLissDateTime(),
@@ -182,13 +180,15 @@ namespace LISSDataManager1V0.ExportBuilders
                         // YardDuty Cancellations...
                         foreach (var cancel in dateData.YardDutyCancellations.YardDutyCancellation.Where(x => x.ArchiveErrorType == "0"))
                         {
-                            // The session is matched on its Code against BaseOrdNo. Only the first
-                            // duty in that session is used for the area.
+                            // The session is matched on its period, Precedes and SessionNo, and the
+                            // area on its code. Only the first such duty is used.
+                            var period = latestTimetable.Periods.Period.FirstOrDefault(p => p.Code == cancel.PeriodCode);
+                            Func<YardDutySession, bool> inSession = s => s.PeriodID == period?.PeriodID && s.Precedes == cancel.Precedes && s.SessionNo == cancel.SessionNo;
                             var allyardDutyData =
                                 from yardDuty in latestTimetable.YardDuties.YardDuty
                                 join ydSess in latestTimetable.YardDutySessions.YardDutySession on yardDuty.YardDutySessionID equals ydSess.YardDutySessionID
                                 join yardDutyArea in latestTimetable.YardDutyAreas.YardDutyArea on yardDuty.YardDutyAreaID equals yardDutyArea.YardDutyAreaID
-                                where ydSess.Code == cancel.BaseOrdNo
+                                where inSession(ydSess) && yardDutyArea.Code == cancel.YardDutyCode
                                 select
                                     new
                                     {
@@ -200,15 +200,14 @@ namespace LISSDataManager1V0.ExportBuilders
                                     };
                             var yardDutyData = allyardDutyData.FirstOrDefault();
 
-                            // The period must resolve by name even when the session code ends up
-                            // used instead. If it does not resolve, the cancellation is skipped.
-                            var period = latestTimetable.Periods.Period.FirstOrDefault(p => p.Name == cancel.YardDutyBase);
-                            var pnNo = data.OrganiserData.CancelReasons.CancelReason.FirstOrDefault(x => x.Code == cancel.PNNo);
+                            // The period must resolve even when the session code ends up used
+                            // instead. If it does not resolve, the cancellation is skipped.
+                            var pnNo = data.OrganiserData.CancelReasons.CancelReason.FirstOrDefault(x => x.CancelReasonID == cancel.CancelReasonID);
 
                             if (period == null || yardDutyData == null)
                                 continue;
 
-                            var timeSess = latestTimetable.YardDutySessions.YardDutySession.FirstOrDefault(s => s.Code == cancel.BaseOrdNo);
+                            var timeSess = latestTimetable.YardDutySessions.YardDutySession.FirstOrDefault(inSession);
                             // The teacher comes from the cancellation's own TeacherCode, not from
                             // the duty row found above.
                             var teacher = latestTimetable.Teachers.Teacher.FirstOrDefault(x => x.Code == cancel.TeacherCode);
