@@ -383,7 +383,7 @@ namespace LISSDataManager1V0.UI
 
       #region Connection history
 
-      private void AddConnectionHistoryItem(string historyEntry, bool hightlight)
+      private void AddConnectionHistoryItem(string historyEntry, bool hightlight = false)
       {
          // Every history helper scrolls to the end, so the newest entry stays visible. The helpers
          // differ only in colour and highlight.

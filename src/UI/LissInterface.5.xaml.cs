@@ -439,10 +439,11 @@ namespace LISSDataManager1V0.UI
                         foreach (var file in _publishedFiles)
                         {
                             // The archive label is only added when there is more than one archive,
-                            // so a single send is not labelled.
+                            // so a single send is not labelled. It is posted through the
+                            // Dispatcher, as this runs on a worker thread.
                             if (_publishedFiles.Count > 1)
                             {
-                                AddConnectionHistoryArchiveItem("Sending data from archive " + file.Filename + " (" + file.StartDate.ToShortDateString() + " - " + file.FinishDate.ToShortDateString() + ")");
+                                this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryArchiveItem("Sending data from archive " + file.Filename + " (" + file.StartDate.ToShortDateString() + " - " + file.FinishDate.ToShortDateString() + ")")));
                             }
 
                             if (LissServerActions.ExportStudentClassList(LissConnectionSettings, file, _classDataItems, out response))

@@ -707,12 +707,15 @@ namespace LISSDataManager1V0.UI
                     {
                         foreach (TimetableDevelopmentFile dataFile in _publishedFiles)
                         {
-                            // This history call runs on the worker thread directly, not through
-                            // the Dispatcher as the other history calls do.
+                            // Like the other history calls, this one is posted through the
+                            // Dispatcher from the worker thread.
                             if (_publishedFiles.Count() > 1)
                             {
                                 //Not the active timetable, lets post the archive information
-                                AddConnectionHistoryArchiveItem("Sending data from archive " + dataFile.Filename + " (" + dataFile.StartDate.ToShortDateString() + " - " + dataFile.FinishDate.ToShortDateString() + ")");
+                                Dispatcher.BeginInvoke(new Action(() =>
+                                {
+                                    AddConnectionHistoryArchiveItem("Sending data from archive " + dataFile.Filename + " (" + dataFile.StartDate.ToShortDateString() + " - " + dataFile.FinishDate.ToShortDateString() + ")");
+                                }));
                             }
 
                             if (LissServerActions.ExportRoomList(LissConnectionSettings, dataFile, out string response))

@@ -351,15 +351,14 @@ namespace LISSDataManager1V0.UI
             {
                 await Task.Run(() =>
                 {
-                    // This runs on a worker thread, so success and error lines are posted back
-                    // through the Dispatcher. The archive line is an exception and is added
-                    // straight from this thread.
+                    // This runs on a worker thread, so the archive, success and error lines are
+                    // posted back through the Dispatcher.
                     foreach (var t in _publishedFiles)
                     {
                         // The archive name and date range are only logged when more than one
                         // timetable is sent, so the lines of each file can be told apart.
                         if (_publishedFiles.Count > 1)
-                            AddConnectionHistoryArchiveItem("Sending data from archive " + t.Filename + " (" + t.StartDate.ToShortDateString() + " - " + t.FinishDate.ToShortDateString() + ")");
+                            Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryArchiveItem("Sending data from archive " + t.Filename + " (" + t.StartDate.ToShortDateString() + " - " + t.FinishDate.ToShortDateString() + ")")));
 
                         // Each file is sent and reported on its own, so one failed file does not
                         // stop the rest.

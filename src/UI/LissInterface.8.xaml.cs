@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using System.Windows.Shapes;
 
 namespace LISSDataManager1V0.UI
@@ -8,6 +9,153 @@ namespace LISSDataManager1V0.UI
 
     public partial class LissInterface : UserControl
     {
+        // The controls that BuildLayout creates, in the order it creates them.
+        private Image image;
+        private ProgressBar connectionProgress;
+        private Grid connectionValidation;
+        private Grid pnlInitialisation;
+        private TextBlock connectTitle;
+        private TextBlock connectionSubHeading;
+        private TextBlock lbUrl;
+        private TextBox tbUrl;
+        private Border serverUrlBorder;
+        private Ellipse rfServerUrl;
+        private ColumnDefinition schoolIdCol;
+        private TextBlock lbId;
+        private TextBox tbId;
+        private Border schoolIdBorder;
+        private Ellipse rfSchoolId;
+        private TextBlock lbUserName;
+        private TextBox tbUserName;
+        private Border userNameBorder;
+        private Ellipse rfUserName;
+        private TextBlock lbPassword;
+        private PasswordBox tbPassword;
+        private Border passwordBorder;
+        private Ellipse rfPassword;
+        private TextBlock lbVersion;
+        private TextBox tbVersion;
+        private Border lissVersionBorder;
+        private Ellipse rfLissVersion;
+        private TextBlock lbAgent;
+        private TextBox tbAgent;
+        private Border userAgentBorder;
+        private Ellipse rfUserAgent;
+        private StackPanel lissVersionDetails;
+        private ProgressBar serverProgress;
+        private Grid requiredFieldWarning;
+        private Button connectBtn;
+        private TextBlock lbError;
+        private Border brdError;
+        private TextBlock compasshelp_3;
+        private Grid connectionPage;
+        private TextBox tbFileName;
+        private DatePicker dpttStart;
+        private DatePicker dpttFinish;
+        private GroupBox pnlttStartFinish;
+        private DatePicker dpStart;
+        private DatePicker dpFinish;
+        private Grid pnlStartFinish;
+        private ComboBox cbStart;
+        private ComboBox cbFinish;
+        private Grid pnlDayNumber;
+        private TextBlock lbSlidingScale;
+        private Grid grdSlidingScale;
+        private TextBlock lbToggleDates;
+        private Grid grdDateError;
+        private GroupBox grpDateRanges;
+        private StackPanel pnlOpenFile;
+        private Button btnOpen;
+        private ProgressBar progress;
+        private Label lbResetConnection;
+        private TextBlock compasshelp_1;
+        private TextBlock versionNoLbl;
+        private Grid openFilePage;
+        private Image doImage;
+        private Image tdImage;
+        private Image soImage;
+        private TextBlock fileTitle;
+        private TextBlock fileDescription;
+        private Button btnAddStudents;
+        private Button btnDeleteStudents;
+        private CheckBox headerCheckBox_student;
+        private DataGrid studentDataGrid;
+        private TabItem studentsImportTab;
+        private Button btnAddTeachers;
+        private Button btnDeleteTeachers;
+        private CheckBox headerCheckBox_teacher;
+        private DataGrid teacherDataGrid;
+        private TabItem teachersImportTab;
+        private Button btnAddRooms;
+        private Button btnDeleteRooms;
+        private CheckBox headerCheckBox_room;
+        private DataGrid roomsDataGrid;
+        private TabItem roomsImportTab;
+        private Button btnExportAllClasses;
+        private Button btnExportClasses_compass;
+        private TextBlock tbClassesTotal_compass;
+        private Grid compassClassStats;
+        private Button btnExportClasses_liss;
+        private TextBlock tbClassesTotal_liss;
+        private Grid lissClassStats;
+        private Button btnExportStudentClasses;
+        private TextBlock tbstudentClassTotal;
+        private TextBlock tbStudentClassTallies;
+        private Button btnExportRooms;
+        private TextBlock tbRoomsTotal;
+        private Button btnTimetableClasses;
+        private TextBlock tbTimetableClassTotal;
+        private TextBlock tbTimetableCLassTallies;
+        private Label lbTDLogFiles;
+        private RowDefinition roomsCtrls;
+        private Grid grdClassStats;
+        private Button btnAddClasses;
+        private Button btnCancelClasses;
+        private Button btnClearSorting;
+        private Button btnClassQuickEdit;
+        private Button btnClassQuickEditAll;
+        private DataGrid classesDataGrid;
+        private Grid grdClassCodes;
+        private TabItem teacherexportTab;
+        private Button btnExportReplacements;
+        private TextBlock repsAndCancellationsLb;
+        private TextBlock tbReplacementsTotal;
+        private TextBlock tbReplacementTallies;
+        private Button btnExportAbsences;
+        private TextBlock tbAbsencesTotal;
+        private TextBlock tbAbsenceTallies;
+        private Button btnExportAllDeltas;
+        private Button btnExportDeltasAndTimetable;
+        private TextBlock doAndTTLb;
+        private Label lbDOLogFiles;
+        private RowDefinition absAndActivityCtrls;
+        private RowDefinition uploadAllCtrls;
+        private RowDefinition timetableUploadCtrls;
+        private TabItem doExportTab;
+        private TabControl tabControl;
+        private ProgressBar exportProgress;
+        private RichTextBox connectionHistory;
+        private ScrollViewer scroller;
+        private TextBlock compasshelp_2;
+        private StatusBarItem statusDates;
+        private StatusBarItem statusBar;
+        private StatusBarItem statusVersionNo;
+        private Grid pnlFile;
+        private Button closebtn;
+        private Label label;
+        private TextBlock errorMessage;
+        private TextBox stackTracer;
+        private Grid errordialog;
+
+        /// <summary>
+        /// There is no XAML: the control tree is built in code, and Loaded runs UserControl_Loaded.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            BuildLayout();
+            Loaded += UserControl_Loaded;
+        }
+
         /// <summary>
         /// Builds the whole control tree in code and assigns it to Content, so every named field is
         /// created here. Fields such as connectTitle or tbFileName exist only after this runs, and
@@ -32,6 +180,7 @@ namespace LISSDataManager1V0.UI
             lbUrl = new TextBlock();
             tbUrl = new TextBox();
             tbUrl.TextChanged += tbUrl_TextChanged;
+            tbUrl.SetBinding(TextBox.TextProperty, SettingsBinding("ServerUrl"));
             serverUrlBorder = new Border { Child = tbUrl };
             rfServerUrl = new Ellipse();
 
@@ -41,6 +190,7 @@ namespace LISSDataManager1V0.UI
             lbId = new TextBlock();
             tbId = new TextBox();
             tbId.TextChanged += tbId_TextChanged;
+            tbId.SetBinding(TextBox.TextProperty, SettingsBinding("SchoolId"));
             schoolIdBorder = new Border { Child = tbId };
             rfSchoolId = new Ellipse();
             var schoolIdGrid = new Grid();
@@ -51,6 +201,7 @@ namespace LISSDataManager1V0.UI
             lbUserName = new TextBlock();
             tbUserName = new TextBox();
             tbUserName.TextChanged += tbUserName_TextChanged;
+            tbUserName.SetBinding(TextBox.TextProperty, SettingsBinding("UserName"));
             userNameBorder = new Border { Child = tbUserName };
             rfUserName = new Ellipse();
 
@@ -65,11 +216,13 @@ namespace LISSDataManager1V0.UI
             lbVersion = new TextBlock();
             tbVersion = new TextBox();
             tbVersion.TextChanged += tbVersion_TextChanged;
+            tbVersion.SetBinding(TextBox.TextProperty, SettingsBinding("LissVersion"));
             lissVersionBorder = new Border { Child = tbVersion };
             rfLissVersion = new Ellipse();
             lbAgent = new TextBlock();
             tbAgent = new TextBox();
             tbAgent.TextChanged += tbAgent_TextChanged;
+            tbAgent.SetBinding(TextBox.TextProperty, SettingsBinding("UserAgent"));
             userAgentBorder = new Border { Child = tbAgent };
             rfUserAgent = new Ellipse();
             // The version and user-agent inputs are grouped in one panel, so both can be hidden
@@ -232,6 +385,9 @@ namespace LISSDataManager1V0.UI
             btnExportRooms.Click += btnExportRooms_Click;
             tbRoomsTotal = new TextBlock();
 
+            var btnBellTimes = new Button();
+            btnBellTimes.Click += btnBellTimes_Click;
+
             btnTimetableClasses = new Button();
             btnTimetableClasses.Click += btnTimetableClasses_Click;
             tbTimetableClassTotal = new TextBlock();
@@ -248,7 +404,7 @@ namespace LISSDataManager1V0.UI
             grdClassStats.Children.Add(Stack(
                 btnExportAllClasses, compassClassStats, lissClassStats,
                 btnExportStudentClasses, tbstudentClassTotal, tbStudentClassTallies,
-                btnExportRooms, tbRoomsTotal,
+                btnExportRooms, tbRoomsTotal, btnBellTimes,
                 btnTimetableClasses, tbTimetableClassTotal, tbTimetableCLassTallies,
                 lbTDLogFiles));
 
@@ -370,6 +526,15 @@ namespace LISSDataManager1V0.UI
             root.Children.Add(pnlFile);
             root.Children.Add(errordialog);
             Content = root;
+        }
+
+        /// <summary>
+        /// A two-way binding of a connection field to the named property of the control's
+        /// LissConnectionSettings, so what the user types is what the connection test uses.
+        /// </summary>
+        private static Binding SettingsBinding(string property)
+        {
+            return new Binding("LissConnectionSettings." + property) { Mode = BindingMode.TwoWay };
         }
 
         /// <summary>

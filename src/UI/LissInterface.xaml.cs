@@ -93,13 +93,14 @@ namespace LISSDataManager1V0.UI
         }
 
         /// <summary>
-        /// DataContext is set to the control itself so the XAML bindings resolve against these
-        /// properties.
+        /// DataContext is set to the control itself so the connection form's bindings resolve
+        /// against these properties. The settings are read first, as the bindings take them when
+        /// DataContext is set.
         /// </summary>
         private void InitialiseManager()
         {
-            DataContext = this;
             LissConnectionSettings = new LissConnectionSettings();
+            DataContext = this;
 
             // For compass the user agent is fixed to the tool name plus the App's version number,
             // for example "Timetabler LDM V1.2".
@@ -156,7 +157,7 @@ namespace LISSDataManager1V0.UI
                             tbId.Text = LissConnectionSettings.SchoolId.ToString();
                             tbUserName.Text = LissConnectionSettings.UserName;
                             tbPassword.Password = LissConnectionSettings.Password;
-                            tbVersion.Text = LissConnectionSettings.SchoolVersion;
+                            tbVersion.Text = LissConnectionSettings.LissVersion;
 
                             // For compass the LISS version and user-agent fields are hidden and
                             // the error border is always shown, even when force is false.
@@ -208,6 +209,9 @@ namespace LISSDataManager1V0.UI
             // The progress indicator and connect button are switched here, on the UI thread,
             // before the test is handed to the worker.
             ClearResults();
+            // PasswordBox.Password cannot be bound, so the typed password is copied before the
+            // test uses it.
+            LissConnectionSettings.Password = tbPassword.Password;
             serverProgress.Visibility = Visibility.Visible;
             connectBtn.Visibility = Visibility.Hidden;
             AddConnectionHistoryItem("Running connection test...", false);
