@@ -10,6 +10,7 @@ namespace LISSDataManager1V0.Models
         private string TDS_USERNAME_KEY = "TDS User Name";
         private string _password;
         private string TDS_PASSWORD_KEY = "TDS Password";
+        private string TDS_SERVER_URL_KEY = "TDS Server URL";
         public string serverUrl = "http://services.test.datastore.example/api";
         public string systemToken = "YOUR_SYSTEM_TOKEN";
         public string systemSharedSecret = "YOUR_SYSTEM_SHARED_SECRET";
@@ -23,6 +24,9 @@ namespace LISSDataManager1V0.Models
             // each construction writes both values back, with the password encrypted again.
             UserName = tdsData.GetValue(TDS_USERNAME_KEY, "").ToString();
             Password = CryptoEngine.Decrypt(tdsData.GetValue(TDS_PASSWORD_KEY, "").ToString());
+            // The server URL can be pointed elsewhere, such as a stand-in on this machine, by the
+            // "TDS Server URL" value; without it the built-in address is used.
+            serverUrl = tdsData.GetValue(TDS_SERVER_URL_KEY, serverUrl).ToString();
         }
         public string UserName
         {
