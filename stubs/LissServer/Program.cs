@@ -7,10 +7,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Text;
 using System.Xml.Linq;
 using Newtonsoft.Json.Linq;
+using Stubs;
 
 namespace LissServer
 {
@@ -23,34 +22,15 @@ namespace LissServer
     {
         public static void Main(string[] args)
         {
-            var port = Option(args, "--port") ?? "8085";
-            var seedPath = Option(args, "--seed") ?? Path.Combine(AppContext.BaseDirectory, "seed.json");
+            var port = StubHost.Option(args, "--port") ?? "8085";
+            var seedPath = StubHost.Option(args, "--seed") ?? Path.Combine(AppContext.BaseDirectory, "seed.json");
             var store = new LissStore(JObject.Parse(File.ReadAllText(seedPath)), args.Contains("--wrap-results"));
 
-            var listener = new HttpListener();
-            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
-            listener.Start();
-            Console.WriteLine($"LISS stand-in listening on http://127.0.0.1:{port}/ (seed {seedPath})");
-            while (true)
+            StubHost.Serve(port, $"LISS stand-in listening on http://127.0.0.1:{port}/ (seed {seedPath})", (request, body) =>
             {
-                var context = listener.GetContext();
-                string body;
-                using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
-                {
-                    body = reader.ReadToEnd();
-                }
-                var reply = Encoding.UTF8.GetBytes(store.Handle(body, out var contentType));
-                context.Response.ContentType = contentType;
-                context.Response.ContentLength64 = reply.Length;
-                context.Response.OutputStream.Write(reply, 0, reply.Length);
-                context.Response.Close();
-            }
-        }
-
-        private static string Option(string[] args, string name)
-        {
-            var index = Array.IndexOf(args, name);
-            return index >= 0 && index + 1 < args.Length ? args[index + 1] : null;
+                var reply = store.Handle(body, out var contentType);
+                return new StubReply { ContentType = contentType, Body = reply };
+            });
         }
     }
 

@@ -6,9 +6,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Text;
 using Newtonsoft.Json.Linq;
+using Stubs;
 
 namespace TdsServer
 {
@@ -20,38 +20,15 @@ namespace TdsServer
     {
         public static void Main(string[] args)
         {
-            var port = Option(args, "--port") ?? "8086";
-            var seedPath = Option(args, "--seed") ?? Path.Combine(AppContext.BaseDirectory, "seed.json");
+            var port = StubHost.Option(args, "--port") ?? "8086";
+            var seedPath = StubHost.Option(args, "--seed") ?? Path.Combine(AppContext.BaseDirectory, "seed.json");
             var store = new TdsStore(JObject.Parse(File.ReadAllText(seedPath)));
 
-            var listener = new HttpListener();
-            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
-            listener.Start();
-            Console.WriteLine($"TDS stand-in listening on http://127.0.0.1:{port}/api (seed {seedPath})");
-            while (true)
+            StubHost.Serve(port, $"TDS stand-in listening on http://127.0.0.1:{port}/api (seed {seedPath})", (request, body) =>
             {
-                var context = listener.GetContext();
-                string body;
-                using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
-                {
-                    body = reader.ReadToEnd();
-                }
-                var status = store.Handle(context.Request.HttpMethod, context.Request.Url.AbsolutePath,
-                    context.Request.Headers["Authorization"], body, out var reply);
-                Console.WriteLine($"{DateTime.Now:T} {context.Request.HttpMethod} {context.Request.Url.AbsolutePath} -> {status}");
-                var bytes = Encoding.UTF8.GetBytes(reply);
-                context.Response.StatusCode = status;
-                context.Response.ContentType = "application/json";
-                context.Response.ContentLength64 = bytes.Length;
-                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                context.Response.Close();
-            }
-        }
-
-        private static string Option(string[] args, string name)
-        {
-            var index = Array.IndexOf(args, name);
-            return index >= 0 && index + 1 < args.Length ? args[index + 1] : null;
+                var status = store.Handle(request.HttpMethod, request.Url.AbsolutePath, request.Headers["Authorization"], body, out var reply);
+                return new StubReply { Status = status, Body = reply };
+            });
         }
     }
 

@@ -9,7 +9,8 @@ namespace LISSDataManager1V0.Tests
 {
     /// <summary>
     /// J4-J6: a ticked NEW server row is added to the file, a ticked file-only row is deleted
-    /// from it, and re-opening the file shows both.
+    /// from it, and re-opening the file shows both. The V9 and V10 file classes have the same
+    /// methods, so each pair of tests shares its steps.
     /// </summary>
     public class SaveToFileTests
     {
@@ -19,65 +20,70 @@ namespace LISSDataManager1V0.Tests
             return rows;
         }
 
-        [Fact]
-        public void TimetableDevelopmentV9AddsAndDeletesTeachersAndRooms()
+        /// <summary>
+        /// Adds teacher NWE and room GYM, deletes teacher KLE and room LAB1, and returns the
+        /// re-opened file.
+        /// </summary>
+        private static dynamic ChangeTeachersAndRooms(string sample, Func<string, dynamic> open)
         {
-            var path = TestFiles.Copy("Sample.tdf9");
-            var file = new TimetableDevelopmentFile(path, DateTime.Today, DateTime.Today);
-            file.OpenFile();
-            var teachers = TickOnly(file.BuildLissTeacherImportItemsList(), x => x.TeacherCode == "KLE");
+            var path = TestFiles.Copy(sample);
+            var file = open(path);
+            var teachers = TickOnly((List<LissTeacherImportItem>)file.BuildLissTeacherImportItemsList(), x => x.TeacherCode == "KLE");
             teachers.Add(new LissTeacherImportItem { TeacherCode = "NWE", FirstName = "Nia", Surname = "West" });
-            var rooms = TickOnly(file.BuildLissRoomImportItemsList(), x => x.RoomCode == "LAB1");
+            var rooms = TickOnly((List<LissRoomImportItem>)file.BuildLissRoomImportItemsList(), x => x.RoomCode == "LAB1");
             rooms.Add(new LissRoomImportItem { RoomCode = "GYM", RoomName = "Gym", Capacity = "90" });
 
             file.SaveLissTeacherDataToFile(teachers);
             file.DeleteLissTeacherDataFromFile(teachers);
             file.SaveLissRoomDataToFile(rooms);
             file.DeleteLissRoomDataFromFile(rooms);
+            return open(path);
+        }
 
-            var reopened = new TimetableDevelopmentFile(path, DateTime.Today, DateTime.Today);
-            reopened.OpenFile();
-            Assert.Equal(new[] { "JSM", "RPA", "NWE" }, reopened.BuildLissTeacherImportItemsList().Select(x => x.TeacherCode));
-            Assert.Equal(new[] { "R101", "R102", "GYM" }, reopened.BuildLissRoomImportItemsList().Select(x => x.RoomCode));
+        /// <summary>
+        /// Adds student S2001 and deletes S1002, and returns the re-opened file's students.
+        /// </summary>
+        private static List<LissStudentImportItem> ChangeStudents(string sample, Func<string, dynamic> open)
+        {
+            var path = TestFiles.Copy(sample);
+            var file = open(path);
+            var students = TickOnly((List<LissStudentImportItem>)file.BuildLissStudentImportItemsList(), x => x.StudentId == "S1002");
+            students.Add(new LissStudentImportItem { StudentId = "S2001", FirstName = "Eve", PreferedName = "Evie", Surname = "Fox", Form = "7" });
+
+            file.SaveLissStudentDataToFile(students);
+            file.DeleteLissStudentDataFromFile(students);
+            return open(path).BuildLissStudentImportItemsList();
+        }
+
+        private static dynamic Opened(CALLANIXFile file)
+        {
+            file.OpenFile();
+            return file;
+        }
+
+        [Fact]
+        public void TimetableDevelopmentV9AddsAndDeletesTeachersAndRooms()
+        {
+            var reopened = ChangeTeachersAndRooms("Sample.tdf9", path => Opened(new TimetableDevelopmentFile(path, DateTime.Today, DateTime.Today)));
+
+            Assert.Equal(new[] { "JSM", "RPA", "NWE" }, ((List<LissTeacherImportItem>)reopened.BuildLissTeacherImportItemsList()).Select(x => x.TeacherCode));
+            Assert.Equal(new[] { "R101", "R102", "GYM" }, ((List<LissRoomImportItem>)reopened.BuildLissRoomImportItemsList()).Select(x => x.RoomCode));
         }
 
         [Fact]
         public void TimetableDevelopmentV10AddsAndDeletesTeachersAndRooms()
         {
-            var path = TestFiles.Copy("Sample.tfx");
-            var file = new TimetableDevelopmentV10File(path, DateTime.Today, DateTime.Today);
-            file.OpenFile();
-            var teachers = TickOnly(file.BuildLissTeacherImportItemsList(), x => x.TeacherCode == "KLE");
-            teachers.Add(new LissTeacherImportItem { TeacherCode = "NWE", FirstName = "Nia", Surname = "West" });
-            var rooms = TickOnly(file.BuildLissRoomImportItemsList(), x => x.RoomCode == "LAB1");
-            rooms.Add(new LissRoomImportItem { RoomCode = "GYM", RoomName = "Gym", Capacity = "90" });
+            var reopened = ChangeTeachersAndRooms("Sample.tfx", path => Opened(new TimetableDevelopmentV10File(path, DateTime.Today, DateTime.Today)));
 
-            file.SaveLissTeacherDataToFile(teachers);
-            file.DeleteLissTeacherDataFromFile(teachers);
-            file.SaveLissRoomDataToFile(rooms);
-            file.DeleteLissRoomDataFromFile(rooms);
-
-            var reopened = new TimetableDevelopmentV10File(path, DateTime.Today, DateTime.Today);
-            reopened.OpenFile();
-            Assert.Equal(new[] { "JSM", "RPA", "NWE" }, reopened.BuildLissTeacherImportItemsList().Select(x => x.TeacherCode));
-            Assert.Equal(new[] { "30", "28", "90" }, reopened.BuildLissRoomImportItemsList().Select(x => x.Capacity));
+            Assert.Equal(new[] { "JSM", "RPA", "NWE" }, ((List<LissTeacherImportItem>)reopened.BuildLissTeacherImportItemsList()).Select(x => x.TeacherCode));
+            Assert.Equal(new[] { "30", "28", "90" }, ((List<LissRoomImportItem>)reopened.BuildLissRoomImportItemsList()).Select(x => x.Capacity));
         }
 
         [Fact]
         public void StudentOptionsV9AddsAndDeletesStudents()
         {
-            var path = TestFiles.Copy("Sample.sof9");
-            var file = new StudentOptionsFile(path);
-            file.OpenFile();
-            var students = TickOnly(file.BuildLissStudentImportItemsList(), x => x.StudentId == "S1002");
-            students.Add(new LissStudentImportItem { StudentId = "S2001", FirstName = "Eve", PreferedName = "Evie", Surname = "Fox", Form = "7" });
+            var reread = ChangeStudents("Sample.sof9", path => Opened(new StudentOptionsFile(path)));
 
-            file.SaveLissStudentDataToFile(students);
-            file.DeleteLissStudentDataFromFile(students);
-
-            var reopened = new StudentOptionsFile(path);
-            reopened.OpenFile();
-            var reread = reopened.BuildLissStudentImportItemsList();
             Assert.Equal(new[] { "S1001", "S1003", "S2001" }, reread.Select(x => x.StudentId));
             Assert.Equal("Evie", reread[2].PreferedName);
         }
@@ -85,18 +91,8 @@ namespace LISSDataManager1V0.Tests
         [Fact]
         public void StudentOptionsV10AddsAndDeletesStudents()
         {
-            var path = TestFiles.Copy("Sample.sfx");
-            var file = new StudentOptionsV10File(path);
-            file.OpenFile();
-            var students = TickOnly(file.BuildLissStudentImportItemsList(), x => x.StudentId == "S1002");
-            students.Add(new LissStudentImportItem { StudentId = "S2001", FirstName = "Eve", PreferedName = "Evie", Surname = "Fox", Form = "7" });
+            var reread = ChangeStudents("Sample.sfx", path => Opened(new StudentOptionsV10File(path)));
 
-            file.SaveLissStudentDataToFile(students);
-            file.DeleteLissStudentDataFromFile(students);
-
-            var reopened = new StudentOptionsV10File(path);
-            reopened.OpenFile();
-            var reread = reopened.BuildLissStudentImportItemsList();
             Assert.Equal(new[] { "S1001", "S1003", "S2001" }, reread.Select(x => x.StudentId));
             Assert.Equal("Evie", reread[2].PreferedName);
         }
