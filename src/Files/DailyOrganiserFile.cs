@@ -203,7 +203,7 @@ namespace LISSDataManager1V0.Files
             }
 
             //latest timetable
-            var activeArchiveFile = PublishFiles.OrderBy(x => x.StartDate).FirstOrDefault(x => x.StartDate.Date <= DateTime.Now.Date && x.StartDate.Date <= DateTime.Now.Date);
+            var activeArchiveFile = PublishFiles.OrderByDescending(x => x.StartDate).FirstOrDefault(x => x.StartDate.Date <= DateTime.Now.Date && x.StartDate.Date <= DateTime.Now.Date);
 
             // When a single publish file exists and it only starts in the future, it is still used
             // as the active timetable.

@@ -85,7 +85,7 @@ namespace LISSDataManager1V0.UI
             {
                 root.Children.Add(child);
             }
-            Content = root;
+            Content = new ScrollViewer { Content = root };
         }
 
         /// <summary>
@@ -109,7 +109,7 @@ namespace LISSDataManager1V0.UI
                 var result = merge(rows, serverRows);
                 grid.ItemsSource = null;
                 grid.ItemsSource = rows;
-                counts.Text = $"New {result.newItems} - Changed {result.changedItems} - In the file {result.unchangedItems}";
+                counts.Text = $"New {result.newItems} - Changed {result.changedItems} - Remaining {result.unchangedItems}";
             };
             addButton.Click += async (sender, e) => await RunStep(() => save(rows), reload);
             deleteButton.Click += async (sender, e) => await RunStep(() => delete(rows), reload);
@@ -170,35 +170,35 @@ namespace LISSDataManager1V0.UI
             tabControl.Items.Clear();
             _reloads.Clear();
             var validator = new TdsFileValidator(tbFileName.Text);
-            switch (validator.FileType)
-            {
-                case FileType.StudentOptions:
-                    var studentFile = (StudentOptionsFile)validator.DataFile;
-                    studentFile.OpenFile();
-                    AddListTab("Students", studentFile.BuildTdsStudentImportItemsList, TdsServerActions.ImportStudents,
-                        TdsStudentDataComparer.MergeDataLists, studentFile.SaveTdsStudentDataToFile, studentFile.DeleteTdsStudentDataFromFile);
-                    AddListTab("Subjects", studentFile.BuildTdsSubjectImportItemsList, TdsServerActions.ImportSubjects,
-                        TdsSubjectDataComparer.MergeDataLists, studentFile.SaveTdsSubjectDataToFile, studentFile.DeleteTdsSubjectDataFromFile);
-                    break;
-                case FileType.TimetableDevelopment:
-                    var timetableFile = (TimetableDevelopmentFile)validator.DataFile;
-                    timetableFile.OpenFile();
-                    AddListTab<TdsTeacherImportModel>("Teachers", timetableFile.BuildTdsTeacherImportItemsList, TdsServerActions.ImportTeacherss,
-                        TdsTeacherDataComparer.MergeDataLists, timetableFile.SaveTdsTeacherDataToFile, timetableFile.DeleteTdsTeacherDataFromFile);
-                    AddListTab("Rooms", timetableFile.BuildTdsRoomImportItemsList, TdsServerActions.ImportRooms,
-                        TdsRoomDataComparer.MergeDataLists, timetableFile.SaveTdsRoomDataRoFile, timetableFile.DeleteTdsRoomDataFromFile);
-                    break;
-                case FileType.StudentOptionsV10:
-                case FileType.TimetableDevelopmentV10:
-                    fileStatus.Text = "Version 10 files (.sfx, .tfx) cannot exchange data with TDS. Open a .sof9 or .tdf9 file.";
-                    return;
-                default:
-                    fileStatus.Text = "Choose an existing .sof9 or .tdf9 file.";
-                    return;
-            }
-
             try
             {
+                switch (validator.FileType)
+                {
+                    case FileType.StudentOptions:
+                        var studentFile = (StudentOptionsFile)validator.DataFile;
+                        studentFile.OpenFile();
+                        AddListTab("Students", studentFile.BuildTdsStudentImportItemsList, TdsServerActions.ImportStudents,
+                            TdsStudentDataComparer.MergeDataLists, studentFile.SaveTdsStudentDataToFile, studentFile.DeleteTdsStudentDataFromFile);
+                        AddListTab("Subjects", studentFile.BuildTdsSubjectImportItemsList, TdsServerActions.ImportSubjects,
+                            TdsSubjectDataComparer.MergeDataLists, studentFile.SaveTdsSubjectDataToFile, studentFile.DeleteTdsSubjectDataFromFile);
+                        break;
+                    case FileType.TimetableDevelopment:
+                        var timetableFile = (TimetableDevelopmentFile)validator.DataFile;
+                        timetableFile.OpenFile();
+                        AddListTab<TdsTeacherImportModel>("Teachers", timetableFile.BuildTdsTeacherImportItemsList, TdsServerActions.ImportTeacherss,
+                            TdsTeacherDataComparer.MergeDataLists, timetableFile.SaveTdsTeacherDataToFile, timetableFile.DeleteTdsTeacherDataFromFile);
+                        AddListTab("Rooms", timetableFile.BuildTdsRoomImportItemsList, TdsServerActions.ImportRooms,
+                            TdsRoomDataComparer.MergeDataLists, timetableFile.SaveTdsRoomDataRoFile, timetableFile.DeleteTdsRoomDataFromFile);
+                        break;
+                    case FileType.StudentOptionsV10:
+                    case FileType.TimetableDevelopmentV10:
+                        fileStatus.Text = "Version 10 files (.sfx, .tfx) cannot exchange data with TDS. Open a .sof9 or .tdf9 file.";
+                        return;
+                    default:
+                        fileStatus.Text = "Choose an existing .sof9 or .tdf9 file.";
+                        return;
+                }
+
                 foreach (var reload in _reloads)
                 {
                     await reload();
@@ -207,7 +207,7 @@ namespace LISSDataManager1V0.UI
             }
             catch (Exception ex)
             {
-                fileStatus.Text = Logger.LogException(ex, "Failed to read the TDS data - " + ex.Message);
+                fileStatus.Text = Logger.LogException(ex, "Failed to open the file - " + ex.Message);
             }
         }
     }

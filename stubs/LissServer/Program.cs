@@ -15,8 +15,9 @@ namespace LissServer
 {
     /// <summary>
     /// Starts the stand-in: dotnet run --project stubs/LissServer -- [--port 8085] [--seed FILE]
-    /// [--wrap-results]. --wrap-results answers the JSON lists as {"result":[...]}, the shape the
-    /// program reads when started with -sms pcschool or tass.
+    /// [--wrap-results]. --wrap-results answers the JSON students, teachers and rooms as
+    /// {"result":[...]}, the shape the program reads when started with -sms pcschool or tass; it
+    /// reads the other lists bare whatever the system.
     /// </summary>
     public static class Program
     {
@@ -59,6 +60,11 @@ namespace LissServer
             { "liss.getTimetableStructures", "TimetableStructures" },
             { "liss.getBellTimes", "TimetableStructures" }
         };
+
+        /// <summary>
+        /// The lists that the program reads wrapped in {"result":[...]} for pcschool and tass.
+        /// </summary>
+        private static readonly HashSet<string> WrappedLists = new HashSet<string> { "Students", "Teachers", "Rooms" };
 
         public string Handle(string body, out string contentType)
         {
@@ -104,7 +110,7 @@ namespace LissServer
             if (Lists.TryGetValue(method, out var list))
             {
                 var rows = _data[list] as JArray ?? new JArray();
-                return json ? (_wrapResults ? new JObject { ["result"] = rows } : (JToken)rows).ToString() : Reply(rows);
+                return json ? (_wrapResults && WrappedLists.Contains(list) ? new JObject { ["result"] = rows } : (JToken)rows).ToString() : Reply(rows);
             }
 
             if (method.StartsWith("liss.publish"))

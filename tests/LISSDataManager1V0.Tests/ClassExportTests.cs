@@ -11,8 +11,8 @@ using Xunit;
 namespace LISSDataManager1V0.Tests
 {
     /// <summary>
-    /// J9-J14: the rows that the class, membership, timetable, room and bell-time publishes send,
-    /// from a V9 (.tdf9) and a V10 (.tfx) file.
+    /// The rows that the class, membership, timetable, room and bell-time publishes send, from a
+    /// V9 (.tdf9) and a V10 (.tfx) file.
     /// </summary>
     public class ClassExportTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 namespace LISSDataManager1V0.Tests
 {
     /// <summary>
-    /// J3: file rows merged with server rows. Each list holds one identical row, one changed row
+    /// File rows merged with server rows. Each list holds one identical row, one changed row
     /// and, on the server side, one row the file lacks.
     /// </summary>
     public class ComparerTests
@@ -29,7 +29,7 @@ namespace LISSDataManager1V0.Tests
             Assert.Equal((1, 1, 1), (result.unchangedItems, result.changedItems, result.newItems));
             Assert.Equal(ListItemStatus.CHANGED, moved.Type);
             Assert.Equal("8", moved.Form);
-            Assert.Equal(ListItemStatus.DELETED, same.Type);
+            Assert.Equal(ListItemStatus.UNCHANGED, same.Type);
             Assert.Equal(new[] { "S3", "S2", "S1" }, file.ConvertAll(x => x.StudentId));
         }
 

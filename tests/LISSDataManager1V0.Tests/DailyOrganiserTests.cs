@@ -6,15 +6,19 @@ using Xunit;
 namespace LISSDataManager1V0.Tests
 {
     /// <summary>
-    /// J2, J15-J17: a Daily Organiser file opened with its published timetable gives each day's
-    /// replacements, cancellations, room changes, absences and activities.
+    /// A Daily Organiser file opened with its published timetables takes the latest one in force,
+    /// and gives each day's replacements, cancellations, room changes, absences and activities.
     /// </summary>
     public class DailyOrganiserTests
     {
-        private static DailyOrganiserFile Open()
+        private static DailyOrganiserFile Open(params string[] morePublishFiles)
         {
             var folder = TestFiles.NewFolder();
             TestFiles.Copy("Sample.tdf9", "250228093000_250303_Term1.ptf9", folder);
+            foreach (var name in morePublishFiles)
+            {
+                TestFiles.Copy("Sample.tdf9", name, folder);
+            }
             var file = new DailyOrganiserFile(TestFiles.Copy("Sample.dof9", "School.dof9", folder),
                 new DateTime(2025, 3, 3), new DateTime(2025, 3, 4), "");
             file.OpenFile();
@@ -40,6 +44,15 @@ namespace LISSDataManager1V0.Tests
             }, items);
             Assert.Equal("Excursion", file.ReplacementItems[4].description);
             Assert.Equal(("2", "2", "2", "3"), (file.RepTotal, file.RoomChangeTotal, file.CancelTotal, file.AbsenceTotal));
+        }
+
+        [Fact]
+        public void TheActiveTimetableIsTheLatestThatHasStarted()
+        {
+            var file = Open("250301093000_250304_Term1b.ptf9");
+
+            Assert.Equal(2, file.PublishFiles.Length);
+            Assert.EndsWith("250301093000_250304_Term1b.ptf9", file.activeTimetableFile.Path);
         }
 
         [Fact]

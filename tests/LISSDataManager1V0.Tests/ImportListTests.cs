@@ -7,7 +7,7 @@ using Xunit;
 namespace LISSDataManager1V0.Tests
 {
     /// <summary>
-    /// J3-J6: the file's students, teachers and rooms as import rows, all file-only (DELETED) until
+    /// The file's students, teachers and rooms as import rows, all file-only (DELETED) until
     /// compared with the server.
     /// </summary>
     public class ImportListTests

@@ -13,7 +13,7 @@ using Xunit;
 namespace LISSDataManager1V0.Tests
 {
     /// <summary>
-    /// J1, J3 and the publishes: XML-RPC request bodies, and timetable structures read from the
+    /// An XML-RPC request body as the publishes send it, and timetable structures read from the
     /// server's structs.
     /// </summary>
     public class LissRequestTests

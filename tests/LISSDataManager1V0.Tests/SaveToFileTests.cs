@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LISSDataManager1V0.Comparers.Liss;
 using LISSDataManager1V0.Files;
 using LISSDataManager1V0.ImportTypes.Liss;
 using Xunit;
@@ -8,9 +9,9 @@ using Xunit;
 namespace LISSDataManager1V0.Tests
 {
     /// <summary>
-    /// J4-J6: a ticked NEW server row is added to the file, a ticked file-only row is deleted
-    /// from it, and re-opening the file shows both. The V9 and V10 file classes have the same
-    /// methods, so each pair of tests shares its steps.
+    /// A ticked NEW server row is added to the file, a ticked file-only row is deleted from it, a
+    /// row the server holds unchanged stays, and re-opening the file shows all three. The V9 and
+    /// V10 file classes have the same methods, so each pair of tests shares its steps.
     /// </summary>
     public class SaveToFileTests
     {
@@ -41,14 +42,17 @@ namespace LISSDataManager1V0.Tests
         }
 
         /// <summary>
-        /// Adds student S2001 and deletes S1002, and returns the re-opened file's students.
+        /// Merges every ticked student with a server that holds S1001 and S1003 unchanged and the
+        /// new S2001, adds and deletes, and returns the re-opened file's students.
         /// </summary>
         private static List<LissStudentImportItem> ChangeStudents(string sample, Func<string, dynamic> open)
         {
             var path = TestFiles.Copy(sample);
             var file = open(path);
-            var students = TickOnly((List<LissStudentImportItem>)file.BuildLissStudentImportItemsList(), x => x.StudentId == "S1002");
-            students.Add(new LissStudentImportItem { StudentId = "S2001", FirstName = "Eve", PreferedName = "Evie", Surname = "Fox", Form = "7" });
+            var students = (List<LissStudentImportItem>)file.BuildLissStudentImportItemsList();
+            var server = ((List<LissStudentImportItem>)open(path).BuildLissStudentImportItemsList()).Where(x => x.StudentId != "S1002").ToList();
+            server.Add(new LissStudentImportItem { StudentId = "S2001", FirstName = "Eve", PreferedName = "Evie", Surname = "Fox", Form = "7" });
+            LissStudentDataComparer.MergeDataLists(students, server);
 
             file.SaveLissStudentDataToFile(students);
             file.DeleteLissStudentDataFromFile(students);

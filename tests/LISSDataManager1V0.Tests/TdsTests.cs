@@ -13,8 +13,8 @@ using Xunit;
 namespace LISSDataManager1V0.Tests
 {
     /// <summary>
-    /// T2-T6: the TDS screen's lists, the file's rows merged with rows as the TDS server sends
-    /// them, then the ticked rows added to or deleted from the file.
+    /// The TDS screen's lists: the file's rows merged with rows as the TDS server sends them, then
+    /// the ticked rows added to or deleted from the file; a row the server holds unchanged stays.
     /// </summary>
     public class TdsTests
     {
@@ -78,11 +78,12 @@ namespace LISSDataManager1V0.Tests
             var teachers = file.BuildTdsTeacherImportItemsList();
             var rooms = file.BuildTdsRoomImportItemsList();
 
-            var teacherResult = TdsTeacherDataComparer.MergeDataLists(teachers, Server<TdsTeacherImportModel>(
-                "[{\"Code\":\"NWE\",\"TeacherKey\":\"T9\",\"FirstName\":\"Nia\",\"LastName\":\"West\"}]"));
+            var serverTeachers = Server<TdsTeacherImportModel>(
+                "[{\"Code\":\"NWE\",\"TeacherKey\":\"T9\",\"FirstName\":\"Nia\",\"LastName\":\"West\"}]");
+            serverTeachers.AddRange(file.BuildTdsTeacherImportItemsList().Where(x => x.Code == "JSM"));
+            var teacherResult = TdsTeacherDataComparer.MergeDataLists(teachers, serverTeachers);
             var roomResult = TdsRoomDataComparer.MergeDataLists(rooms, Server<TdsRoomImportModel>(
                 "[{\"Code\":\"R101\",\"RoomKey\":\"R1\",\"Name\":\"Room 101\",\"Capacity\":32,\"Site\":1},{\"Code\":\"GYM\",\"RoomKey\":\"R9\",\"Name\":\"Gym\",\"Capacity\":90,\"Site\":1}]"));
-            TickOnly(teachers, x => x.Code != "JSM", (x, tick) => x.Edit = tick);
             TickOnly(rooms, x => x.Code != "R102", (x, tick) => x.Edit = tick);
             file.SaveTdsTeacherDataToFile(teachers);
             file.DeleteTdsTeacherDataFromFile(teachers);

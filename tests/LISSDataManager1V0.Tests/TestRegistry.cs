@@ -1,30 +1,30 @@
-using System;
-using System.IO;
+using Microsoft.Win32;
 
 namespace LISSDataManager1V0.Tests
 {
     /// <summary>
-    /// Points Mono's file-backed registry at a fresh temporary folder, once per test run, so runs
-    /// don't share settings.
+    /// Removes the per-user settings key once per test run, before the first settings object is
+    /// made, so a run starts without the values an earlier run wrote. Mono keeps that key in
+    /// $HOME/.mono/registry whatever MONO_REGISTRY_PATH says, and leaves it there after the run.
     /// </summary>
     public static class TestRegistry
     {
-        private static readonly string _folder = Create();
+        private const string SETTINGS_KEY = @"SOFTWARE\Example Vendor\The Timetabler\Settings";
 
-        private static string Create()
+        private static readonly bool _cleared = Clear();
+
+        private static bool Clear()
         {
-            var folder = Path.Combine(Path.GetTempPath(), "liss-registry-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", folder);
-            return folder;
+            Registry.CurrentUser.DeleteSubKeyTree(SETTINGS_KEY, false);
+            return true;
         }
 
         /// <summary>
         /// Call before the first settings object is made.
         /// </summary>
-        public static string Use()
+        public static bool Use()
         {
-            return _folder;
+            return _cleared;
         }
     }
 }

@@ -23,6 +23,8 @@ namespace LISSDataManager1V0.Comparers.Liss
                     if (mainItem.RoomCode == newItem.RoomCode)
                     {
                         isNew = false;
+                        // A matched row is neither saved nor deleted unless it differs.
+                        mainItem.Type = ListItemStatus.UNCHANGED;
                         // Only name and capacity are compared and copied; other fields of an
                         // existing room are kept.
                         if (mainItem.RoomName != newItem.RoomName ||

@@ -24,6 +24,8 @@ namespace LISSDataManager1V0.Comparers.Liss
                     if (mainItem.TeacherCode == newItem.TeacherCode)
                     {
                         isNew = false;
+                        // A matched row is neither saved nor deleted unless it differs.
+                        mainItem.Type = ListItemStatus.UNCHANGED;
                         if (mainItem.FirstName != newItem.FirstName ||
                             mainItem.Surname != newItem.Surname)
                         {

@@ -1,3 +1,4 @@
+using LISSDataManager1V0.ImportTypes.Liss;
 using LISSDataManager1V0.ImportTypes.Tds.model;
 using System.Collections.Generic;
 
@@ -24,6 +25,8 @@ namespace LISSDataManager1V0.Comparers.Tds
                     if (mainItem.Code == newItem.Code)
                     {
                         isNew = false;
+                        // A matched row is neither saved nor deleted unless it differs.
+                        mainItem.Type = ListItemStatus.UNCHANGED;
                         // Code is left out here because it already matched; the update below
                         // copies every listed field.
                         if (mainItem.RoomKey != newItem.RoomKey ||

@@ -1,3 +1,4 @@
+using LISSDataManager1V0.ImportTypes.Liss;
 using LISSDataManager1V0.ImportTypes.Tds.model;
 using System.Collections.Generic;
 
@@ -25,6 +26,8 @@ namespace LISSDataManager1V0.Comparers.Tds
                     if (mainItem.Code == newItem.Code)
                     {
                         isNew = false;
+                        // A matched row is neither saved nor deleted unless it differs.
+                        mainItem.Type = ListItemStatus.UNCHANGED;
                         // Any of these fields differing counts as a change, and then all of them
                         // are overwritten from the import.
                         if (mainItem.FirstName != newItem.FirstName ||

@@ -1,3 +1,4 @@
+using LISSDataManager1V0.ImportTypes.Liss;
 using LISSDataManager1V0.ImportTypes.Tds.model;
 using System.Collections.Generic;
 
@@ -25,6 +26,8 @@ namespace LISSDataManager1V0.Comparers.Tds
                     if (mainItem.Code == newItem.Code)
                     {
                         isNew = false;
+                        // A matched row is neither saved nor deleted unless it differs.
+                        mainItem.Type = ListItemStatus.UNCHANGED;
                         // Any differing field marks the subject changed and triggers a full
                         // overwrite from the imported item.
                         if (mainItem.SubjectKey != newItem.SubjectKey ||

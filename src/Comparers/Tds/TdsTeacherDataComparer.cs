@@ -1,3 +1,4 @@
+using LISSDataManager1V0.ImportTypes.Liss;
 using LISSDataManager1V0.ImportTypes.Tds;
 using System;
 using System.Collections.Generic;
@@ -26,6 +27,8 @@ namespace LISSDataManager1V0.Comparers.Tds
                     if (mainItem.Code == newItem.Code)
                     {
                         isNew = false;
+                        // A matched row is neither saved nor deleted unless it differs.
+                        mainItem.Type = ListItemStatus.UNCHANGED;
                         // Any field difference marks the record changed and overwrites all copied
                         // fields with the imported values.
                         if (mainItem.TeacherKey != newItem.TeacherKey ||
