@@ -93,7 +93,7 @@ namespace LISSDataManager1V0.UI
                         break;
                     // iWise runs no class code, subject name, room code or subject/class length
                     // checks, so those categories stay empty for it.
-                    case "iWise":
+                    case "iwise":
                         results_Period_Times.Add(ttdfFilename, ttdf.ValidatePeriodTimes());
                         results_SubjectCode.Add(ttdfFilename, ttdf.ValidateSubjectCodes());
                         results_PeriodCode.Add(ttdfFilename, ttdf.ValidatePeriodCodes());
@@ -101,7 +101,7 @@ namespace LISSDataManager1V0.UI
                         results_TeacherCode.Add(ttdfFilename, ttdf.ValidateTeacherCodes());
                         results_YardSessions.Add(ttdfFilename, ttdf.ValidateYardDutyCodes());
                         break;
-                    // Any SMS value other than "compass" or "iWise" gets this rule set.
+                    // Any SMS value other than "compass" or "iwise" gets this rule set.
                     default:
                         results_Period_Times.Add(ttdfFilename, ttdf.ValidatePeriodTimes());
                         results_SubjectCode.Add(ttdfFilename, ttdf.ValidateSubjectCodeLength());
@@ -133,7 +133,7 @@ namespace LISSDataManager1V0.UI
                                 !results_ClassCode.Values.SelectMany(x => x).Any() &&
                                 !results_YardSessions.Values.SelectMany(x => x).Any();
                     break;
-                case "iWise":
+                case "iwise":
                     canExport = !results_Period_Times.Values.SelectMany(x => x).Any() &&
                                 !results_SubjectCode.Values.SelectMany(x => x).Any() &&
                                 !results_PeriodCode.Values.SelectMany(x => x).Any() &&

@@ -41,8 +41,8 @@ namespace LISSDataManager1V0.UI
          Dictionary<string, List<string>> teacherCodeIssues = new Dictionary<string, List<string>>();
          Dictionary<string, List<string>> yardDutyCodeIssues = new Dictionary<string, List<string>>();
 
-         // The system name is matched case-sensitively. Any value other than "compass" or "iWise"
-         // falls through to the default rule set.
+         // App lower-cases the system name, so the cases are lower case. Any value other than
+         // "compass" or "iwise" falls through to the default rule set.
          switch (((App)Application.Current).SMS)
          {
             case "compass":
@@ -75,7 +75,7 @@ namespace LISSDataManager1V0.UI
 
             // iWise skips the room, class-code, subject-name and subject/class-length checks.
             // Those dictionaries stay empty, so they can neither block export nor print a heading.
-            case "iWise":
+            case "iwise":
                periodTimeIssues.Add("", ttblFile.ValidatePeriodTimes());
                subjectCodeIssues.Add("", ttblFile.ValidateSubjectCodes());
                periodCodeIssues.Add("", ttblFile.ValidatePeriodCodes());
@@ -123,7 +123,7 @@ namespace LISSDataManager1V0.UI
                btnExportDeltasAndTimetable.IsEnabled = compassisValid;
                break;
 
-            case "iWise":
+            case "iwise":
                // Room, class-code, subject-name and subject/class categories are left out here to
                // match the checks run for iWise above.
                bool iwiseisValid = periodTimeIssues.Values.SelectMany(x => x).Any() || subjectCodeIssues.Values.SelectMany(x => x).Any() || periodCodeIssues.Values.SelectMany(x => x).Any() || studentCodeIssues.Values.SelectMany(x => x).Any() || teacherCodeIssues.Values.SelectMany(x => x).Any() ? false : !yardDutyCodeIssues.Values.SelectMany(x => x).Any();

@@ -515,10 +515,10 @@ namespace LISSDataManager1V0.UI
             {
                 using (MemoryStream memoryStream = new MemoryStream())
                 {
-                    // This is an exact type check, so subclasses of TimetableDevelopmentFile take
-                    // the other branch. In this branch the payloads come from
-                    // getActiveTimetableDevelopmentFile() rather than from _dataFile.
-                    if (_dataFile.GetType() == typeof(TimetableDevelopmentFile))
+                    // Every file but a V10 timetable takes this branch, where the payloads come
+                    // from getActiveTimetableDevelopmentFile(): the .tdf9 itself, or the timetable
+                    // in force of a .dof9.
+                    if (_dataFile.GetType() != typeof(TimetableDevelopmentV10File))
                     {
                         using (var archive = new ZipArchive(memoryStream, ZipArchiveMode.Create, true))
                         {
@@ -635,7 +635,7 @@ namespace LISSDataManager1V0.UI
         /// </summary>
         private void dpStart_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (_dataFile != null && _dataFile.FileType == FileType.DailyOrganiser)
+            if (_fileType == FileType.DailyOrganiser)
             {
                 SlidingScale.BeforeDate = dpStart.SelectedDate ?? DateTime.Today;
                 SetSlidingScaleLabel();
@@ -645,7 +645,7 @@ namespace LISSDataManager1V0.UI
 
         private void dpFinish_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (_dataFile != null && _dataFile.FileType == FileType.DailyOrganiser)
+            if (_fileType == FileType.DailyOrganiser)
             {
                 SlidingScale.AfterDate = dpFinish.SelectedDate ?? DateTime.Today;
                 SetSlidingScaleLabel();

@@ -212,7 +212,7 @@ namespace LISSDataManager1V0.UI
                 return new[] { (TimetableDevelopmentFile)_dataFile };
             }
 
-            return _dataFile.GetType() == typeof(DailyOrganiserFile) == false ? null : ((DailyOrganiserFile)_dataFile).TimetableFiles.ToArray();
+            return _dataFile.GetType() == typeof(DailyOrganiserFile) == false ? null : ((DailyOrganiserFile)_dataFile).TimetableFiles?.ToArray();
         }
 
         private void btnExportDeltasAndTimetable_Click(object sender, RoutedEventArgs e)

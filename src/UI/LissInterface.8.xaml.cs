@@ -103,6 +103,7 @@ namespace LISSDataManager1V0.UI
         private TextBlock tbStudentClassTallies;
         private Button btnExportRooms;
         private TextBlock tbRoomsTotal;
+        private Button btnBellTimes;
         private Button btnTimetableClasses;
         private TextBlock tbTimetableClassTotal;
         private TextBlock tbTimetableCLassTallies;
@@ -171,7 +172,6 @@ namespace LISSDataManager1V0.UI
             // hidden as a unit around the bar.
             connectionValidation.Children.Add(connectionProgress);
             pnlInitialisation = new Grid();
-            pnlInitialisation.Children.Add(Stack(image, connectionValidation));
 
             // Connection page
             connectTitle = new TextBlock();
@@ -187,7 +187,7 @@ namespace LISSDataManager1V0.UI
             // schoolIdCol is kept as a field, so its width can be changed at run time, for example
             // to hide the school id column.
             schoolIdCol = new ColumnDefinition();
-            lbId = new TextBlock();
+            lbId = new TextBlock { Text = "School ID" };
             tbId = new TextBox();
             tbId.TextChanged += tbId_TextChanged;
             tbId.SetBinding(TextBox.TextProperty, SettingsBinding("SchoolId"));
@@ -198,7 +198,7 @@ namespace LISSDataManager1V0.UI
             schoolIdGrid.ColumnDefinitions.Add(schoolIdCol);
             schoolIdGrid.Children.Add(Stack(lbId, schoolIdBorder, rfSchoolId));
 
-            lbUserName = new TextBlock();
+            lbUserName = new TextBlock { Text = "User Name" };
             tbUserName = new TextBox();
             tbUserName.TextChanged += tbUserName_TextChanged;
             tbUserName.SetBinding(TextBox.TextProperty, SettingsBinding("UserName"));
@@ -213,13 +213,13 @@ namespace LISSDataManager1V0.UI
             passwordBorder = new Border { Child = tbPassword };
             rfPassword = new Ellipse();
 
-            lbVersion = new TextBlock();
+            lbVersion = new TextBlock { Text = "LISS Version" };
             tbVersion = new TextBox();
             tbVersion.TextChanged += tbVersion_TextChanged;
             tbVersion.SetBinding(TextBox.TextProperty, SettingsBinding("LissVersion"));
             lissVersionBorder = new Border { Child = tbVersion };
             rfLissVersion = new Ellipse();
-            lbAgent = new TextBlock();
+            lbAgent = new TextBlock { Text = "User Agent" };
             tbAgent = new TextBox();
             tbAgent.TextChanged += tbAgent_TextChanged;
             tbAgent.SetBinding(TextBox.TextProperty, SettingsBinding("UserAgent"));
@@ -231,6 +231,7 @@ namespace LISSDataManager1V0.UI
 
             serverProgress = new ProgressBar();
             requiredFieldWarning = new Grid();
+            requiredFieldWarning.Children.Add(new TextBlock { Text = "Please fill in every required field." });
             connectBtn = new Button();
             connectBtn.Click += button_Click;
             lbError = new TextBlock();
@@ -249,14 +250,14 @@ namespace LISSDataManager1V0.UI
 
             // Open file page
             tbFileName = new TextBox();
-            var browseButton = new Button();
+            var browseButton = new Button { Content = "Browse..." };
             browseButton.Click += Button_Click_2;
 
             dpttStart = new DatePicker();
             dpttFinish = new DatePicker();
             // This pair of date pickers has no change handlers, unlike dpStart and dpFinish, so
             // picking a date here triggers no code.
-            pnlttStartFinish = new GroupBox { Content = Stack(dpttStart, dpttFinish) };
+            pnlttStartFinish = new GroupBox { Header = "Timetable Date Ranges", Content = Stack(dpttStart, dpttFinish) };
 
             dpStart = new DatePicker();
             dpStart.SelectedDateChanged += dpStart_SelectedDateChanged;
@@ -269,6 +270,12 @@ namespace LISSDataManager1V0.UI
             cbStart.SelectionChanged += cbStart_SelectionChanged;
             cbFinish = new ComboBox();
             cbFinish.SelectionChanged += cbFinish_SelectionChanged;
+            // Each drop-down offers the day counts 0 to 14, so an item's index is its count.
+            for (var days = 0; days <= 14; days++)
+            {
+                cbStart.Items.Add(days);
+                cbFinish.Items.Add(days);
+            }
             pnlDayNumber = new Grid();
             pnlDayNumber.Children.Add(Stack(cbStart, cbFinish));
 
@@ -279,6 +286,7 @@ namespace LISSDataManager1V0.UI
             lbToggleDates = new TextBlock();
             lbToggleDates.MouseLeftButtonDown += TextBlock_MouseLeftButtonDown_1;
             grdDateError = new Grid();
+            grdDateError.Children.Add(new TextBlock { Text = "The finish date is before the start date." });
             // The date-range group holds both the date pickers and the day-number combos. The
             // toggle text switches between them, and grdDateError is the place where range errors
             // are shown.
@@ -286,10 +294,10 @@ namespace LISSDataManager1V0.UI
 
             pnlOpenFile = Fill(new StackPanel(), pnlttStartFinish, grpDateRanges);
 
-            btnOpen = new Button();
+            btnOpen = new Button { Content = "Open" };
             btnOpen.Click += btnOpen_Click;
             progress = new ProgressBar();
-            var resetConnectionLink = new TextBlock();
+            var resetConnectionLink = new TextBlock { Text = "Reset connection" };
             resetConnectionLink.MouseLeftButtonDown += TextBlock_MouseLeftButtonDown;
             lbResetConnection = new Label { Content = resetConnectionLink };
             compasshelp_1 = new TextBlock();
@@ -297,6 +305,9 @@ namespace LISSDataManager1V0.UI
 
             openFilePage = new Grid();
             openFilePage.Children.Add(Stack(tbFileName, browseButton, pnlOpenFile, btnOpen, progress, lbResetConnection, compasshelp_1, versionNoLbl));
+            // The connection and open-file pages are part of the start-up panel, so collapsing
+            // pnlInitialisation hides whichever of them is showing.
+            pnlInitialisation.Children.Add(Stack(image, connectionValidation, connectionPage, openFilePage));
 
             // File page
             doImage = new Image();
@@ -306,9 +317,9 @@ namespace LISSDataManager1V0.UI
             fileDescription = new TextBlock();
 
             // Students import
-            btnAddStudents = new Button();
+            btnAddStudents = new Button { Content = "Add selected students to the file" };
             btnAddStudents.Click += btnAddStudents_Click;
-            btnDeleteStudents = new Button();
+            btnDeleteStudents = new Button { Content = "Delete selected students from the file" };
             btnDeleteStudents.Click += btnDeleteStudents_Click;
             headerCheckBox_student = new CheckBox();
             headerCheckBox_student.Click += headerCheckBox_Click;
@@ -327,12 +338,12 @@ namespace LISSDataManager1V0.UI
             studentDataGrid.Columns.Add(TextColumn(tbRollGroup_TextChanged));
             studentDataGrid.Columns.Add(TextColumn(tbHouse_TextChanged));
             studentDataGrid.Columns.Add(TextColumn(tbGender_TextChanged));
-            studentsImportTab = new TabItem { Content = Stack(btnAddStudents, btnDeleteStudents, studentDataGrid) };
+            studentsImportTab = new TabItem { Header = "Students", Content = Stack(btnAddStudents, btnDeleteStudents, studentDataGrid) };
 
             // Teachers import
-            btnAddTeachers = new Button();
+            btnAddTeachers = new Button { Content = "Add selected teachers to the file" };
             btnAddTeachers.Click += btnAddTeachers_Click;
-            btnDeleteTeachers = new Button();
+            btnDeleteTeachers = new Button { Content = "Delete selected teachers from the file" };
             btnDeleteTeachers.Click += btnDeleteTeachers_Click;
             headerCheckBox_teacher = new CheckBox();
             headerCheckBox_teacher.Click += teacher_headerCheckBox_Click;
@@ -341,12 +352,12 @@ namespace LISSDataManager1V0.UI
             teacherDataGrid.Columns.Add(TextColumn(tbTeacherCode_TextChanged));
             teacherDataGrid.Columns.Add(TextColumn(tbTeacherFirstName_TextChanged));
             teacherDataGrid.Columns.Add(TextColumn(tbTeacherSurname_TextChanged));
-            teachersImportTab = new TabItem { Content = Stack(btnAddTeachers, btnDeleteTeachers, teacherDataGrid) };
+            teachersImportTab = new TabItem { Header = "Teachers", Content = Stack(btnAddTeachers, btnDeleteTeachers, teacherDataGrid) };
 
             // Rooms import
-            btnAddRooms = new Button();
+            btnAddRooms = new Button { Content = "Add selected rooms to the file" };
             btnAddRooms.Click += BtnAddRooms_OnClick;
-            btnDeleteRooms = new Button();
+            btnDeleteRooms = new Button { Content = "Delete selected rooms from the file" };
             btnDeleteRooms.Click += BtnDeleteRooms_OnClick;
             headerCheckBox_room = new CheckBox();
             headerCheckBox_room.Click += HeaderCheckBox_room_OnClick;
@@ -355,13 +366,13 @@ namespace LISSDataManager1V0.UI
             roomsDataGrid.Columns.Add(TextColumn(tbRoomCode_OnTextChanged));
             roomsDataGrid.Columns.Add(TextColumn(tbRoomName_OnTextChanged));
             roomsDataGrid.Columns.Add(TextColumn(tbRoomCapacity_OnTextChanged));
-            roomsImportTab = new TabItem { Content = Stack(btnAddRooms, btnDeleteRooms, roomsDataGrid) };
+            roomsImportTab = new TabItem { Header = "Rooms", Content = Stack(btnAddRooms, btnDeleteRooms, roomsDataGrid) };
 
             // Teacher data export
-            btnExportAllClasses = new Button();
+            btnExportAllClasses = new Button { Content = "Send All Timetable Data" };
             btnExportAllClasses.Click += btnExportAllClasses_Click;
 
-            btnExportClasses_compass = new Button();
+            btnExportClasses_compass = new Button { Content = "Send Subject, Class and Duties Data" };
             // The compass and liss export buttons share btnExportClasses_Click. The handler has to
             // tell them apart by its sender.
             btnExportClasses_compass.Click += btnExportClasses_Click;
@@ -369,54 +380,63 @@ namespace LISSDataManager1V0.UI
             compassClassStats = new Grid();
             compassClassStats.Children.Add(Stack(btnExportClasses_compass, tbClassesTotal_compass));
 
-            btnExportClasses_liss = new Button();
+            btnExportClasses_liss = new Button { Content = "Send Subject, Class and Duties Data" };
             // This is the same handler as btnExportClasses_compass, on purpose.
             btnExportClasses_liss.Click += btnExportClasses_Click;
             tbClassesTotal_liss = new TextBlock();
             lissClassStats = new Grid();
             lissClassStats.Children.Add(Stack(btnExportClasses_liss, tbClassesTotal_liss));
 
-            btnExportStudentClasses = new Button();
+            btnExportStudentClasses = new Button { Content = "Send Student Class Data" };
             btnExportStudentClasses.Click += btnExportStudentClasses_Click;
             tbstudentClassTotal = new TextBlock();
             tbStudentClassTallies = new TextBlock();
 
-            btnExportRooms = new Button();
+            btnExportRooms = new Button { Content = "Send Room Data" };
             btnExportRooms.Click += btnExportRooms_Click;
             tbRoomsTotal = new TextBlock();
 
-            var btnBellTimes = new Button();
+            btnBellTimes = new Button { Content = "Send Bell Times Data" };
             btnBellTimes.Click += btnBellTimes_Click;
 
-            btnTimetableClasses = new Button();
+            btnTimetableClasses = new Button { Content = "Send Timetable Class Data" };
             btnTimetableClasses.Click += btnTimetableClasses_Click;
             tbTimetableClassTotal = new TextBlock();
             tbTimetableCLassTallies = new TextBlock();
 
-            lbTDLogFiles = new Label();
+            lbTDLogFiles = new Label { Content = "Save request logs" };
             lbTDLogFiles.MouseLeftButtonDown += lbTDLogFiles_MouseLeftButtonDown;
 
+            // roomsCtrls is the middle row of grdClassStats and holds only the room export, so
+            // its height can hide the rooms at run time and leave the other exports showing.
             roomsCtrls = new RowDefinition();
             grdClassStats = new Grid();
-            // roomsCtrls is the only row of grdClassStats, and its height can be changed to show
-            // or hide content at run time.
+            grdClassStats.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             grdClassStats.RowDefinitions.Add(roomsCtrls);
-            grdClassStats.Children.Add(Stack(
+            grdClassStats.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            var classesPanel = Stack(
                 btnExportAllClasses, compassClassStats, lissClassStats,
-                btnExportStudentClasses, tbstudentClassTotal, tbStudentClassTallies,
-                btnExportRooms, tbRoomsTotal, btnBellTimes,
+                btnExportStudentClasses, tbstudentClassTotal, tbStudentClassTallies);
+            var roomsPanel = Stack(btnExportRooms, tbRoomsTotal);
+            var bellTimesAndTimetablePanel = Stack(
+                btnBellTimes,
                 btnTimetableClasses, tbTimetableClassTotal, tbTimetableCLassTallies,
-                lbTDLogFiles));
+                lbTDLogFiles);
+            Grid.SetRow(roomsPanel, 1);
+            Grid.SetRow(bellTimesAndTimetablePanel, 2);
+            grdClassStats.Children.Add(classesPanel);
+            grdClassStats.Children.Add(roomsPanel);
+            grdClassStats.Children.Add(bellTimesAndTimetablePanel);
 
-            btnAddClasses = new Button();
+            btnAddClasses = new Button { Content = "Send to the LISS Server" };
             btnAddClasses.Click += btnAddClasses_Click;
-            btnCancelClasses = new Button();
+            btnCancelClasses = new Button { Content = "Cancel" };
             btnCancelClasses.Click += btnCancelClasses_Click;
-            btnClearSorting = new Button();
+            btnClearSorting = new Button { Content = "Clear Sorting" };
             btnClearSorting.Click += btnClearSorting_Click;
-            btnClassQuickEdit = new Button();
+            btnClassQuickEdit = new Button { Content = "Quick Edit" };
             btnClassQuickEdit.Click += btnClassQuickEdit_Click;
-            btnClassQuickEditAll = new Button();
+            btnClassQuickEditAll = new Button { Content = "Quick Edit All" };
             btnClassQuickEditAll.Click += btnClassQuickEditAll_Click;
             classesDataGrid = new DataGrid();
             // CurrentCellChanged and Sorting are hooked only on the classes grid, so cell tracking
@@ -430,48 +450,52 @@ namespace LISSDataManager1V0.UI
             grdClassCodes = new Grid();
             grdClassCodes.Children.Add(Stack(btnAddClasses, btnCancelClasses, btnClearSorting, btnClassQuickEdit, btnClassQuickEditAll, classesDataGrid));
 
-            teacherexportTab = new TabItem { Content = Stack(grdClassStats, grdClassCodes) };
+            teacherexportTab = new TabItem { Header = "Timetable Export", Content = Stack(grdClassStats, grdClassCodes) };
 
             // Daily organiser export
-            btnExportReplacements = new Button();
+            btnExportReplacements = new Button { Content = "Send Replacement, Cancellation and Room Changes Data" };
             btnExportReplacements.Click += btnExportReplacements_Click;
             repsAndCancellationsLb = new TextBlock();
             tbReplacementsTotal = new TextBlock();
             tbReplacementTallies = new TextBlock();
-            btnExportAbsences = new Button();
+            btnExportAbsences = new Button { Content = "Send Absence and Activity Data" };
             btnExportAbsences.Click += btnExportAbsences_Click;
             tbAbsencesTotal = new TextBlock();
             tbAbsenceTallies = new TextBlock();
-            btnExportAllDeltas = new Button();
+            btnExportAllDeltas = new Button { Content = "Send All Daily Change Data" };
             btnExportAllDeltas.Click += btnExportAllDeltas_Click;
-            btnExportDeltasAndTimetable = new Button();
+            btnExportDeltasAndTimetable = new Button { Content = "Send All Daily Organiser and Timetable Data" };
             btnExportDeltasAndTimetable.Click += btnExportDeltasAndTimetable_Click;
             doAndTTLb = new TextBlock();
-            lbDOLogFiles = new Label();
+            lbDOLogFiles = new Label { Content = "Save request logs" };
             lbDOLogFiles.MouseLeftButtonDown += lbDOLogFiles_MouseLeftButtonDown_1;
 
-            // The three row definitions are kept in fields, so their sizes can be changed after
-            // layout, for example to collapse a group of upload controls. Grid rows are indexed by
-            // the order in which they are added.
+            // The last three row definitions are kept in fields, so their sizes can be changed
+            // after layout, for example to collapse a group of upload controls. The first row
+            // holds the replacements export, which every system shows, so nothing collapses it.
+            // Grid rows are indexed by the order in which they are added.
             absAndActivityCtrls = new RowDefinition();
             uploadAllCtrls = new RowDefinition();
             timetableUploadCtrls = new RowDefinition();
             var doExportGrid = new Grid();
+            doExportGrid.RowDefinitions.Add(new RowDefinition());
             doExportGrid.RowDefinitions.Add(absAndActivityCtrls);
             doExportGrid.RowDefinitions.Add(uploadAllCtrls);
             doExportGrid.RowDefinitions.Add(timetableUploadCtrls);
-            var absencesPanel = Stack(btnExportReplacements, repsAndCancellationsLb, tbReplacementsTotal, tbReplacementTallies, btnExportAbsences, tbAbsencesTotal, tbAbsenceTallies);
+            var replacementsPanel = Stack(btnExportReplacements, repsAndCancellationsLb, tbReplacementsTotal, tbReplacementTallies);
+            var absencesPanel = Stack(btnExportAbsences, tbAbsencesTotal, tbAbsenceTallies);
             var uploadAllPanel = Stack(btnExportAllDeltas);
             var timetablePanel = Stack(btnExportDeltasAndTimetable, doAndTTLb, lbDOLogFiles);
-            // Only the second and third panels get a row. absencesPanel keeps the default row 0,
-            // so it lines up with the first RowDefinition, absAndActivityCtrls. Adding these row
-            // definitions in a different order would move the panels with them.
-            Grid.SetRow(uploadAllPanel, 1);
-            Grid.SetRow(timetablePanel, 2);
+            // replacementsPanel keeps the default row 0. Adding these row definitions in a
+            // different order would move the panels with them.
+            Grid.SetRow(absencesPanel, 1);
+            Grid.SetRow(uploadAllPanel, 2);
+            Grid.SetRow(timetablePanel, 3);
+            doExportGrid.Children.Add(replacementsPanel);
             doExportGrid.Children.Add(absencesPanel);
             doExportGrid.Children.Add(uploadAllPanel);
             doExportGrid.Children.Add(timetablePanel);
-            doExportTab = new TabItem { Content = doExportGrid };
+            doExportTab = new TabItem { Header = "Daily Organiser Export", Content = doExportGrid };
 
             tabControl = new TabControl();
             tabControl.Items.Add(studentsImportTab);
@@ -486,9 +510,9 @@ namespace LISSDataManager1V0.UI
             // instead of growing the page.
             scroller = new ScrollViewer { Content = connectionHistory };
             compasshelp_2 = new TextBlock();
-            var firstFooterButton = new Button();
+            var firstFooterButton = new Button { Content = "Back" };
             firstFooterButton.Click += Button_Click_1;
-            var secondFooterButton = new Button();
+            var secondFooterButton = new Button { Content = "Exit" };
             secondFooterButton.Click += Button_Click_3;
 
             // The status items are added left to right as dates, status, then version.
@@ -501,13 +525,13 @@ namespace LISSDataManager1V0.UI
             footer.Items.Add(statusVersionNo);
 
             pnlFile = new Grid();
-            pnlFile.Children.Add(Stack(
+            pnlFile.Children.Add(new ScrollViewer { Content = Stack(
                 doImage, tdImage, soImage, fileTitle, fileDescription,
                 tabControl, exportProgress, scroller, compasshelp_2,
-                firstFooterButton, secondFooterButton, footer));
+                firstFooterButton, secondFooterButton, footer) });
 
             // Error dialog
-            closebtn = new Button();
+            closebtn = new Button { Content = "Close" };
             closebtn.Click += closebtn_Click;
             label = new Label();
             errorMessage = new TextBlock();
@@ -515,14 +539,13 @@ namespace LISSDataManager1V0.UI
             errordialog = new Grid();
             errordialog.Children.Add(Stack(closebtn, label, errorMessage, stackTracer));
 
-            // The five page grids share one root Grid cell and sit on top of each other. Later
+            // The start-up panel (holding the connection and open-file pages), the file page and
+            // the error dialog share one root Grid cell and sit on top of each other. Later
             // children draw above earlier ones, so errordialog covers the other pages wherever it
             // is visible. The children have no visibility set here, so which page shows has to be
             // switched elsewhere.
             var root = new Grid();
             root.Children.Add(pnlInitialisation);
-            root.Children.Add(connectionPage);
-            root.Children.Add(openFilePage);
             root.Children.Add(pnlFile);
             root.Children.Add(errordialog);
             Content = root;

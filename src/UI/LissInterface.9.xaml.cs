@@ -35,6 +35,47 @@ namespace LISSDataManager1V0.UI
                 // saved password.
                 this.tbPassword.Password = this.LissConnectionSettings.Password;
 
+                // The connection page gets its captions whichever branch below shows it. App
+                // lower-cases the system name, so the case labels are lower case; anything else,
+                // including null, falls through to the generic LISS form.
+                switch (((App)Application.Current).SMS)
+                {
+                    case "compass":
+                        // A zero width hides the school ID column, because this system does
+                        // not use it.
+                        schoolIdCol.Width = new GridLength(0);
+                        connectTitle.Text = "Please enter in your Compass connection details";
+                        lissVersionDetails.Visibility = Visibility.Collapsed;
+                        lbUrl.Text = "Compass LISS URL";
+                        connectBtn.Content = "Save Compass Configuration";
+                        connectionSubHeading.Text = "Please contact Compass to obtain your connection details";
+                        lbPassword.Text = "API Key";
+                        compasshelp_3.Visibility = Visibility.Visible;
+                        break;
+                    case "sentral":
+                        schoolIdCol.Width = new GridLength(0);
+                        connectTitle.Text = "Please enter in your Sentral connection details";
+                        lissVersionDetails.Visibility = Visibility.Collapsed;
+                        lbUrl.Text = "Compass LISS URL";
+                        connectBtn.Content = "Test connection to LISS server";
+                        connectionSubHeading.Text = "Please contact your system administration provider to obtain your connection details";
+                        lbPassword.Text = "Password";
+                        compasshelp_3.Visibility = Visibility.Collapsed;
+                        break;
+                    default:
+                        // The star width gives the school ID column the remaining space again,
+                        // which undoes a zero width set on an earlier load.
+                        schoolIdCol.Width = new GridLength(1, GridUnitType.Star);
+                        connectTitle.Text = "Please enter in your LISS server connection details";
+                        lissVersionDetails.Visibility = Visibility.Visible;
+                        lbUrl.Text = "LISS Server URL";
+                        connectBtn.Content = "Test connection to LISS server";
+                        connectionSubHeading.Text = "Please contact your system administration provider to obtain your connection details";
+                        lbPassword.Text = "Password";
+                        compasshelp_3.Visibility = Visibility.Collapsed;
+                        break;
+                }
+
                 if (!force && this.LissConnectionSettings.HasConnectionDetails())
                 {
                     this.connectionValidation.Visibility = Visibility.Visible;
@@ -56,46 +97,6 @@ namespace LISSDataManager1V0.UI
                     this.pnlFile.Visibility = Visibility.Collapsed;
                     this.openFilePage.Visibility = Visibility.Collapsed;
                     this.connectionPage.Visibility = Visibility.Visible;
-                    // The case labels are compared with ordinal, case-sensitive matching, so
-                    // "compass" and "Sentral" must match the stored value exactly; anything else,
-                    // including null, falls through to the generic LISS form.
-                    switch (((App)Application.Current).SMS)
-                    {
-                        case "compass":
-                            // A zero width hides the school ID column, because this system does
-                            // not use it.
-                            schoolIdCol.Width = new GridLength(0);
-                            connectTitle.Text = "Please enter in your Compass connection details";
-                            lissVersionDetails.Visibility = Visibility.Collapsed;
-                            lbUrl.Text = "Compass LISS URL";
-                            connectBtn.Content = "Save Compass Configuration";
-                            connectionSubHeading.Text = "Please contact Compass to obtain your connection details";
-                            lbPassword.Text = "API Key";
-                            compasshelp_3.Visibility = Visibility.Visible;
-                            break;
-                        case "Sentral":
-                            schoolIdCol.Width = new GridLength(0);
-                            connectTitle.Text = "Please enter in your Sentral connection details";
-                            lissVersionDetails.Visibility = Visibility.Collapsed;
-                            lbUrl.Text = "Compass LISS URL";
-                            connectBtn.Content = "Test connection to LISS server";
-                            connectionSubHeading.Text = "Please contact your system administration provider to obtain your connection details";
-                            lbPassword.Text = "Password";
-                            compasshelp_3.Visibility = Visibility.Collapsed;
-                            break;
-                        default:
-                            // The star width gives the school ID column the remaining space again,
-                            // which undoes a zero width set on an earlier load.
-                            schoolIdCol.Width = new GridLength(1, GridUnitType.Star);
-                            connectTitle.Text = "Please enter in your LISS server connection details";
-                            lissVersionDetails.Visibility = Visibility.Visible;
-                            lbUrl.Text = "LISS Server URL";
-                            connectBtn.Content = "Test connection to LISS server";
-                            connectionSubHeading.Text = "Please contact your system administration provider to obtain your connection details";
-                            lbPassword.Text = "Password";
-                            compasshelp_3.Visibility = Visibility.Collapsed;
-                            break;
-                    }
                 }
             }
             catch (Exception error)

@@ -132,8 +132,9 @@ namespace LISSDataManager1V0.UI
         }
 
         /// <summary>
-        /// Called at start-up with force false, so a failed test only refills the connection fields
-        /// without showing the error. Passing true also shows the server's response in lbError.
+        /// Called at start-up with force false, so a failed test shows the connection page with its
+        /// fields refilled but without the error. Passing true also shows the server's response in
+        /// lbError.
         /// </summary>
         private async void InitaliseConnectionDisplay(bool force)
         {
@@ -148,11 +149,14 @@ namespace LISSDataManager1V0.UI
                     string response = LissServerActions.TestServerConnection(LissConnectionSettings);
                     Dispatcher.BeginInvoke(new System.Action(() =>
                     {
-                        // Any response other than the exact string "SUCCESS" counts as a failure,
-                        // and the connection fields are refilled from the stored settings so the
-                        // user can correct them.
+                        // Any response other than the exact string "SUCCESS" counts as a failure:
+                        // the connection page is shown, and its fields are refilled from the
+                        // stored settings so the user can correct them.
                         if (response != "SUCCESS")
                         {
+                            connectionValidation.Visibility = Visibility.Collapsed;
+                            openFilePage.Visibility = Visibility.Collapsed;
+                            connectionPage.Visibility = Visibility.Visible;
                             tbUrl.Text = LissConnectionSettings.ServerUrl;
                             tbId.Text = LissConnectionSettings.SchoolId.ToString();
                             tbUserName.Text = LissConnectionSettings.UserName;
@@ -341,6 +345,7 @@ namespace LISSDataManager1V0.UI
                     tdImage.Visibility = Visibility.Collapsed;
                     soImage.Visibility = Visibility.Collapsed;
                     _fileType = FileType.DailyOrganiser;
+                    btnBellTimes.Visibility = Visibility.Visible;
                     // The Daily Organiser pickers allow past dates. The timetable pickers,
                     // dpttStart and dpttFinish, start from today.
                     dpStart.DisplayDateStart = DateTime.MinValue;
@@ -373,6 +378,8 @@ namespace LISSDataManager1V0.UI
                     tdImage.Visibility = Visibility.Visible;
                     soImage.Visibility = Visibility.Collapsed;
                     _fileType = FileType.TimetableDevelopmentV10;
+                    // The bell times are sent from the published .tdf9 files only.
+                    btnBellTimes.Visibility = Visibility.Collapsed;
                     dpStart.DisplayDateStart = DateTime.Now;
                     dpFinish.DisplayDateStart = DateTime.Now;
                     dpStart.SelectedDate = LastUsedFile.StartDate;
@@ -397,6 +404,7 @@ namespace LISSDataManager1V0.UI
                     tdImage.Visibility = Visibility.Visible;
                     soImage.Visibility = Visibility.Collapsed;
                     _fileType = FileType.TimetableDevelopment;
+                    btnBellTimes.Visibility = Visibility.Visible;
                     dpStart.DisplayDateStart = DateTime.Now;
                     dpFinish.DisplayDateStart = DateTime.Now;
                     dpStart.SelectedDate = LastUsedFile.StartDate;
