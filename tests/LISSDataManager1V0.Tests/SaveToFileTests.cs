@@ -50,7 +50,7 @@ namespace LISSDataManager1V0.Tests
             var path = TestFiles.Copy(sample);
             var file = open(path);
             var students = (List<LissStudentImportItem>)file.BuildLissStudentImportItemsList();
-            var server = ((List<LissStudentImportItem>)open(path).BuildLissStudentImportItemsList()).Where(x => x.StudentId != "S1002").ToList();
+            var server = ((List<LissStudentImportItem>)file.BuildLissStudentImportItemsList()).Where(x => x.StudentId != "S1002").ToList();
             server.Add(new LissStudentImportItem { StudentId = "S2001", FirstName = "Eve", PreferedName = "Evie", Surname = "Fox", Form = "7" });
             LissStudentDataComparer.MergeDataLists(students, server);
 
