@@ -59,9 +59,8 @@ namespace LISSDataManager1V0.Files
         {
             var path = System.IO.Path.GetDirectoryName(Path);
             // The backup sits beside the original, named timestamp, underscore, full filename,
-            // then ".bkup". The "hh" field is a 12-hour clock, so a copy at 2pm and one at 2am on
-            // the same day get the same name.
-            var newPath = $"{path}\\{DateTime.Now.ToString("yyyMMddhhmmss")}_{Filename}.bkup";
+            // then ".bkup", on a 24-hour clock.
+            var newPath = $"{path}\\{DateTime.Now.ToString("yyyMMddHHmmss")}_{Filename}.bkup";
             // File.Copy without overwrite throws if a backup of that name already exists, e.g. two
             // backups within one second.
             File.Copy(Path, newPath);

@@ -297,19 +297,16 @@ namespace LISSDataManager1V0.Files
                 // A new entry is opened only when the applicable file changes. The previous entry
                 // is closed the day before, which gives back-to-back ranges with no gaps or
                 // overlaps.
-                if (result.Any() == false || result.Last() != archiveFile)
+                if (result.Any() == false || result.Last().FilePath != archiveFile.FilePath)
                 {
                     if (result.Any())
                     {
                         result.Last().EndDate = day.AddDays(-1).Date;
                     }
 
-                    // This changes the StartDate of the shared ArchiveFile held in PublishFiles,
-                    // so later lookups against PublishFiles see the clipped date. The first file
-                    // in the result starts at startDate, not at its own start.
-                    archiveFile.StartDate = day;
-
-                    result.Add(archiveFile);
+                    // The range is a copy, so the ArchiveFile held in PublishFiles keeps its own
+                    // start. The first file in the result starts at startDate, not at its own start.
+                    result.Add(new ArchiveFile { FilePath = archiveFile.FilePath, PublishDate = archiveFile.PublishDate, StartDate = day });
                 }
             }
 

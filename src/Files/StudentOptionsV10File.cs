@@ -61,8 +61,8 @@ namespace LISSDataManager1V0.Files
 
         private void BuildStudentFileData()
         {
-            // Read and parse errors are logged and swallowed here. StudentData then stays
-            // unchanged, so a bad file looks like an empty one to callers.
+            // Read and parse errors are logged and passed on, so OpenFileAsync reports them to its
+            // error handler. StudentData then stays unchanged.
             try
             {
                 var json = "";
@@ -77,6 +77,7 @@ namespace LISSDataManager1V0.Files
             {
                 Logger.LogString("Unable to read SO V10 JSON File", "");
                 Logger.LogException(ex, "");
+                throw;
             }
         }
 

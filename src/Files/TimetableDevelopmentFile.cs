@@ -394,8 +394,7 @@ namespace LISSDataManager1V0.Files
                     t.ActualLoad = tdsTeacherImportModel.ActualLoad?.ToString() ?? "0";
                     t.FinalLoad = tdsTeacherImportModel.FinalLoad?.ToString() ?? "0";
                     t.ConsecutivePeriods = tdsTeacherImportModel.ConsecutivePeriods?.ToString() ?? "false";
-                    // PeriodsOff falls back to "false" here, while new teachers get "0".
-                    t.PeriodsOff = tdsTeacherImportModel.PeriodsOff?.ToString() ?? "false";
+                    t.PeriodsOff = tdsTeacherImportModel.PeriodsOff?.ToString() ?? "0";
                     t.Email = tdsTeacherImportModel.Email;
                     t.SpareField1 = tdsTeacherImportModel.SpareField1;
                     t.SpareField2 = tdsTeacherImportModel.SpareField2;
@@ -562,9 +561,8 @@ namespace LISSDataManager1V0.Files
                 if (!string.IsNullOrEmpty(errors))
                 {
                     // Lists at most five period names. With seven bad periods the message reads
-                    // "a, b, c, d, e and 7 others", because the number given is the full count,
-                    // not the remainder.
-                    errorStringList.Add("The period(s) " + errors + (invalidPeriods.Count() > 5 ? $" and {invalidPeriods.Count()} others" : string.Empty) + " have invalid start or end times. Class information can not be sent using periods that have either no start or end time, or a start time equal or greater than the end time.");
+                    // "a, b, c, d, e and 2 others".
+                    errorStringList.Add("The period(s) " + errors + (invalidPeriods.Count() > 5 ? $" and {invalidPeriods.Count() - 5} others" : string.Empty) + " have invalid start or end times. Class information can not be sent using periods that have either no start or end time, or a start time equal or greater than the end time.");
                 }
             }
             catch (Exception e)
@@ -661,10 +659,10 @@ namespace LISSDataManager1V0.Files
             if (TimetableData.Classes != null)
             {
                 // Reports class A when its subject code plus suffix equals another class's bare
-                // subject code, e.g. "MAT"+"7" and a subject "MAT7". Only classes with a non-empty
-                // suffix are tested, and a null suffix counts as non-empty.
+                // subject code, e.g. "MAT"+"7" and a subject "MAT7". Only classes with a suffix
+                // are tested.
                 var errors = string.Join(", ", TimetableData.Classes.Class
-                    .Where(x => x.Suffix != string.Empty)
+                    .Where(x => !string.IsNullOrEmpty(x.Suffix))
                     .Join(
                         TimetableData.Classes.Class,
                         a => a.SubjectCode + a.Suffix,
@@ -820,7 +818,7 @@ namespace LISSDataManager1V0.Files
                 {
                     errorStringList.Add("The class(es) " + errors +
                                         (invalidClasses.Count() > 5
-                                            ? $" and {invalidClasses.Count()} others"
+                                            ? $" and {invalidClasses.Count() - 5} others"
                                             : string.Empty) +
                                         " have a subject code that contains invalid characters. Subject codes must only contain letter and number characters. Adjust Class Codes in Timetable Development Module [7A] Class Information, and if required in Student Options Module [11A] Develop Grid.");
                 }
@@ -842,7 +840,7 @@ namespace LISSDataManager1V0.Files
                 {
                     errorStringList.Add("The class(es) " + errors +
                                         (invalidClasses.Count() > 5
-                                            ? $" and {invalidClasses.Count()} others"
+                                            ? $" and {invalidClasses.Count() - 5} others"
                                             : string.Empty) +
                                         " do not have a suffix value. Adjust Class Codes in Timetable Development Module [7A] Class Information, and if required in Student Options Module [11A] Develop Grid.");
                 }
@@ -859,14 +857,14 @@ namespace LISSDataManager1V0.Files
             {
 
                 var invalidClasses =
-                    TimetableData.Classes.Class.Where(x => x.SubjectCode.Length < 3)
+                    TimetableData.Classes.Class.Where(x => x.SubjectCode.Length < 3 || x.SubjectCode.Length > 20)
                         .Select(x => x.Code + " (" + x.SubjectCode + ")");
                 var errors = string.Join(", ", invalidClasses.Take(5));
                 if (!string.IsNullOrEmpty(errors))
                 {
                     errorStringList.Add("The class(es) " + errors +
                                         (invalidClasses.Count() > 5
-                                            ? $" and {invalidClasses.Count()} others"
+                                            ? $" and {invalidClasses.Count() - 5} others"
                                             : string.Empty) +
                                         " have a subject code that is either too short, too long. Subject codes must be between 3 and 20 characters long. Adjust Class Codes in Timetable Development Module [7A] Class Information, and if required in Student Options Module [11A] Develop Grid.");
                 }
@@ -889,7 +887,7 @@ namespace LISSDataManager1V0.Files
                 {
                     errorStringList.Add("The class(es) " + errors +
                                         (invalidClasses.Count() > 5
-                                            ? $" and {invalidClasses.Count()} others"
+                                            ? $" and {invalidClasses.Count() - 5} others"
                                             : string.Empty) +
                                         " have a subject name that is either too short, too long. Subject names must be between 5 and 50 characters long. Adjust in Timetable Development Module [7C] Class Names\u200B.");
                 }
@@ -912,7 +910,7 @@ namespace LISSDataManager1V0.Files
                 {
                     errorStringList.Add("The class(es) " + errors +
                                         (invalidClasses.Count() > 5
-                                            ? $" and {invalidClasses.Count()} others"
+                                            ? $" and {invalidClasses.Count() - 5} others"
                                             : string.Empty) +
                                         " have a subject name that contains only one word. Adjust in Timetable Development Module [7C] Class Names\u200B.");
                 }
@@ -937,7 +935,7 @@ namespace LISSDataManager1V0.Files
                 {
                     errorStringList.Add("The class(es) " + errors +
                                         (invalidClasses.Count() > 5
-                                            ? $" and {invalidClasses.Count()} others"
+                                            ? $" and {invalidClasses.Count() - 5} others"
                                             : string.Empty) +
                                         " have a subject name that is duplicated with another class with a different subject code. All subject names must be unique to a subject code. Adjust in Timetable Development Module [7C] Class Names\u200B.");
                 }
@@ -968,7 +966,7 @@ namespace LISSDataManager1V0.Files
                 {
                     errorStringList.Add("The class(es) " + errors +
                                         (invalidClasses.Count() > 5
-                                            ? $" and {invalidClasses.Count()} others"
+                                            ? $" and {invalidClasses.Count() - 5} others"
                                             : string.Empty) +
                                         " have a subject name that is missing either a letter, number or space. Adjust Class Codes in Timetable Development Module [7A] Class Information, and if required in Student Options Module [11A] Develop Grid.");
                 }
@@ -992,7 +990,7 @@ namespace LISSDataManager1V0.Files
                 {
                     errorStringList.Add("The periods(s) " + errors +
                                         (invalidPeriods.Count() > 5
-                                            ? $" and {invalidPeriods.Count()} others"
+                                            ? $" and {invalidPeriods.Count() - 5} others"
                                             : string.Empty) +
                                         " have duplicated codes. All periods must have unique codes. Adjust in Timetable Development Module [1C] Period Details\u200B.");
                 }
@@ -1015,7 +1013,7 @@ namespace LISSDataManager1V0.Files
                 {
                     errorStringList.Add("The periods(s) " + errors +
                                         (invalidPeriods.Count() > 5
-                                            ? $" and {invalidPeriods.Count()} others"
+                                            ? $" and {invalidPeriods.Count() - 5} others"
                                             : string.Empty) +
                                         " contain invalid characters. All period codes must contain only letter and number characters. Adjust in Timetable Development Module [1C] Period Details\u200B.");
                 }
@@ -1040,7 +1038,7 @@ namespace LISSDataManager1V0.Files
                 {
                     errorStringList.Add("The periods(s) " + errors +
                                         (invalidPeriods.Count() > 5
-                                            ? $" and {invalidPeriods.Count()} others"
+                                            ? $" and {invalidPeriods.Count() - 5} others"
                                             : string.Empty) +
                                         " are invalid as they start with the letter 'P' and are followed by a number. Adjust in Timetable Development Module [1C] Period Details\u200B.");
                 }

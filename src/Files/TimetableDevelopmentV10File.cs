@@ -188,8 +188,7 @@ namespace LISSDataManager1V0.Files
 
         /// <summary>
         /// Reads the whole file and replaces TimetableData only on success. A read or parse failure
-        /// is logged and swallowed, so TimetableData keeps its previous value and is null on a
-        /// first failed open. Every member below indexes TimetableData without a null check.
+        /// is logged and passed on to the caller, so OpenFileAsync reports it to its error handler.
         /// </summary>
         private void BuildFileData()
         {
@@ -206,6 +205,7 @@ namespace LISSDataManager1V0.Files
             {
                 Logger.LogString("Unable to read SO V10 JSON File");
                 Logger.LogException(ex);
+                throw;
             }
         }
 
@@ -531,14 +531,13 @@ namespace LISSDataManager1V0.Files
                     .Select(x => x.dayCode + ":" + x.periodCode)
                     .ToArray();
 
-                // The message lists at most five day:period pairs. The "others" count is the full
-                // total, including those five. For example, 7 invalid periods show five names and
-                // "and 7 others".
+                // The message lists at most five day:period pairs. The "others" count is the rest,
+                // so 7 invalid periods show five names and "and 2 others".
                 var errorMessage = string.Join(", ", invalidTimes.Take(5));
 
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
-                    returnItems.Add("The period(s) " + errorMessage + (invalidTimes.Count() > 5 ? string.Format(" and {0} others", invalidTimes.Count()) : string.Empty) + " have invalid start or end times. Class information can not be sent using periods that have either no start or end time, or a start time equal or greater than the end time.");
+                    returnItems.Add("The period(s) " + errorMessage + (invalidTimes.Count() > 5 ? string.Format(" and {0} others", invalidTimes.Count() - 5) : string.Empty) + " have invalid start or end times. Class information can not be sent using periods that have either no start or end time, or a start time equal or greater than the end time.");
                 }
             }
             catch (Exception ex)
@@ -743,9 +742,7 @@ namespace LISSDataManager1V0.Files
 
             var returnItems = new List<string>();
 
-            // The guard tests "YardDuties" but reads "YardDutySessions". If only the first exists,
-            // Where throws on null.
-            if (TimetableData["YardDuties"] != null)
+            if (TimetableData["YardDutySessions"] != null)
             {
 
                 Regex alphaNumericRegEx = new Regex("^[a-zA-Z0-9]*$");
@@ -811,7 +808,7 @@ namespace LISSDataManager1V0.Files
 
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
-                    returnItems.Add("The class(es) " + errorMessage + (invalidRecords.Count() > 5 ? string.Format(" and {0} others", invalidRecords.Count()) : string.Empty) + " have a subject code that contains invalid characters. Subject codes must only contain letter and number characters. Adjust Class Codes in Timetable Development Module [7A] Class Information, and if required in Student Options Module [11A] Develop Grid.");
+                    returnItems.Add("The class(es) " + errorMessage + (invalidRecords.Count() > 5 ? string.Format(" and {0} others", invalidRecords.Count() - 5) : string.Empty) + " have a subject code that contains invalid characters. Subject codes must only contain letter and number characters. Adjust Class Codes in Timetable Development Module [7A] Class Information, and if required in Student Options Module [11A] Develop Grid.");
                 }
             }
 
@@ -830,7 +827,7 @@ namespace LISSDataManager1V0.Files
 
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
-                    returnItems.Add("The class(es) " + errorMessage + (invalidRecords.Count() > 5 ? string.Format(" and {0} others", invalidRecords.Count()) : string.Empty) + " do not have a suffix value. Adjust Class Codes in Timetable Development Module [7A] Class Information, and if required in Student Options Module [11A] Develop Grid.");
+                    returnItems.Add("The class(es) " + errorMessage + (invalidRecords.Count() > 5 ? string.Format(" and {0} others", invalidRecords.Count() - 5) : string.Empty) + " do not have a suffix value. Adjust Class Codes in Timetable Development Module [7A] Class Information, and if required in Student Options Module [11A] Develop Grid.");
                 }
             }
 
@@ -844,14 +841,13 @@ namespace LISSDataManager1V0.Files
 
             if (TimetableData["ClassNames"] != null)
             {
-                // Only the lower bound of 3 is checked here, although the message mentions 20.
-                var invalidRecords = TimetableData["ClassNames"].Where(x => x["SubjectCode"].Value<string>().Length < 3).Select(x => x["Code"].Value<string>() + " (" + x["SubjectCode"].Value<string>() + ")");
+                var invalidRecords = TimetableData["ClassNames"].Where(x => x["SubjectCode"].Value<string>().Length < 3 || x["SubjectCode"].Value<string>().Length > 20).Select(x => x["Code"].Value<string>() + " (" + x["SubjectCode"].Value<string>() + ")");
 
                 var errorMessage = string.Join(", ", invalidRecords.Take(5));
 
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
-                    returnItems.Add("The class(es) " + errorMessage + (invalidRecords.Count() > 5 ? string.Format(" and {0} others", invalidRecords.Count()) : string.Empty) + " have a subject code that is either too short, too long. Subject codes must be between 3 and 20 characters long. Adjust Class Codes in Timetable Development Module [7A] Class Information, and if required in Student Options Module [11A] Develop Grid.");
+                    returnItems.Add("The class(es) " + errorMessage + (invalidRecords.Count() > 5 ? string.Format(" and {0} others", invalidRecords.Count() - 5) : string.Empty) + " have a subject code that is either too short, too long. Subject codes must be between 3 and 20 characters long. Adjust Class Codes in Timetable Development Module [7A] Class Information, and if required in Student Options Module [11A] Develop Grid.");
                 }
             }
 
@@ -870,7 +866,7 @@ namespace LISSDataManager1V0.Files
 
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
-                    returnItems.Add("The class(es) " + errorMessage + (invalidRecords.Count() > 5 ? string.Format(" and {0} others", invalidRecords.Count()) : string.Empty) + " have a subject name that is either too short, too long. Subject names must be between 5 and 50 characters long. Adjust in Timetable Development Module [7C] Class Names​.");
+                    returnItems.Add("The class(es) " + errorMessage + (invalidRecords.Count() > 5 ? string.Format(" and {0} others", invalidRecords.Count() - 5) : string.Empty) + " have a subject name that is either too short, too long. Subject names must be between 5 and 50 characters long. Adjust in Timetable Development Module [7C] Class Names​.");
                 }
             }
 
@@ -891,7 +887,7 @@ namespace LISSDataManager1V0.Files
 
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
-                    returnItems.Add("The class(es) " + errorMessage + (invalidRecods.Count() > 5 ? string.Format(" and {0} others", invalidRecods.Count()) : string.Empty) + " have a subject name that contains only one word. Adjust in Timetable Development Module [7C] Class Names​.");
+                    returnItems.Add("The class(es) " + errorMessage + (invalidRecods.Count() > 5 ? string.Format(" and {0} others", invalidRecods.Count() - 5) : string.Empty) + " have a subject name that contains only one word. Adjust in Timetable Development Module [7C] Class Names​.");
                 }
             }
 
@@ -912,7 +908,7 @@ namespace LISSDataManager1V0.Files
 
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
-                    returnItems.Add("The class(es) " + errorMessage + (invalidTimes.Count() > 5 ? string.Format(" and {0} others", invalidTimes.Count()) : string.Empty) + " have a subject name that is duplicated with another class with a different subject code. All subject names must be unique to a subject code. Adjust in Timetable Development Module [7C] Class Names​.");
+                    returnItems.Add("The class(es) " + errorMessage + (invalidTimes.Count() > 5 ? string.Format(" and {0} others", invalidTimes.Count() - 5) : string.Empty) + " have a subject name that is duplicated with another class with a different subject code. All subject names must be unique to a subject code. Adjust in Timetable Development Module [7C] Class Names​.");
                 }
             }
 
@@ -938,7 +934,7 @@ namespace LISSDataManager1V0.Files
 
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
-                    returnItems.Add("The class(es) " + errorMessage + (invalidTimes.Count() > 5 ? string.Format(" and {0} others", invalidTimes.Count()) : string.Empty) + " have a subject name that is missing either a letter, number or space. Adjust Class Codes in Timetable Development Module [7A] Class Information, and if required in Student Options Module [11A] Develop Grid.");
+                    returnItems.Add("The class(es) " + errorMessage + (invalidTimes.Count() > 5 ? string.Format(" and {0} others", invalidTimes.Count() - 5) : string.Empty) + " have a subject name that is missing either a letter, number or space. Adjust Class Codes in Timetable Development Module [7A] Class Information, and if required in Student Options Module [11A] Develop Grid.");
                 }
             }
 
@@ -959,7 +955,7 @@ namespace LISSDataManager1V0.Files
 
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
-                    returnItems.Add("The periods(s) " + errorMessage + (invalidTimes.Count() > 5 ? string.Format(" and {0} others", invalidTimes.Count()) : string.Empty) + " have duplicated codes. All periods must have unique codes. Adjust in Timetable Development Module [1C] Period Details​.");
+                    returnItems.Add("The periods(s) " + errorMessage + (invalidTimes.Count() > 5 ? string.Format(" and {0} others", invalidTimes.Count() - 5) : string.Empty) + " have duplicated codes. All periods must have unique codes. Adjust in Timetable Development Module [1C] Period Details​.");
                 }
             }
 
@@ -981,7 +977,7 @@ namespace LISSDataManager1V0.Files
 
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
-                    returnItems.Add("The periods(s) " + errorMessage + (invalidTimes.Count() > 5 ? string.Format(" and {0} others", invalidTimes.Count()) : string.Empty) + " contain invalid characters. All period codes must contain only letter and number characters. Adjust in Timetable Development Module [1C] Period Details​.");
+                    returnItems.Add("The periods(s) " + errorMessage + (invalidTimes.Count() > 5 ? string.Format(" and {0} others", invalidTimes.Count() - 5) : string.Empty) + " contain invalid characters. All period codes must contain only letter and number characters. Adjust in Timetable Development Module [1C] Period Details​.");
                 }
             }
 
@@ -1004,7 +1000,7 @@ namespace LISSDataManager1V0.Files
 
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
-                    returnItems.Add("The periods(s) " + errorMessage + (invalidTimes.Count() > 5 ? string.Format(" and {0} others", invalidTimes.Count()) : string.Empty) + " are invalid as they start with the letter 'P' and are followed by a number. Adjust in Timetable Development Module [1C] Period Details​.");
+                    returnItems.Add("The periods(s) " + errorMessage + (invalidTimes.Count() > 5 ? string.Format(" and {0} others", invalidTimes.Count() - 5) : string.Empty) + " are invalid as they start with the letter 'P' and are followed by a number. Adjust in Timetable Development Module [1C] Period Details​.");
                 }
             }
 

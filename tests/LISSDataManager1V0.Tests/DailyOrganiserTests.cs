@@ -56,6 +56,18 @@ namespace LISSDataManager1V0.Tests
         }
 
         [Fact]
+        public void ActiveTimetablesDoNotMoveThePublishedStartDates()
+        {
+            var file = Open("250301093000_250304_Term1b.ptf9");
+
+            file.GetActiveTimetables(new DateTime(2025, 3, 5), new DateTime(2025, 3, 5));
+            var ranges = file.GetActiveTimetables(new DateTime(2025, 3, 4), new DateTime(2025, 3, 5))
+                .Select(x => (x.Filename, x.StartDate.Date, x.FinishDate.Date)).ToList();
+
+            Assert.Equal(new[] { ("250301093000_250304_Term1b.ptf9", new DateTime(2025, 3, 4), new DateTime(2025, 3, 5)) }, ranges);
+        }
+
+        [Fact]
         public void AbsencesAndActivitiesSpanTheirPeriodsOnTheirDay()
         {
             var items = Open().AbsenceItems.Select(x => (x.who, x.reasonCode, x.start, x.finish)).ToList();
