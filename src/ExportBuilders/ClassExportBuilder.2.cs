@@ -54,13 +54,13 @@ namespace LISSDataManager1V0.ExportBuilders
                              from d_grp in grp_cg.DefaultIfEmpty()
                              join rm
                              in filedata.RollClasses.RollClass
-                             on d_grp.RollClassID
+                             on d_grp?.RollClassID
                              equals rm.RollClassID
                              into e_grp
                              from e in e_grp.DefaultIfEmpty()
                              join yl
                              in filedata.YearLevels.YearLevel
-                             on e.YearLevelID
+                             on e?.YearLevelID
                              equals yl.YearLevelID
                              into f_grp
                              from f in f_grp.DefaultIfEmpty()
@@ -95,59 +95,57 @@ namespace LISSDataManager1V0.ExportBuilders
                 list.AddRange(result.Where(x => x.ClassCode != string.Empty).GroupBy(x => x.ClassCode)
                     .Select(y => y.First()).ToList());
 
-                // Duty areas are only exported when both areas and duties exist. When they don't,
-                // meetings are skipped too, even if includeMeetings is set.
-                if (filedata.YardDutyAreas == null || filedata.YardDutyAreas.YardDutyArea.Count == 0 || filedata.YardDuties == null || filedata.YardDuties.YardDuty.Count == 0)
+                // Duty areas are only exported when both areas and duties exist. Meetings are
+                // exported either way.
+                if (filedata.YardDutyAreas != null && filedata.YardDutyAreas.YardDutyArea.Count != 0 && filedata.YardDuties != null && filedata.YardDuties.YardDuty.Count != 0)
                 {
-                    return list;
-                }
-
-                // Here the teacher join is an inner join, so a duty with no matching teacher drops
-                // out entirely. In the whole-timetable branch the same join is a left join
-                // instead.
-                var yardDutyAreaResult = from ci
-                             in validClassItems
-                             join cl
-                             in filedata.YardDutyAreas.YardDutyArea
-                             on ci.ClassCode.ToUpper().Trim()
-                             equals cl.Code.ToUpper().Trim()
-                             join yd
-                             in filedata.YardDuties.YardDuty
-                             on cl.YardDutyAreaID
-                             equals yd.YardDutyAreaID
-                             join t
-                             in filedata.Teachers.Teacher
-                             on yd.TeacherID
-                             equals t.TeacherID
-                             select new
-                             {
-                                 clss = ci,
-                                 yda = cl,
-                                 yd,
-                                 tchr = t
-                             };
+                    // Here the teacher join is an inner join, so a duty with no matching teacher
+                    // drops out entirely. In the whole-timetable branch the same join is a left
+                    // join instead.
+                    var yardDutyAreaResult = from ci
+                                 in validClassItems
+                                 join cl
+                                 in filedata.YardDutyAreas.YardDutyArea
+                                 on ci.ClassCode.ToUpper().Trim()
+                                 equals cl.Code.ToUpper().Trim()
+                                 join yd
+                                 in filedata.YardDuties.YardDuty
+                                 on cl.YardDutyAreaID
+                                 equals yd.YardDutyAreaID
+                                 join t
+                                 in filedata.Teachers.Teacher
+                                 on yd.TeacherID
+                                 equals t.TeacherID
+                                 select new
+                                 {
+                                     clss = ci,
+                                     yda = cl,
+                                     yd,
+                                     tchr = t
+                                 };
 
 
-                // The results are grouped by selected item and area, so an area gets one record
-                // for each selected item that matches it. The teacher comes from the first duty in
-                // the group.
-                foreach (var grp in from r in yardDutyAreaResult
-                                    group new { r.yd, r.tchr } by new { r.clss, r.yda })
-                {
-                    list.Add(new ClassExportItem
+                    // The results are grouped by selected item and area, so an area gets one
+                    // record for each selected item that matches it. The teacher comes from the
+                    // first duty in the group.
+                    foreach (var grp in from r in yardDutyAreaResult
+                                        group new { r.yd, r.tchr } by new { r.clss, r.yda })
                     {
-                        ClassCode = "DUTY " + grp.Key.yda.Code.ToUpper().Trim(),
-                        CourseName = grp.Key.yda.Name,
-                        StartDate = (grp.Key.clss != null)
-                                                    ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(grp.Key.clss.StartDate))
-                                                    : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(startDate)),
-                        EndDate = (grp.Key.clss != null)
-                                            ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(grp.Key.clss.EndDate))
-                                            : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(finishDate)),
-                        TtStructure = grp.Key.yda.Site,
-                        DefaultTeacher = grp.First().tchr != null ? grp.First().tchr.Code : ""
-                        , Type = "Duty"
-                    });
+                        list.Add(new ClassExportItem
+                        {
+                            ClassCode = "DUTY " + grp.Key.yda.Code.ToUpper().Trim(),
+                            CourseName = grp.Key.yda.Name,
+                            StartDate = (grp.Key.clss != null)
+                                                        ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(grp.Key.clss.StartDate))
+                                                        : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(startDate)),
+                            EndDate = (grp.Key.clss != null)
+                                                ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(grp.Key.clss.EndDate))
+                                                : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(finishDate)),
+                            TtStructure = grp.Key.yda.Site,
+                            DefaultTeacher = grp.First().tchr != null ? grp.First().tchr.Code : ""
+                            , Type = "Duty"
+                        });
+                    }
                 }
 
                 if (includeMeetings)
@@ -156,12 +154,11 @@ namespace LISSDataManager1V0.ExportBuilders
                     {
                         return list;
                     }
-                    // Meeting codes are compared as stored. Only the selected code is upper-cased
-                    // and trimmed, so a meeting code in lower case or with spaces will not match.
+                    // Both codes are upper-cased and trimmed before they are compared.
                     var yardMeetingsResult = from ci in validClassItems
                                              join mtng in filedata.Meetings.Meeting
                                              on ci.ClassCode.ToUpper().Trim()
-                                             equals mtng.Code
+                                             equals mtng.Code.ToUpper().Trim()
                                              select new
                                              {
                                                  clss = ci,
@@ -222,13 +219,13 @@ namespace LISSDataManager1V0.ExportBuilders
                              from d in d_grp.DefaultIfEmpty()
                              join rm
                              in filedata.RollClasses.RollClass
-                             on d.RollClassID
+                             on d?.RollClassID
                              equals rm.RollClassID
                              into e_grp
                              from e in e_grp.DefaultIfEmpty()
                              join yl
                              in filedata.YearLevels.YearLevel
-                             on e.YearLevelID
+                             on e?.YearLevelID
                              equals yl.YearLevelID
                              into f_grp
                              from f in f_grp.DefaultIfEmpty()
@@ -263,11 +260,11 @@ namespace LISSDataManager1V0.ExportBuilders
                 list.AddRange(result.Where(x => x.ClassCode != string.Empty).GroupBy(x => x.ClassCode)
                     .Select(y => y.First()).ToList());
 
-                // This only checks for areas and never for YardDuties, so areas present without a
-                // duties collection would fail at the join. Teachers are left-joined, so a duty
-                // with no matching teacher gets an empty DefaultTeacher. Each duty gives its own
-                // record, so an area covered by several duties appears more than once.
-                if (filedata.YardDutyAreas != null && filedata.YardDutyAreas.YardDutyArea.Count != 0)
+                // Duties are exported only when both areas and duties exist. Teachers are
+                // left-joined, so a duty with no matching teacher gets an empty DefaultTeacher. Each
+                // duty gives its own record, so an area covered by several duties appears more than
+                // once.
+                if (filedata.YardDutyAreas != null && filedata.YardDutyAreas.YardDutyArea.Count != 0 && filedata.YardDuties != null)
                 {
                     var yardDutyAreaResult = from cl
                                  in filedata.YardDutyAreas.YardDutyArea

@@ -38,7 +38,7 @@ namespace LISSDataManager1V0.ExportBuilders
                 // further down can find it. The tag is added only when the last property doesn't
                 // already match, so enumerating again leaves the shared JSON as it is. The file's
                 // tokens are changed in place, not copies.
-                var allClassGroupCourses = (file.TimetableData["ClassGroups"]?.ToList() ?? new List<JToken>()).ToList().SelectMany(_x => _x["ClassGroupCourses"]?.ToList().Select(_y => {
+                var allClassGroupCourses = (file.TimetableData["ClassGroups"]?.ToList() ?? new List<JToken>()).ToList().SelectMany(_x => (_x["ClassGroupCourses"]?.ToList() ?? new List<JToken>()).Select(_y => {
                     string lastText = _y.Last.ToString();
                     var propToAdd = new JProperty("RollClassID", _x["RollClassID"].Value<string>());
                     string propText = propToAdd.ToString();
@@ -55,7 +55,7 @@ namespace LISSDataManager1V0.ExportBuilders
 
                 // Contstruct class items
                 tempItems.AddRange(editedClasses.
-                    Join(allCourses, a => a.ClassCode.ToUpper().Trim(), b => (b?["SubjectCode"]?.Value<string>() ?? "").ToUpper().Trim() + " " + (b?["Suffix"]?.Value<string>() ?? "").ToUpper().Trim(), (a, b) => new { clss = a, b = b }).
+                    Join(allCourses, a => a.ClassCode.ToUpper().Trim(), b => ((b?["SubjectCode"]?.Value<string>() ?? "").ToUpper().Trim() + " " + (b?["Suffix"]?.Value<string>() ?? "").ToUpper().Trim()).Trim(), (a, b) => new { clss = a, b = b }).
                     Join(allClassGroupCourses, x => x.b?["ClassNameID"]?.Value<string>() ?? "", y => y?["ClassNameID"]?.Value<string>() ?? "", (x, y) => new { x = x, c = y }).
                     GroupJoin(allRollClasses, x => x.c?["RollClassID"]?.Value<string>() ?? "", y => y?["RollClassID"]?.Value<string>() ?? "", (x, y) => new { x, e_grp = y }).SelectMany(_x => _x.e_grp.DefaultIfEmpty(), (n, y) => new { n, y }).
                     GroupJoin(allYearLevels, x => x.y?["YearLevelID"]?.Value<string>() ?? "", y => y?["YearLevelID"]?.Value<string>() ?? "", (x, y) => new { x, f_grp = y }).SelectMany(_x => _x.f_grp.DefaultIfEmpty(), (n, y) => new { n, y }).
@@ -76,8 +76,8 @@ namespace LISSDataManager1V0.ExportBuilders
                         // becomes "ENG 1". When the course is missing the code is empty, and that
                         // row is removed by the filter below. Note the key test here is on the raw
                         // suffix, while the join above matched on "SUBJECTCODE SUFFIX" upper-cased
-                        // and trimmed.
-                        classItem.ClassCode = string.IsNullOrEmpty(a.course?["Suffix"].Value<string>()) ? (a.course != null ? a.course?["SubjectCode"]?.Value<string>() + " 1" : "") : (a.course?["SubjectCode"]?.Value<string>() ?? "").ToUpper().Trim() + " " + (a.course?["Suffix"]?.Value<string>() ?? "").ToUpper().Trim();
+                        // and trimmed, so a blank suffix matches the bare subject code.
+                        classItem.ClassCode = string.IsNullOrEmpty(a.course?["Suffix"]?.Value<string>()) ? (a.course != null ? a.course?["SubjectCode"]?.Value<string>() + " 1" : "") : (a.course?["SubjectCode"]?.Value<string>() ?? "").ToUpper().Trim() + " " + (a.course?["Suffix"]?.Value<string>() ?? "").ToUpper().Trim();
                         classItem.CourseName = a.course?["SubjectName"]?.Value<string>() ?? "";
                         classItem.DefaultTeacher = a.tchr?["Code"]?.Value<string>() ?? "";
 
@@ -184,9 +184,8 @@ namespace LISSDataManager1V0.ExportBuilders
                 {
                     var classItem = new ClassExportItem();
 
-                    // Same code rule as the edited path: a blank suffix gives "CODE 1". Here the
-                    // parts are not null-guarded the way the edited path's are.
-                    classItem.ClassCode = !string.IsNullOrEmpty(a.clss?["Suffix"].Value<string>()) ? a.clss?["SubjectCode"].Value<string>().ToUpper().Trim() + " " + a.clss?["Suffix"].Value<string>().ToUpper().Trim() : a.clss != null ? a.clss?["SubjectCode"].Value<string>() + " 1" : "";
+                    // Same code rule as the edited path: a blank or missing suffix gives "CODE 1".
+                    classItem.ClassCode = !string.IsNullOrEmpty(a.clss?["Suffix"]?.Value<string>()) ? a.clss?["SubjectCode"].Value<string>().ToUpper().Trim() + " " + a.clss?["Suffix"].Value<string>().ToUpper().Trim() : a.clss != null ? a.clss?["SubjectCode"].Value<string>() + " 1" : "";
                     classItem.CourseName = a.clss?["SubjectName"].Value<string>() ?? "";
                     classItem.DefaultTeacher = a.cc?["Code"].Value<string>() ?? "";
 

@@ -21,18 +21,19 @@ namespace LISSDataManager1V0.ExportBuilders
                     let teacher = data.Teachers.Teacher.FirstOrDefault(t => t.TeacherID == x.TeacherID)
                     let room = data.Rooms.Room.FirstOrDefault(r => r.RoomID == x.RoomID)
                     let period = data.Periods.Period.FirstOrDefault(p => p.PeriodID == x.PeriodID)
-                    let day = data.Days.Day.FirstOrDefault(d => d.DayID == period.DayID)
+                    let day = data.Days.Day.FirstOrDefault(d => d.DayID == period?.DayID)
                     let timetabledClass = data.Classes.Class.FirstOrDefault(c => c.ClassID == x.ClassID)
                     select new TimetableExportItem
                     {
                         // Rows are built before filtering, so the where clause tests the exported
                         // values rather than the source entry. The day number is the 1-based
-                        // position of the period's day in Days.
-                        ClassCode = timetabledClass.Code,
-                        TeacherId = teacher.TeacherID,
-                        RoomId = room.RoomID,
-                        DayNumber = (data.Days.Day.IndexOf(day) + 1).ToString(),
-                        Period = period.PeriodID
+                        // position of the period's day in Days. An entry whose class, period or
+                        // day is not found is dropped; a missing teacher or room is left empty.
+                        ClassCode = timetabledClass?.Code ?? "",
+                        TeacherId = teacher?.TeacherID ?? "",
+                        RoomId = room?.RoomID ?? "",
+                        DayNumber = day == null ? "" : (data.Days.Day.IndexOf(day) + 1).ToString(),
+                        Period = period?.PeriodID ?? ""
                     } into e
                     where e.ClassCode.Trim() != String.Empty && e.Period != String.Empty && e.DayNumber != String.Empty
                     select e).ToList();
@@ -52,19 +53,19 @@ namespace LISSDataManager1V0.ExportBuilders
             toReturn.AddRange((from x in data.YardDuties.YardDuty
                 let teacher = data.Teachers.Teacher.FirstOrDefault(t => t.TeacherID == x.TeacherID)
                 let area = data.YardDutyAreas.YardDutyArea.FirstOrDefault(a => a.YardDutyAreaID == x.YardDutyAreaID)
-                let session = data.YardDutySessions.YardDutySession.FirstOrDefault(s => s.YardDutySessionID == x.YardDutySessionID)
-                let period = data.Periods.Period.FirstOrDefault(p => p.PeriodID == session.PeriodID)
-                let day = data.Days.Day.FirstOrDefault(d => d.DayID == period.DayID)
+                let session = data.YardDutySessions?.YardDutySession.FirstOrDefault(s => s.YardDutySessionID == x.YardDutySessionID)
+                let period = data.Periods.Period.FirstOrDefault(p => p.PeriodID == session?.PeriodID)
+                let day = data.Days.Day.FirstOrDefault(d => d.DayID == period?.DayID)
                 select new TimetableExportItem
                 {
                     // The "YARD_DUTY:" prefix marks supervision rows apart from real class codes
                     // and keeps ClassCode non-empty, so the empty check on it below never drops a
-                    // row.
-                    ClassCode = "YARD_DUTY:" + area.YardDutyAreaID,
-                    TeacherId = teacher.TeacherID,
-                    RoomId = session.YardDutySessionID,
-                    DayNumber = (data.Days.Day.IndexOf(day) + 1).ToString(),
-                    Period = period.PeriodID
+                    // row. A duty whose teacher, session, period or day is not found is dropped.
+                    ClassCode = "YARD_DUTY:" + area?.YardDutyAreaID,
+                    TeacherId = teacher?.TeacherID ?? "",
+                    RoomId = session?.YardDutySessionID ?? "",
+                    DayNumber = day == null ? "" : (data.Days.Day.IndexOf(day) + 1).ToString(),
+                    Period = period?.PeriodID ?? ""
                 } into e
                 where e.ClassCode != String.Empty && e.TeacherId != String.Empty && e.Period != String.Empty && e.DayNumber != String.Empty
                 select e).ToList());

@@ -72,11 +72,15 @@ namespace LISSDataManager1V0.ExportBuilders
             // Substring throw.
             var mins = timeStr.Substring(timeStr.IndexOf(':') + 1, 2);
 
-            // Afternoon times move to the 24-hour clock; 12 PM is already noon, and AM times keep
-            // their hour.
+            // Afternoon times move to the 24-hour clock; 12 PM is already noon, 12 AM becomes 0,
+            // and other AM times keep their hour.
             if (timeStr.IndexOf("PM", StringComparison.OrdinalIgnoreCase) >= 0 && Int32.Parse(hrs) < 12)
             {
                 hrs = (Int32.Parse(hrs) + 12).ToString();
+            }
+            else if (timeStr.IndexOf("AM", StringComparison.OrdinalIgnoreCase) >= 0 && Int32.Parse(hrs) == 12)
+            {
+                hrs = "0";
             }
 
             return String.Format("{0}:{1}", hrs, mins);

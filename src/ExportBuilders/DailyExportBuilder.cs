@@ -229,10 +229,11 @@ namespace LISSDataManager1V0.ExportBuilders
                 // Drops items whose ClassCode is exactly empty. A null ClassCode is kept.
                 return dailyExport.Where(x => x.ClassCode != "").ToList();
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                // Any exception gives null rather than a partial list, so callers must tell null
-                // (failure) apart from an empty list (no changes for the day).
+                // Any exception is logged and gives null rather than a partial list, so callers
+                // must tell null (failure) apart from an empty list (no changes for the day).
+                Logger.LogException(e, "");
                 return null;
             }
         }

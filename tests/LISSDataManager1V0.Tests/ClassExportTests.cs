@@ -6,6 +6,8 @@ using LISSDataManager1V0.ExportBuilders;
 using LISSDataManager1V0.Files;
 using LISSDataManager1V0.ImportTypes.Liss;
 using LISSDataManager1V0.JsonSerialisation.Models;
+using LISSDataManager1V0.XMLSerialisation.TD;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace LISSDataManager1V0.Tests
@@ -69,12 +71,50 @@ namespace LISSDataManager1V0.Tests
         }
 
         [Fact]
+        public void V9ClassesWithoutGroupsRollClassesOrDutiesStillExportWithTheirMeetings()
+        {
+            var file = V9();
+            file.TimetableData.Courses.Course[1].ClassGroupID = "CG9";
+            file.TimetableData.ClassGroups.ClassGroup[2].RollClassID = "RC9";
+            file.TimetableData.YardDuties = null;
+            file.TimetableData.Meetings = new Meetings { Meeting = new List<Meeting> { new Meeting { Code = "STAFF", Name = "Staff Meeting" } } };
+            var items = English7A();
+            items.Add(new LissClassImportItem { ClassCode = "MAT 7A", StartDate = Start, EndDate = Finish, Campus = "1" });
+            items.Add(new LissClassImportItem { ClassCode = "SCI 8B", StartDate = Start, EndDate = Finish, Campus = "1" });
+            items.Add(new LissClassImportItem { ClassCode = "STAFF", StartDate = Start, EndDate = Finish, Campus = "1" });
+
+            var selected = ClassExportBuilder.BuildClassItemList(file, items, new TtStructureCollection(), Start, Finish, true);
+            var whole = ClassExportBuilder.BuildClassItemList(file, null, new TtStructureCollection(), Start, Finish, true);
+
+            Assert.Equal(new[] { ("ENG 7A", "7"), ("MAT 7A", ""), ("SCI 8B", ""), ("STAFF", (string)null) }, selected.Select(x => (x.ClassCode, x.Form)));
+            Assert.Equal(new[] { ("C1", "7"), ("C2", ""), ("C3", ""), ("STAFF", (string)null) }, whole.Select(x => (x.ClassCode, x.Form)));
+        }
+
+        [Fact]
         public void V10ClassesTakeTheItemDatesTheYearLevelAndTheStructure()
         {
             var item = ClassExportBuilder.BuildV10ClassItemList(V10(), English7A(), Terms(), Start, Finish).Single();
 
             Assert.Equal(("ENG 7A", "English Year 7", "7", "JSM", "English"), (item.ClassCode, item.CourseName, item.Form, item.DefaultTeacher, item.Faculty));
             Assert.Equal(("20250210T00:00:00", "Term1"), (item.StartDate, item.TtStructure));
+        }
+
+        [Fact]
+        public void V10ClassesWithBlankOrMissingSuffixesOrNoGroupCoursesStillExport()
+        {
+            var file = V10();
+            file.TimetableData["ClassNames"][1]["Suffix"] = "";
+            ((JObject)file.TimetableData["ClassNames"][2]).Remove("Suffix");
+            ((JObject)file.TimetableData["ClassGroups"][2]).Remove("ClassGroupCourses");
+            var items = English7A();
+            items.Add(new LissClassImportItem { ClassCode = "MAT ", StartDate = Start, EndDate = Finish, Campus = "1" });
+            items.Add(new LissClassImportItem { ClassCode = "SCI 8B", StartDate = Start, EndDate = Finish, Campus = "1" });
+
+            var selected = ClassExportBuilder.BuildV10ClassItemList(file, items, new TtStructureCollection(), Start, Finish);
+            var whole = ClassExportBuilder.BuildV10ClassItemList(file, null, new TtStructureCollection(), Start, Finish);
+
+            Assert.Equal(new[] { "ENG 7A", "MAT 1" }, selected.Select(x => x.ClassCode));
+            Assert.Equal(new[] { "ENG 7A", "MAT 1", "SCI 1" }, whole.Where(x => x.Type != "Duty").Select(x => x.ClassCode).Distinct());
         }
 
         [Fact]
@@ -98,6 +138,21 @@ namespace LISSDataManager1V0.Tests
             Assert.Equal(("MAT7A", "2", "P4", "T2", "R2"), (tuesdayMaths.ClassCode, tuesdayMaths.DayNumber, tuesdayMaths.Period, tuesdayMaths.TeacherId, tuesdayMaths.RoomId));
             var tuesdayDuty = rows[7];
             Assert.Equal(("YARD_DUTY:YA2", "2", "P5", "T3", "YS2"), (tuesdayDuty.ClassCode, tuesdayDuty.DayNumber, tuesdayDuty.Period, tuesdayDuty.TeacherId, tuesdayDuty.RoomId));
+        }
+
+        [Fact]
+        public void V9TimetableRowsWithUnknownReferencesAreLeftOutOrLeftEmpty()
+        {
+            var data = V9().TimetableData;
+            data.Timetables.Timetable[0].TeacherID = "T9";
+            data.Timetables.Timetable[1].PeriodID = "P9";
+            data.YardDuties.YardDuty[1].YardDutySessionID = "YS9";
+
+            var rows = ClassExportBuilder.BuildTimetableItemList(data, Start, Finish);
+
+            Assert.Equal(6, rows.Count);
+            Assert.Equal(("ENG7A", "", "R1"), (rows[0].ClassCode, rows[0].TeacherId, rows[0].RoomId));
+            Assert.Equal("YARD_DUTY:YA1", rows[5].ClassCode);
         }
 
         [Fact]
@@ -125,12 +180,15 @@ namespace LISSDataManager1V0.Tests
         [Fact]
         public void BellTimesUseTheTwentyFourHourClock()
         {
-            var bells = ClassExportBuilder.BuildBellTimesList(V9(), new TtStructureCollection(), Start);
+            var file = V9();
+            file.TimetableData.Periods.Period[1].StartTime = "12:05:00 AM";
+            var bells = ClassExportBuilder.BuildBellTimesList(file, new TtStructureCollection(), Start);
 
             Assert.Equal(6, bells.Count);
             Assert.Equal(("Monday 1", "8:50", "9:45"), (bells[0].Period, bells[0].StartTime, bells[0].EndTime));
             Assert.Equal(("Monday 3", "12:10", "13:05"), (bells[2].Period, bells[2].StartTime, bells[2].EndTime));
             Assert.Equal(("1", "13:30", "14:25"), (bells[5].DayNumber, bells[5].StartTime, bells[5].EndTime));
+            Assert.Equal("0:05", bells[1].StartTime);
         }
     }
 }

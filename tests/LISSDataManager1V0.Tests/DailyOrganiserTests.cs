@@ -68,6 +68,24 @@ namespace LISSDataManager1V0.Tests
         }
 
         [Fact]
+        public void RepeatedEntriesOfTheOrganiserAreAllKept()
+        {
+            var data = Open().OrganiserData;
+            var day = data.Dates.Date[0];
+
+            Assert.Equal(new[] { 2, 2, 2, 2, 2, 2, 2 }, new[]
+            {
+                day.EmergencyTeacherAvailables.EmergencyTeacherAvailable.Count,
+                day.LoadAdjustments.LoadAdjustment.Count,
+                day.AttendenceChanges.AttendenceChange.Count,
+                data.CalendarActivityRollClasses.CalendarActivityRollClass.Count,
+                data.CalendarActivityRooms.CalendarActivityRoom.Count,
+                data.CalendarActivityTeacherRoomLinks.CalendarActivityTeacherRoomLink.Count,
+                data.RoomAvailabilityReasons.RoomAvailabilityReason.Count
+            });
+        }
+
+        [Fact]
         public void AbsencesAndActivitiesSpanTheirPeriodsOnTheirDay()
         {
             var items = Open().AbsenceItems.Select(x => (x.who, x.reasonCode, x.start, x.finish)).ToList();

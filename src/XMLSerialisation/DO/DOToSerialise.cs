@@ -75,13 +75,8 @@ namespace LISSDataManager1V0.XMLSerialisation.DO
     [XmlRoot(ElementName="CalendarActivityRollClasses", Namespace="http://www.timetabling.com.au/DOV9")]
     public class CalendarActivityRollClasses
     {
-        /// <summary>
-        /// This is a single object, not a list, so this wrapper holds at most one
-        /// CalendarActivityRollClass; when the export repeats the element, only one of them
-        /// survives in the object.
-        /// </summary>
         [XmlElement(ElementName="CalendarActivityRollClass", Namespace="http://www.timetabling.com.au/DOV9")]
-        public CalendarActivityRollClass CalendarActivityRollClass { get; set; }
+        public List<CalendarActivityRollClass> CalendarActivityRollClass { get; set; }
     }
 
     [XmlRoot(ElementName="CalendarActivityRoom", Namespace="http://www.timetabling.com.au/DOV9")]
@@ -96,12 +91,8 @@ namespace LISSDataManager1V0.XMLSerialisation.DO
     [XmlRoot(ElementName="CalendarActivityRooms", Namespace="http://www.timetabling.com.au/DOV9")]
     public class CalendarActivityRooms
     {
-        /// <summary>
-        /// This is a single object, not a list, so only one CalendarActivityRoom is held here,
-        /// unlike the list-based wrappers such as CalendarActivityTeachers.
-        /// </summary>
         [XmlElement(ElementName="CalendarActivityRoom", Namespace="http://www.timetabling.com.au/DOV9")]
-        public CalendarActivityRoom CalendarActivityRoom { get; set; }
+        public List<CalendarActivityRoom> CalendarActivityRoom { get; set; }
     }
 
     [XmlRoot(ElementName="CalendarActivityStudent", Namespace="http://www.timetabling.com.au/DOV9")]
@@ -161,12 +152,8 @@ namespace LISSDataManager1V0.XMLSerialisation.DO
     [XmlRoot(ElementName="CalendarActivityTeacherRoomLinks", Namespace="http://www.timetabling.com.au/DOV9")]
     public class CalendarActivityTeacherRoomLinks
     {
-        /// <summary>
-        /// This is a single object, so at most one teacher-room link is kept even when the export
-        /// carries several.
-        /// </summary>
         [XmlElement(ElementName="CalendarActivityTeacherRoomLink", Namespace="http://www.timetabling.com.au/DOV9")]
-        public CalendarActivityTeacherRoomLink CalendarActivityTeacherRoomLink { get; set; }
+        public List<CalendarActivityTeacherRoomLink> CalendarActivityTeacherRoomLink { get; set; }
     }
 
     [XmlRoot(ElementName="CalendarActivityTeachers", Namespace="http://www.timetabling.com.au/DOV9")]
