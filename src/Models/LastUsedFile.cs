@@ -15,18 +15,20 @@ namespace LISSDataManager1V0.Models
         /// </summary>
         public LastUsedFile()
         {
+            var registryKey = OpenKey();
             // An absent value reads as an empty path.
-            _filePath = OpenKey().GetValue("DO LISS Last Used File", "").ToString();
+            _filePath = registryKey.GetValue("DO LISS Last Used File", "").ToString();
             
             // Dates are stored as tick counts. A saved start earlier than now is replaced by the
             // current time, so the window never starts in the past.
-            _startDate = new DateTime(long.Parse(OpenKey().GetValue("DO LISS Last Used Start", DateTime.Now.Ticks).ToString()));
+            _startDate = new DateTime(long.Parse(registryKey.GetValue("DO LISS Last Used Start", DateTime.Now.Ticks).ToString()));
             if (_startDate.Ticks < DateTime.Now.Ticks) _startDate = DateTime.Now;
             
-            _finishDate = new DateTime(long.Parse(OpenKey().GetValue("DO LISS Last Used Finish", DateTime.Now.Ticks).ToString()));
+            _finishDate = new DateTime(long.Parse(registryKey.GetValue("DO LISS Last Used Finish", DateTime.Now.Ticks).ToString()));
             // A finish before the start becomes one day after it: a start of 10 March 09:00 gives
             // a finish of 11 March 09:00.
             if(_finishDate.Ticks < _startDate.Ticks)  _finishDate = _startDate.AddDays(1);
+            registryKey.Close();
         }
 
         #region Public Properties

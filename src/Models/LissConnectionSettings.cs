@@ -25,6 +25,7 @@ namespace LISSDataManager1V0.Models
             Password = CryptoEngine.Decrypt(registryKey.GetValue("DO LISS Password", "").ToString());
             LissVersion = registryKey.GetValue("DO LISS Version", "10000").ToString();
             UserAgent = registryKey.GetValue("DO LISS User Agent", "Timetabler").ToString();
+            registryKey.Close();
 
         }
         /// <summary>
@@ -154,7 +155,8 @@ namespace LISSDataManager1V0.Models
                     // An empty result is not cached, so every read tries the registry again. A
                     // non-empty value is kept for the life of the object.
                     if (String.IsNullOrEmpty(_defaultFolder))
-                        _defaultFolder = OpenKey().GetValue("Default timetable folder").ToString();
+                        using (var registryKey = OpenKey())
+                            _defaultFolder = registryKey.GetValue("Default timetable folder").ToString();
 
                 }
                 catch

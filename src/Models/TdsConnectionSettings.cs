@@ -27,6 +27,7 @@ namespace LISSDataManager1V0.Models
             // The server URL can be pointed elsewhere, such as a stand-in on this machine, by the
             // "TDS Server URL" value; without it the built-in address is used.
             serverUrl = tdsData.GetValue(TDS_SERVER_URL_KEY, serverUrl).ToString();
+            tdsData.Close();
         }
         public string UserName
         {

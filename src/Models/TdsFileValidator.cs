@@ -22,8 +22,8 @@ namespace LISSDataManager1V0.Models
             // DataFile stays null.
             if (!File.Exists(_filePath)) extension = string.Empty;
 
-            // Matching is exact and case-sensitive, so ".SOF9" is treated as invalid.
-            switch (extension)
+            // Matching ignores case, so ".SOF9" counts as ".sof9".
+            switch (extension.ToLower())
             {
                 case ".sof9":
                     FileType = FileType.StudentOptions;

@@ -10,6 +10,7 @@ using System.Windows;
 using System.Xml.Serialization;
 using LISSDataManager1V0.Collections.Liss;
 using LISSDataManager1V0.ExportBuilders;
+using LISSDataManager1V0.ExportTypes;
 using LISSDataManager1V0.Files;
 using LISSDataManager1V0.ImportTypes.Liss;
 using LISSDataManager1V0.JsonSerialisation;
@@ -54,11 +55,11 @@ namespace LISSDataManager1V0.ServerActions
                 byte[] buffer;
                 if (((App)Application.Current).useJSON)
                 {
-                    buffer = System.Text.Encoding.ASCII.GetBytes(LissJsonRequestHeader.BuildTestHeader());
+                    buffer = System.Text.Encoding.UTF8.GetBytes(LissJsonRequestHeader.BuildTestHeader());
                 }
                 else
                 {
-                    buffer = System.Text.Encoding.ASCII.GetBytes(LissRequestHeader.BuildTestHeader());
+                    buffer = System.Text.Encoding.UTF8.GetBytes(LissRequestHeader.BuildTestHeader());
                 }
 
                 request.Method = "POST";
@@ -148,10 +149,9 @@ namespace LISSDataManager1V0.ServerActions
                 returnRPC = LissRequestHeader.MethodCallToString(methodCall);
             }
             
-            // ASCII encoding turns any non-ASCII character in the payload, such as an accented
-            // name, into '?'. ContentLength below is taken from this byte count, so the two stay
-            // consistent.
-            byte[] buffer = System.Text.Encoding.ASCII.GetBytes(returnRPC);
+            // The payload is sent as UTF-8, so accented names arrive as written. ContentLength
+            // below is taken from this byte count, so the two stay consistent.
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
 
             request.Method = "POST";
             
@@ -263,7 +263,7 @@ namespace LISSDataManager1V0.ServerActions
                 methodCall.Params.Param.Add(LissRequestHeader.AddAsAtDate(DateTime.Now));
                 returnRPC = LissRequestHeader.MethodCallToString(methodCall);
             }
-            byte[] buffer = System.Text.Encoding.ASCII.GetBytes(returnRPC);
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
 
             request.Method = "POST";
             
@@ -355,7 +355,7 @@ namespace LISSDataManager1V0.ServerActions
                 // date parameter.
                 returnRPC = LissRequestHeader.MethodCallToString(LissRequestHeader.BuildRequestHeaderXML(settings, "liss.getRooms"));
             }
-            byte[] buffer = System.Text.Encoding.ASCII.GetBytes(returnRPC);
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
 
             request.Method = "POST";
             
@@ -435,12 +435,20 @@ namespace LISSDataManager1V0.ServerActions
 
 
 
-            // This method always builds an XML-RPC request and parses an XML response, whatever
-            // the useJSON setting. No ContentType is set, and there is no explicit timeout, so the
-            // 100-second default applies.
-            string returnRPC = LissRequestHeader.MethodCallToString(LissRequestHeader.BuildRequestHeaderXML(settings, "liss.getClasses"));
+            // The request and the reply follow the useJSON setting. There is no explicit timeout,
+            // so the 100-second default applies.
+            string returnRPC;
+            if (((App)Application.Current).useJSON)
+            {
+                request.ContentType = "application/json";
+                returnRPC = Payload.BuildPayLoad("liss.getClasses", new object[] { new Authentication(settings) });
+            }
+            else
+            {
+                returnRPC = LissRequestHeader.MethodCallToString(LissRequestHeader.BuildRequestHeaderXML(settings, "liss.getClasses"));
+            }
 
-            byte[] buffer = System.Text.Encoding.ASCII.GetBytes(returnRPC);
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
 
             request.Method = "POST";
             
@@ -458,6 +466,17 @@ namespace LISSDataManager1V0.ServerActions
                         {
                             using (var reader = new StreamReader(dataStream))
                             {
+                                // A JSON reply is a bare array of classes, read by member name.
+                                if (((App)Application.Current).useJSON)
+                                {
+                                    return JsonUtils.FromJson<ClassExportItem[]>(reader.ReadToEnd()).Select(x => new LissClassImportItem
+                                    {
+                                        ClassCode = x.ClassCode,
+                                        StartDate = x.StartDate.FromLissDateTime(),
+                                        EndDate = x.EndDate.FromLissDateTime()
+                                    }).ToList();
+                                }
+
                                 var ser = new XmlSerializer(typeof(MethodResponse));
                                 var serverResult = new StringReader(reader.ReadToEnd());
                                 var inst2 = (MethodResponse)ser.Deserialize(serverResult);
@@ -524,7 +543,7 @@ namespace LISSDataManager1V0.ServerActions
                 returnRPC = LissRequestHeader.MethodCallToString(methodCall);
             }
 
-            byte[] buffer = System.Text.Encoding.ASCII.GetBytes(returnRPC);
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
             
             request.Method = "POST";
             
@@ -560,10 +579,14 @@ namespace LISSDataManager1V0.ServerActions
                                     {
                                         returnList = dataValue.Select(dataItem => new LissTtStructureImportItem(dataItem.Struct)).ToList();
                                     }
+                                    else if (inst2?.Fault != null)
+                                    {
+                                        // A fault response is reported as an error carrying the
+                                        // server's fault text.
+                                        throw new System.Exception("Unexpected Server response: - " + inst2.Fault.Value?.Struct?.Member[1].Value.String);
+                                    }
                                     else
                                     {
-                                        // A fault response is reported as an empty list, so the
-                                        // caller sees no structures and no error message.
                                         return new List<LissTtStructureImportItem>();
                                     }
                                 }
@@ -601,8 +624,8 @@ namespace LISSDataManager1V0.ServerActions
             if (((App)Application.Current).useJSON)
             {
                 request.ContentType = "application/json";
-                // The JSON request calls liss.getBellTimes. The XML branch below sends a different
-                // method name, and both responses are parsed into timetable-structure items.
+                // Both branches call liss.getBellTimes, and both responses are parsed into
+                // timetable-structure items.
                 returnRPC = Payload.BuildPayLoad("liss.getBellTimes",
                         new object[]
                         {
@@ -612,12 +635,12 @@ namespace LISSDataManager1V0.ServerActions
             }
             else
             {
-                MethodCall methodCall = LissRequestHeader.BuildRequestHeaderXML(settings, "liss.getTimetableStructures");
+                MethodCall methodCall = LissRequestHeader.BuildRequestHeaderXML(settings, "liss.getBellTimes");
                 methodCall.Params.Param.Add(LissRequestHeader.AddAsAtDate(DateTime.Now));
                 returnRPC = LissRequestHeader.MethodCallToString(methodCall);
             }
 
-            byte[] buffer = System.Text.Encoding.ASCII.GetBytes(returnRPC);
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
             
             request.Method = "POST";
             
@@ -650,10 +673,14 @@ namespace LISSDataManager1V0.ServerActions
                                     {
                                         returnList = dataValue.Select(dataItem => new LissTtStructureImportItem(dataItem.Struct)).ToList();
                                     }
+                                    else if (inst2?.Fault != null)
+                                    {
+                                        // As in the structure import, a fault is reported as an
+                                        // error carrying the server's fault text.
+                                        throw new System.Exception("Unexpected Server response: - " + inst2.Fault.Value?.Struct?.Member[1].Value.String);
+                                    }
                                     else
                                     {
-                                        // As in the structure import, a missing data array
-                                        // produces an empty list and the fault is not reported.
                                         return new List<LissTtStructureImportItem>();
                                     }
                                 }
@@ -698,7 +725,7 @@ namespace LISSDataManager1V0.ServerActions
             {
                 return true;
             }
-            byte[] buffer = System.Text.Encoding.ASCII.GetBytes(returnRPC);
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
 
             request.Method = "POST";
             
@@ -709,10 +736,10 @@ namespace LISSDataManager1V0.ServerActions
             {
                 request.ContentType = "application/json";
             }
-            using (var postStream = request.GetRequestStream())
-                postStream.Write(buffer, 0, buffer.Length);
             try
             {
+                using (var postStream = request.GetRequestStream())
+                    postStream.Write(buffer, 0, buffer.Length);
                 using (var response = request.GetResponse())
                 {
                     using (var dataStream = response.GetResponseStream())
@@ -784,7 +811,7 @@ namespace LISSDataManager1V0.ServerActions
 
             string returnRPC = BuildBellTimesPayload(settings, timetableFile, ttStructures);
             
-            byte[] buffer = System.Text.Encoding.ASCII.GetBytes(returnRPC);
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
 
             request.Method = "POST";
             
@@ -793,10 +820,10 @@ namespace LISSDataManager1V0.ServerActions
             {
                 request.ContentType = "application/json";
             }
-            using (var postStream = request.GetRequestStream())
-                postStream.Write(buffer, 0, buffer.Length);
             try
             {
+                using (var postStream = request.GetRequestStream())
+                    postStream.Write(buffer, 0, buffer.Length);
                 using (var response = request.GetResponse())
                 {
                     using (var dataStream = response.GetResponseStream())
@@ -857,7 +884,7 @@ namespace LISSDataManager1V0.ServerActions
 
             string returnRPC = BuildRoomsPayload(settings, timetableFile);
             
-            byte[] buffer = System.Text.Encoding.ASCII.GetBytes(returnRPC);
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
             
             request.Method = "POST";
             
@@ -866,10 +893,10 @@ namespace LISSDataManager1V0.ServerActions
             {
                 request.ContentType = "application/json";
             }
-            using (var postStream = request.GetRequestStream())
-                postStream.Write(buffer, 0, buffer.Length);
             try
             {
+                using (var postStream = request.GetRequestStream())
+                    postStream.Write(buffer, 0, buffer.Length);
                 using (var response = request.GetResponse())
                 {
                     using (var dataStream = response.GetResponseStream())
@@ -930,7 +957,7 @@ namespace LISSDataManager1V0.ServerActions
 
             string returnRPC = BuildStudentClassListPayload(settings, timetableFile, classData);
             
-            byte[] buffer = System.Text.Encoding.ASCII.GetBytes(returnRPC);
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
 
             request.Method = "POST";
             
@@ -940,10 +967,10 @@ namespace LISSDataManager1V0.ServerActions
             {
                 request.ContentType = "application/json";
             }
-            using (var postStream = request.GetRequestStream())
-                postStream.Write(buffer, 0, buffer.Length);
             try
             {
+                using (var postStream = request.GetRequestStream())
+                    postStream.Write(buffer, 0, buffer.Length);
                 using (var response = request.GetResponse())
                 {
                     using (var dataStream = response.GetResponseStream())
@@ -1004,7 +1031,7 @@ namespace LISSDataManager1V0.ServerActions
 
             string returnRPC = BuildTimetableClassListPayload(settings, timetableFile);
             
-            byte[] buffer = System.Text.Encoding.ASCII.GetBytes(returnRPC);
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
 
             request.Method = "POST";
             
@@ -1014,10 +1041,10 @@ namespace LISSDataManager1V0.ServerActions
             {
                 request.ContentType = "application/json";
             }
-            using (var postStream = request.GetRequestStream())
-                postStream.Write(buffer, 0, buffer.Length);
             try
             {
+                using (var postStream = request.GetRequestStream())
+                    postStream.Write(buffer, 0, buffer.Length);
                 using (var response = request.GetResponse())
                 {
                     using (var dataStream = response.GetResponseStream())
@@ -1074,7 +1101,7 @@ namespace LISSDataManager1V0.ServerActions
 
             string returnRPC = BuildReplacementsPayload(settings, dailyOrganiserFile);
 
-            byte[] buffer = System.Text.Encoding.ASCII.GetBytes(returnRPC);
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
             
             request.Method = "POST";
             
@@ -1090,10 +1117,10 @@ namespace LISSDataManager1V0.ServerActions
             {
                 request.ContentType = "application/json";
             }
-            using (var postStream = request.GetRequestStream())
-                postStream.Write(buffer, 0, buffer.Length);
             try
             {
+                using (var postStream = request.GetRequestStream())
+                    postStream.Write(buffer, 0, buffer.Length);
                 using (var response = request.GetResponse())
                 {
                     using (var dataStream = response.GetResponseStream())
@@ -1154,7 +1181,7 @@ namespace LISSDataManager1V0.ServerActions
 
             string returnRPC = BuildAbsencesPayload(settings, dailyOrganiserFile);
             
-            byte[] buffer = System.Text.Encoding.ASCII.GetBytes(returnRPC);
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
             
             request.Method = "POST";
             
@@ -1164,10 +1191,10 @@ namespace LISSDataManager1V0.ServerActions
             {
                 request.ContentType = "application/json";
             }
-            using (var postStream = request.GetRequestStream())
-                postStream.Write(buffer, 0, buffer.Length);
             try
             {
+                using (var postStream = request.GetRequestStream())
+                    postStream.Write(buffer, 0, buffer.Length);
                 using (var response = request.GetResponse())
                 {
                     using (var dataStream = response.GetResponseStream())
@@ -1456,9 +1483,9 @@ namespace LISSDataManager1V0.ServerActions
             // probed by member name without a fixed model.
             dynamic jsonResponse = JsonUtils.FromJson<object>(streamReader.ReadToEnd());
 
-            // Any response carrying a jsonrpc member counts as success, even a JSON-RPC error
-            // envelope, because this check runs before the fault check.
-            if (jsonResponse?.jsonrpc != null)
+            // A response carrying a jsonrpc member counts as success unless it is a JSON-RPC error
+            // envelope.
+            if (jsonResponse?.jsonrpc != null && jsonResponse?.error == null)
             {
                 return "SUCCESS";
             }

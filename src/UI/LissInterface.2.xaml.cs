@@ -43,6 +43,7 @@ namespace LISSDataManager1V0.UI
             {
                 AddConnectionHistoryErrorItem(Logger.LogException(ex));
                 AddConnectionHistoryErrorItem("Reading students from file...FAILED");
+                success = false;
             }
            
 
@@ -58,8 +59,8 @@ namespace LISSDataManager1V0.UI
             {
                 AddConnectionHistoryErrorItem(Logger.LogException(ex));
                 AddConnectionHistoryErrorItem("LISS students data unavailable");
-                // Only a failed server request hides the students tab. Comparing against an empty
-                // server list would report every file student as new.
+                // A failed file read or server request hides the students tab. Comparing against an
+                // empty server list would report every file student as new.
                 success = false;
             }
 
@@ -260,6 +261,10 @@ namespace LISSDataManager1V0.UI
             {
                 AddConnectionHistoryErrorItem(Logger.LogException(ex));
                 AddConnectionHistoryErrorItem("LISS rooms data unavailable");
+                // As for students and teachers, the rooms tab is hidden rather than compared
+                // against a server list that was never read.
+                roomsImportTab.Visibility = Visibility.Hidden;
+                return;
             }
 
              

@@ -369,9 +369,7 @@ namespace LISSDataManager1V0.UI
          AddConnectionHistorySuccessItem("Active published timetables files");
          foreach (ArchiveFile file in ((DailyOrganiserFile)_dataFile).PublishFiles)
          {
-            // "hh" is a 12-hour clock with no AM/PM marker, so morning and afternoon times look
-            // the same.
-            AddConnectionHistorySuccessItem(file.StartDate.ToString("dd/MM/yyyy hh:mm:ss") + " :: " + file.FilePath);
+            AddConnectionHistorySuccessItem(file.StartDate.ToString("dd/MM/yyyy HH:mm:ss") + " :: " + file.FilePath);
          }
 
          teacherexportTab.Visibility = Visibility.Visible;

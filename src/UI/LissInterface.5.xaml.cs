@@ -454,7 +454,10 @@ namespace LISSDataManager1V0.UI
                             }
                             else
                             {
-                                this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(response)));
+                                // Each archive's reply is copied, because the shared response is
+                                // overwritten by the next archive before the line is shown.
+                                var archiveResponse = response;
+                                this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(archiveResponse)));
                             }
                         }
                     }
@@ -508,7 +511,10 @@ namespace LISSDataManager1V0.UI
                             }
                             else
                             {
-                                this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(response)));
+                                // Each archive's reply is copied, because the shared response is
+                                // overwritten by the next archive before the line is shown.
+                                var archiveResponse = response;
+                                this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(archiveResponse)));
                             }
                         }
                     }
@@ -825,7 +831,10 @@ namespace LISSDataManager1V0.UI
                             }
                             else
                             {
-                                this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(response)));
+                                // Each archive's reply is copied, because the shared response is
+                                // overwritten by the next archive before the line is shown.
+                                var archiveResponse = response;
+                                this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(archiveResponse)));
                             }
                         }
                     }

@@ -655,11 +655,10 @@ namespace LISSDataManager1V0.UI
 
         private void SetSlidingScaleLabel()
         {
-            // DaysBefore is multiplied by -1 for display. The plural "s" is chosen from the raw
-            // DaysBefore and DaysAfter values; for example, DaysAfter 1 gives "1 day" and
-            // DaysAfter 2 gives "2 days".
+            // DaysBefore is multiplied by -1 for display, and the plural "s" is chosen from the
+            // shown values; for example, DaysAfter 1 gives "1 day" and DaysAfter 2 gives "2 days".
             lbSlidingScale.Text = string.Format("Sliding Scale - Data will be sent {0} day{1} before today and {2} day{3} after today",
-                            (SlidingScale.DaysBefore * -1).ToString(), SlidingScale.DaysBefore != 1 ? "s" : string.Empty, SlidingScale.DaysAfter, SlidingScale.DaysAfter != 1 ? "s" : string.Empty);
+                            (SlidingScale.DaysBefore * -1).ToString(), SlidingScale.DaysBefore != -1 ? "s" : string.Empty, SlidingScale.DaysAfter, SlidingScale.DaysAfter != 1 ? "s" : string.Empty);
         }
 
         private void ValidateDates()

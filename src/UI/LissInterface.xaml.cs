@@ -182,7 +182,9 @@ namespace LISSDataManager1V0.UI
                         {
 
                             // On success the connection page is skipped and the file selection
-                            // page opens directly.
+                            // page opens directly. The password field is filled first, because
+                            // that page copies it back into the settings.
+                            tbPassword.Password = LissConnectionSettings.Password;
                             AddConnectionHistoryItem("System settings loaded.");
                             InitialiseFileSelectionPage();
                         }

@@ -11,7 +11,7 @@ namespace LISSDataManager1V0.Utilities
 
         public static DateTime FromLissDateTime(this string dateStr)
         {
-            if (dateStr.Length <= 15) return DateTime.MinValue;
+            if (dateStr.Length < 17) return DateTime.MinValue;
             var year = 0;
             var month = 0;
             var day = 0;

@@ -74,5 +74,25 @@ namespace LISSDataManager1V0.Tests
             Assert.Equal("32", resized.Capacity);
             Assert.Equal("GYM", file[0].RoomCode);
         }
+
+        [Fact]
+        public void ClassesMergeIntoUnchangedAndNew()
+        {
+            var file = new List<LissClassImportItem>
+            {
+                new LissClassImportItem { ClassCode = "ENG 7A" },
+                new LissClassImportItem { ClassCode = "MAT 7A" }
+            };
+            var server = new List<LissClassImportItem>
+            {
+                new LissClassImportItem { ClassCode = "ENG 7A" },
+                new LissClassImportItem { ClassCode = "SCI 8B" }
+            };
+
+            var result = LissClassDataComparer.MergeDataLists(file, server);
+
+            Assert.Equal((2, 0, 1), (result.unchangedItems, result.changedItems, result.newItems));
+            Assert.Equal(new[] { "SCI 8B", "ENG 7A", "MAT 7A" }, file.ConvertAll(x => x.ClassCode));
+        }
     }
 }

@@ -16,14 +16,12 @@ namespace LISSDataManager1V0.Comparers.Liss
             foreach (var newItem in newList)
             {
                 // Only a ClassCode absent from mainList counts as new; existing classes are never
-                // updated or flagged changed.
+                // updated or flagged changed, so they all stay counted as unchanged.
                 if (mainList.All(mainItem => mainItem.ClassCode != newItem.ClassCode))
                 {
                     newItems.Add(newItem);
                     result.newItems++;
                 }
-                // Runs for every imported item, new or not, so unchangedItems can go below zero.
-                result.unchangedItems--;
             }
             // New classes go at the front; no Type sort is applied here.
             mainList.InsertRange(0, newItems);

@@ -26,11 +26,10 @@ namespace LISSDataManager1V0.Comparers.Liss
                         isNew = false;
                         // A matched row is neither saved nor deleted unless it differs.
                         mainItem.Type = ListItemStatus.UNCHANGED;
-                        // A null imported Gender against an empty stored one still counts as a
-                        // change, and on every later merge too, since it is stored as "".
+                        // A null imported Gender is compared as "", the value it is stored as.
                         if (mainItem.FirstName != newItem.FirstName ||
                             mainItem.Form != newItem.Form ||
-                            mainItem.Gender != newItem.Gender ||
+                            (mainItem.Gender ?? "") != (newItem.Gender ?? "") ||
                             mainItem.House != newItem.House ||
                             mainItem.RollGroup != newItem.RollGroup ||
                             mainItem.Surname != newItem.Surname)
