@@ -13,7 +13,8 @@ using LISSDataManager1V0.Utilities;
 namespace LISSDataManager1V0.UI
 {
     /// <summary>
-    /// Interaction logic for LissInterface.xaml
+    /// The teacher and room filters, the history writer and the button handlers of the
+    /// LissInterface screen.
     /// </summary>
     public partial class LissInterface : UserControl
     {
@@ -24,7 +25,7 @@ namespace LISSDataManager1V0.UI
             // substring match, so a row is kept only if it passes all of them.
             if (_teacherIdFilter != string.Empty && item.TeacherId.Contains(_teacherIdFilter) == false) return false;
             if (_teacherCodeFilter != string.Empty && item.TeacherCode.Contains(_teacherCodeFilter) == false) return false;
-            if (_teacherPreferedNameFilter != string.Empty && item.PreferredName.Contains(_teacherPreferedNameFilter) == false) return false;
+            if (_teacherPreferredNameFilter != string.Empty && item.PreferredName.Contains(_teacherPreferredNameFilter) == false) return false;
             if (_teacherFirstNameFilter != string.Empty && item.FirstName.Contains(_teacherFirstNameFilter) == false) return false;
             if (_teacherDisplayNameFilter != string.Empty && item.DisplayName.Contains(_teacherDisplayNameFilter) == false) return false;
             if (_teacherSurnameFilter != string.Empty && item.Surname.Contains(_teacherSurnameFilter) == false) return false;
@@ -87,7 +88,7 @@ namespace LISSDataManager1V0.UI
 
             // The weight is set in both branches so appended text does not take on the boldness of
             // the line before it.
-            if (showBold == true)
+            if (showBold)
             {
                 textRange.ApplyPropertyValue(TextElement.FontWeightProperty, FontWeights.Bold);
             }
@@ -106,7 +107,7 @@ namespace LISSDataManager1V0.UI
         /// If connecting fails, the error dialog's action resets the manager rather than retrying
         /// the connection.
         /// </summary>
-        private void button_Click(object sender, RoutedEventArgs e)
+        private void connectBtn_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -127,7 +128,7 @@ namespace LISSDataManager1V0.UI
         /// If file selection fails, the error dialog's action moves on to the server connection
         /// step.
         /// </summary>
-        private void Button_Click_2(object sender, RoutedEventArgs e)
+        private void browseButton_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -160,7 +161,7 @@ namespace LISSDataManager1V0.UI
                             OnFileOpening = delegate (bool open) {
                                 // The callback receives true when opening starts and false when it
                                 // finishes, so the file display is only shown after loading ends.
-                                this.progress.Visibility = open ? Visibility.Visible : Visibility.Hidden;
+                                progress.Visibility = open ? Visibility.Visible : Visibility.Hidden;
                                 if (open == false)
                                     OpenFileDisplay();
                             }
@@ -172,7 +173,7 @@ namespace LISSDataManager1V0.UI
                         _dataFile = new StudentOptionsV10File(tbFileName.Text)
                         {
                             OnFileOpening = delegate (bool open) {
-                                this.progress.Visibility = open ? Visibility.Visible : Visibility.Hidden;
+                                progress.Visibility = open ? Visibility.Visible : Visibility.Hidden;
                                 if (open == false)
                                     OpenFileDisplay();
                             }
@@ -191,7 +192,7 @@ namespace LISSDataManager1V0.UI
                         _dataFile = new TimetableDevelopmentFile(tbFileName.Text, dpStart.SelectedDate.Value, dpFinish.SelectedDate.Value)
                         {
                             OnFileOpening = delegate (bool open) {
-                                this.progress.Visibility = open ? Visibility.Visible : Visibility.Hidden;
+                                progress.Visibility = open ? Visibility.Visible : Visibility.Hidden;
                                 if (open == false)
                                     OpenFileDisplay();
                             }
@@ -208,7 +209,7 @@ namespace LISSDataManager1V0.UI
                         _dataFile = new TimetableDevelopmentV10File(tbFileName.Text, dpStart.SelectedDate.Value, dpFinish.SelectedDate.Value)
                         {
                             OnFileOpening = delegate (bool open) {
-                                this.progress.Visibility = open ? Visibility.Visible : Visibility.Hidden;
+                                progress.Visibility = open ? Visibility.Visible : Visibility.Hidden;
                                 if (open == false)
                                     OpenFileDisplay();
                             }
@@ -224,10 +225,10 @@ namespace LISSDataManager1V0.UI
 
                         // Daily-change files also take the application's archive path. Other
                         // readers are given only the file name and, where needed, the dates.
-                        _dataFile = new DailyOrganiserFile(tbFileName.Text, dpStart.SelectedDate.Value, dpFinish.SelectedDate.Value, ((App) App.Current).ArchivePath)
+                        _dataFile = new DailyOrganiserFile(tbFileName.Text, dpStart.SelectedDate.Value, dpFinish.SelectedDate.Value, ((App)Application.Current).ArchivePath)
                         {
                             OnFileOpening = delegate (bool open) {
-                                this.progress.Visibility = open ? Visibility.Visible : Visibility.Hidden;
+                                progress.Visibility = open ? Visibility.Visible : Visibility.Hidden;
                                 if (open == false)
                                     OpenFileDisplay();
                             }
@@ -272,7 +273,7 @@ namespace LISSDataManager1V0.UI
         /// </summary>
         private async void btnAddStudents_Click(object sender, RoutedEventArgs e)
         {
-            exportProgress.Visibility = System.Windows.Visibility.Visible;
+            exportProgress.Visibility = Visibility.Visible;
 
             try
             {
@@ -291,14 +292,14 @@ namespace LISSDataManager1V0.UI
 
                 // After the await, execution is back on the UI thread, so the student data can be
                 // reloaded and bound again.
-                InitaliseStudentData();
+                InitialiseStudentData();
             }
             catch (Exception exc)
             {
                 AddConnectionHistoryErrorItem(Logger.LogException(exc, ""));
             }
 
-            exportProgress.Visibility = System.Windows.Visibility.Hidden;
+            exportProgress.Visibility = Visibility.Hidden;
         }
 
         /// <summary>
@@ -307,7 +308,7 @@ namespace LISSDataManager1V0.UI
         /// </summary>
         private async void btnDeleteStudents_Click(object sender, RoutedEventArgs e)
         {
-            exportProgress.Visibility = System.Windows.Visibility.Visible;
+            exportProgress.Visibility = Visibility.Visible;
 
             try
             {
@@ -322,14 +323,14 @@ namespace LISSDataManager1V0.UI
                     }
                 });
 
-                InitaliseStudentData();
+                InitialiseStudentData();
             }
             catch (Exception exc)
             {
                 AddConnectionHistoryErrorItem(Logger.LogException(exc, ""));
             }
 
-            exportProgress.Visibility = System.Windows.Visibility.Hidden;
+            exportProgress.Visibility = Visibility.Hidden;
         }
 
         /// <summary>
@@ -353,7 +354,7 @@ namespace LISSDataManager1V0.UI
         /// </summary>
         private async void btnAddTeachers_Click(object sender, RoutedEventArgs e)
         {
-            exportProgress.Visibility = System.Windows.Visibility.Visible;
+            exportProgress.Visibility = Visibility.Visible;
 
             try
             {
@@ -375,7 +376,7 @@ namespace LISSDataManager1V0.UI
                 AddConnectionHistoryErrorItem(Logger.LogException(exc, ""));
             }
 
-            exportProgress.Visibility = System.Windows.Visibility.Hidden;
+            exportProgress.Visibility = Visibility.Hidden;
         }
 
         /// <summary>
@@ -384,7 +385,7 @@ namespace LISSDataManager1V0.UI
         /// </summary>
         private async void btnDeleteTeachers_Click(object sender, RoutedEventArgs e)
         {
-            exportProgress.Visibility = System.Windows.Visibility.Visible;
+            exportProgress.Visibility = Visibility.Visible;
 
             try
             {
@@ -406,7 +407,7 @@ namespace LISSDataManager1V0.UI
                 AddConnectionHistoryErrorItem(Logger.LogException(exc, ""));
             }
 
-            exportProgress.Visibility = System.Windows.Visibility.Hidden;
+            exportProgress.Visibility = Visibility.Hidden;
         }
 
         /// <summary>
@@ -417,8 +418,8 @@ namespace LISSDataManager1V0.UI
         {
             _sendAllData = false;
             _sendDOData = false;
-            grdClassStats.Visibility = System.Windows.Visibility.Hidden;
-            grdClassCodes.Visibility = System.Windows.Visibility.Visible;
+            grdClassStats.Visibility = Visibility.Hidden;
+            grdClassCodes.Visibility = Visibility.Visible;
         }
 
         /// <summary>
@@ -427,7 +428,7 @@ namespace LISSDataManager1V0.UI
         /// </summary>
         private async void btnExportStudentClasses_Click(object sender, RoutedEventArgs e)
         {
-            exportProgress.Visibility = System.Windows.Visibility.Visible;
+            exportProgress.Visibility = Visibility.Visible;
             AddConnectionHistoryItem("Sending Student Class Data to the LISS Server", true);
 
             try
@@ -443,21 +444,21 @@ namespace LISSDataManager1V0.UI
                             // Dispatcher, as this runs on a worker thread.
                             if (_publishedFiles.Count > 1)
                             {
-                                this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryArchiveItem("Sending data from archive " + file.Filename + " (" + file.StartDate.ToShortDateString() + " - " + file.FinishDate.ToShortDateString() + ")")));
+                                Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryArchiveItem("Sending data from archive " + file.Filename + " (" + file.StartDate.ToShortDateString() + " - " + file.FinishDate.ToShortDateString() + ")")));
                             }
 
                             if (LissServerActions.ExportStudentClassList(LissConnectionSettings, file, _classDataItems, out response))
                             {
                                 // This lambda runs on a worker thread, so history updates are
                                 // queued onto the UI dispatcher.
-                                this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistorySuccessItem("Sending Student Class Data...SUCCESSFUL")));
+                                Dispatcher.BeginInvoke(new Action(() => AddConnectionHistorySuccessItem("Sending Student Class Data...SUCCESSFUL")));
                             }
                             else
                             {
                                 // Each archive's reply is copied, because the shared response is
                                 // overwritten by the next archive before the line is shown.
                                 var archiveResponse = response;
-                                this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(archiveResponse)));
+                                Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(archiveResponse)));
                             }
                         }
                     }
@@ -466,11 +467,11 @@ namespace LISSDataManager1V0.UI
                         // Any file that is not a daily-change file is sent as a single file.
                         if (LissServerActions.ExportStudentClassList(LissConnectionSettings, _dataFile, _classDataItems, out response))
                         {
-                            this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistorySuccessItem("Sending Student Class Data...SUCCESSFUL")));
+                            Dispatcher.BeginInvoke(new Action(() => AddConnectionHistorySuccessItem("Sending Student Class Data...SUCCESSFUL")));
                         }
                         else
                         {
-                            this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(response)));
+                            Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(response)));
                         }
                     }
                 });
@@ -480,7 +481,7 @@ namespace LISSDataManager1V0.UI
                 AddConnectionHistoryErrorItem(Logger.LogException(exc, ""));
             }
 
-            exportProgress.Visibility = System.Windows.Visibility.Hidden;
+            exportProgress.Visibility = Visibility.Hidden;
         }
 
         /// <summary>
@@ -489,7 +490,7 @@ namespace LISSDataManager1V0.UI
         /// </summary>
         private async void btnTimetableClasses_Click(object sender, RoutedEventArgs e)
         {
-            exportProgress.Visibility = System.Windows.Visibility.Visible;
+            exportProgress.Visibility = Visibility.Visible;
             AddConnectionHistoryItem("Sending Timetable Class Data to the LISS Server", true);
 
             try
@@ -502,19 +503,19 @@ namespace LISSDataManager1V0.UI
                         {
                             if (_publishedFiles.Count > 1)
                             {
-                                this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryArchiveItem("Sending data from archive " + file.Filename + " (" + file.StartDate.ToShortDateString() + " - " + file.FinishDate.ToShortDateString() + ")")));
+                                Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryArchiveItem("Sending data from archive " + file.Filename + " (" + file.StartDate.ToShortDateString() + " - " + file.FinishDate.ToShortDateString() + ")")));
                             }
 
                             if (LissServerActions.ExportTimetableClassList(LissConnectionSettings, file, out response))
                             {
-                                this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistorySuccessItem("Sending Timetable Class Data...SUCCESSFUL")));
+                                Dispatcher.BeginInvoke(new Action(() => AddConnectionHistorySuccessItem("Sending Timetable Class Data...SUCCESSFUL")));
                             }
                             else
                             {
                                 // Each archive's reply is copied, because the shared response is
                                 // overwritten by the next archive before the line is shown.
                                 var archiveResponse = response;
-                                this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(archiveResponse)));
+                                Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(archiveResponse)));
                             }
                         }
                     }
@@ -522,11 +523,11 @@ namespace LISSDataManager1V0.UI
                     {
                         if (LissServerActions.ExportTimetableClassList(LissConnectionSettings, _dataFile, out response))
                         {
-                            this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistorySuccessItem("Sending Timetable Class Data...SUCCESSFUL")));
+                            Dispatcher.BeginInvoke(new Action(() => AddConnectionHistorySuccessItem("Sending Timetable Class Data...SUCCESSFUL")));
                         }
                         else
                         {
-                            this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(response)));
+                            Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(response)));
                         }
                     }
                 });
@@ -536,7 +537,7 @@ namespace LISSDataManager1V0.UI
                 AddConnectionHistoryErrorItem(Logger.LogException(exc, ""));
             }
 
-            exportProgress.Visibility = System.Windows.Visibility.Hidden;
+            exportProgress.Visibility = Visibility.Hidden;
         }
 
         /// <summary>
@@ -544,7 +545,7 @@ namespace LISSDataManager1V0.UI
         /// </summary>
         private async void btnExportAbsences_Click(object sender, RoutedEventArgs e)
         {
-            exportProgress.Visibility = System.Windows.Visibility.Visible;
+            exportProgress.Visibility = Visibility.Visible;
             AddConnectionHistoryItem("Sending Absence and Activity Data to the LISS Server", true);
 
             try
@@ -553,11 +554,11 @@ namespace LISSDataManager1V0.UI
                 await Task.Run(() => {
                     if (LissServerActions.ExportAbsencesAndCancellations(LissConnectionSettings, _dataFile as DailyOrganiserFile, out response))
                     {
-                        this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistorySuccessItem("Sending Absence and Activity Data...SUCCESSFUL")));
+                        Dispatcher.BeginInvoke(new Action(() => AddConnectionHistorySuccessItem("Sending Absence and Activity Data...SUCCESSFUL")));
                     }
                     else
                     {
-                        this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(response)));
+                        Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(response)));
                     }
                 });
             }
@@ -566,12 +567,12 @@ namespace LISSDataManager1V0.UI
                 AddConnectionHistoryErrorItem(Logger.LogException(exc, ""));
             }
 
-            exportProgress.Visibility = System.Windows.Visibility.Hidden;
+            exportProgress.Visibility = Visibility.Hidden;
         }
 
         private async void btnExportReplacements_Click(object sender, RoutedEventArgs e)
         {
-            exportProgress.Visibility = System.Windows.Visibility.Visible;
+            exportProgress.Visibility = Visibility.Visible;
             AddConnectionHistoryItem("Sending Replacement, Cancellation and Room Changes Data to the LISS Server", true);
 
             try
@@ -580,11 +581,11 @@ namespace LISSDataManager1V0.UI
                 await Task.Run(() => {
                     if (LissServerActions.ExportReplacementsAndCancellations(LissConnectionSettings, _dataFile as DailyOrganiserFile, out response))
                     {
-                        this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistorySuccessItem("Sending Replacement, Cancellation and Room Changes Data...SUCCESSFUL")));
+                        Dispatcher.BeginInvoke(new Action(() => AddConnectionHistorySuccessItem("Sending Replacement, Cancellation and Room Changes Data...SUCCESSFUL")));
                     }
                     else
                     {
-                        this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(response)));
+                        Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(response)));
                     }
                 });
             }
@@ -593,7 +594,7 @@ namespace LISSDataManager1V0.UI
                 AddConnectionHistoryErrorItem(Logger.LogException(exc, ""));
             }
 
-            exportProgress.Visibility = System.Windows.Visibility.Hidden;
+            exportProgress.Visibility = Visibility.Hidden;
         }
 
         /// <summary>
@@ -602,37 +603,37 @@ namespace LISSDataManager1V0.UI
         /// </summary>
         private void tbId_TextChanged(object sender, TextChangedEventArgs e)
         {
-            rfSchoolId.Visibility = tbId.Text != string.Empty ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
+            rfSchoolId.Visibility = tbId.Text != string.Empty ? Visibility.Collapsed : Visibility.Visible;
             SetRequiredFieldLabel();
         }
 
         private void tbUrl_TextChanged(object sender, TextChangedEventArgs e)
         {
-            rfServerUrl.Visibility = tbUrl.Text != string.Empty ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
+            rfServerUrl.Visibility = tbUrl.Text != string.Empty ? Visibility.Collapsed : Visibility.Visible;
             SetRequiredFieldLabel();
         }
 
         private void tbUserName_TextChanged(object sender, TextChangedEventArgs e)
         {
-            rfUserName.Visibility = tbUserName.Text != string.Empty ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
+            rfUserName.Visibility = tbUserName.Text != string.Empty ? Visibility.Collapsed : Visibility.Visible;
             SetRequiredFieldLabel();
         }
 
         private void tbPassword_PasswordChanged(object sender, RoutedEventArgs e)
         {
-            rfPassword.Visibility = tbPassword.Password != string.Empty ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
+            rfPassword.Visibility = tbPassword.Password != string.Empty ? Visibility.Collapsed : Visibility.Visible;
             SetRequiredFieldLabel();
         }
 
         private void tbVersion_TextChanged(object sender, TextChangedEventArgs e)
         {
-            rfLissVersion.Visibility = tbVersion.Text != string.Empty ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
+            rfLissVersion.Visibility = tbVersion.Text != string.Empty ? Visibility.Collapsed : Visibility.Visible;
             SetRequiredFieldLabel();
         }
 
         private void tbAgent_TextChanged(object sender, TextChangedEventArgs e)
         {
-            rfUserAgent.Visibility = tbAgent.Text != string.Empty ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
+            rfUserAgent.Visibility = tbAgent.Text != string.Empty ? Visibility.Collapsed : Visibility.Visible;
             SetRequiredFieldLabel();
         }
 
@@ -648,13 +649,13 @@ namespace LISSDataManager1V0.UI
         /// Clears the connection history before going back to file selection, so the history only
         /// shows results from the next file.
         /// </summary>
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void backButton_Click(object sender, RoutedEventArgs e)
         {
             ClearResults();
             InitialiseFileSelectionPage();
         }
 
-        private void Button_Click_3(object sender, RoutedEventArgs e)
+        private void exitButton_Click(object sender, RoutedEventArgs e)
         {
             Application.Current.Shutdown();
         }
@@ -692,9 +693,9 @@ namespace LISSDataManager1V0.UI
             SetStudentData();
         }
 
-        private void tbPreferedName_TextChanged(object sender, TextChangedEventArgs e)
+        private void tbPreferredName_TextChanged(object sender, TextChangedEventArgs e)
         {
-            _preferedNameFilter = ((TextBox)sender).Text;
+            _preferredNameFilter = ((TextBox)sender).Text;
             SetStudentData();
         }
 
@@ -733,7 +734,7 @@ namespace LISSDataManager1V0.UI
         /// </summary>
         private async void btnExportAllDeltas_Click(object sender, RoutedEventArgs e)
         {
-            exportProgress.Visibility = System.Windows.Visibility.Visible;
+            exportProgress.Visibility = Visibility.Visible;
             AddConnectionHistoryItem("Sending All Daily Change Data to the LISS Server", false);
 
             try
@@ -742,16 +743,16 @@ namespace LISSDataManager1V0.UI
                 await Task.Run(() => {
                     if (LissServerActions.ExportReplacementsAndCancellations(LissConnectionSettings, _dataFile as DailyOrganiserFile, out response))
                     {
-                        this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistorySuccessItem("Sending Replacement and Cancellation Data...SUCCESSFUL")));
+                        Dispatcher.BeginInvoke(new Action(() => AddConnectionHistorySuccessItem("Sending Replacement and Cancellation Data...SUCCESSFUL")));
                     }
                     else
                     {
-                        this.Dispatcher.BeginInvoke(new Action(() => {
+                        Dispatcher.BeginInvoke(new Action(() => {
                             AddConnectionHistoryErrorItem(response);
                             // The indicator is hidden from the dispatcher here because the return
                             // below leaves only the worker lambda. The code after the await still
                             // runs.
-                            exportProgress.Visibility = System.Windows.Visibility.Hidden;
+                            exportProgress.Visibility = Visibility.Hidden;
                         }));
                         // This return only ends the worker lambda. Control then resumes after the
                         // await.
@@ -760,11 +761,11 @@ namespace LISSDataManager1V0.UI
 
                     if (LissServerActions.ExportAbsencesAndCancellations(LissConnectionSettings, _dataFile as DailyOrganiserFile, out response))
                     {
-                        this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistorySuccessItem("Sending Absence and Activity Data...SUCCESSFUL")));
+                        Dispatcher.BeginInvoke(new Action(() => AddConnectionHistorySuccessItem("Sending Absence and Activity Data...SUCCESSFUL")));
                     }
                     else
                     {
-                        this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(response)));
+                        Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(response)));
                     }
                 });
             }
@@ -773,7 +774,7 @@ namespace LISSDataManager1V0.UI
                 AddConnectionHistoryErrorItem(Logger.LogException(exc, ""));
             }
 
-            exportProgress.Visibility = System.Windows.Visibility.Hidden;
+            exportProgress.Visibility = Visibility.Hidden;
         }
 
         /// <summary>
@@ -783,8 +784,8 @@ namespace LISSDataManager1V0.UI
         {
             _sendAllData = true;
             _sendDOData = false;
-            grdClassStats.Visibility = System.Windows.Visibility.Hidden;
-            grdClassCodes.Visibility = System.Windows.Visibility.Visible;
+            grdClassStats.Visibility = Visibility.Hidden;
+            grdClassCodes.Visibility = Visibility.Visible;
         }
 
         /// <summary>
@@ -809,7 +810,7 @@ namespace LISSDataManager1V0.UI
                 }
 
                 // The progress indicator appears only after the local save has succeeded.
-                exportProgress.Visibility = System.Windows.Visibility.Visible;
+                exportProgress.Visibility = Visibility.Visible;
                 AddConnectionHistoryItem("Sending Subject, Class and Duties Data to the LISS Server", true);
 
                 string response = "";
@@ -820,21 +821,21 @@ namespace LISSDataManager1V0.UI
                         {
                             if (_publishedFiles.Count > 1)
                             {
-                                this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryArchiveItem("Sending data from archive " + file.Filename + " (" + file.StartDate.ToShortDateString() + " - " + file.FinishDate.ToShortDateString() + ")")));
+                                Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryArchiveItem("Sending data from archive " + file.Filename + " (" + file.StartDate.ToShortDateString() + " - " + file.FinishDate.ToShortDateString() + ")")));
                             }
 
                             // The timetable structures are sent with every archive so each one
                             // carries its own subject, class and duties data.
                             if (LissServerActions.ExportClassList(LissConnectionSettings, file, _classDataItems, _ttStructures, out response))
                             {
-                                this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistorySuccessItem("Sending Subject, Class and Duties Data...SUCCESSFUL")));
+                                Dispatcher.BeginInvoke(new Action(() => AddConnectionHistorySuccessItem("Sending Subject, Class and Duties Data...SUCCESSFUL")));
                             }
                             else
                             {
                                 // Each archive's reply is copied, because the shared response is
                                 // overwritten by the next archive before the line is shown.
                                 var archiveResponse = response;
-                                this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(archiveResponse)));
+                                Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(archiveResponse)));
                             }
                         }
                     }
@@ -842,11 +843,11 @@ namespace LISSDataManager1V0.UI
                     {
                         if (LissServerActions.ExportClassList(LissConnectionSettings, _dataFile, _classDataItems, _ttStructures, out response))
                         {
-                            this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistorySuccessItem("Sending Subject, Class and Duties Data...SUCCESSFUL")));
+                            Dispatcher.BeginInvoke(new Action(() => AddConnectionHistorySuccessItem("Sending Subject, Class and Duties Data...SUCCESSFUL")));
                         }
                         else
                         {
-                            this.Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(response)));
+                            Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryErrorItem(response)));
                         }
                     }
                 });
@@ -861,7 +862,7 @@ namespace LISSDataManager1V0.UI
             }
 
             // Reached on both success and failure, so the indicator is always cleared.
-            exportProgress.Visibility = System.Windows.Visibility.Hidden;
+            exportProgress.Visibility = Visibility.Hidden;
         }
     }
 }

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.IO.Compression;
 using System.Linq;
 using System.Threading.Tasks;
-using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Media;
 using LISSDataManager1V0.Collections.Liss;
 using LISSDataManager1V0.Files;
@@ -15,10 +15,6 @@ using LISSDataManager1V0.ServerActions;
 using LISSDataManager1V0.Utilities;
 using Microsoft.Win32;
 using Newtonsoft.Json;
-using Application = System.Windows.Application;
-using Button = System.Windows.Controls.Button;
-using Color = System.Windows.Media.Color;
-using TextBlock = System.Windows.Controls.TextBlock;
 
 namespace LISSDataManager1V0.UI
 {
@@ -168,9 +164,9 @@ namespace LISSDataManager1V0.UI
             btnClearSorting.Visibility = Visibility.Visible;
         }
 
-        private void TextBlock_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        private void lbResetConnection_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            InitaliseConnectionDisplay(true);
+            InitialiseConnectionDisplay(true);
         }
 
         private List<TimetableDevelopmentFile> getActiveTimetableDevelopmentFiles()
@@ -202,7 +198,7 @@ namespace LISSDataManager1V0.UI
                 return (TimetableDevelopmentFile)_dataFile;
             }
 
-            return _dataFile.GetType() == typeof(DailyOrganiserFile) == false ? null : ((DailyOrganiserFile)_dataFile).activeTimetableFile;
+            return _dataFile.GetType() == typeof(DailyOrganiserFile) ? ((DailyOrganiserFile)_dataFile).activeTimetableFile : null;
         }
 
         private TimetableDevelopmentFile[] GetTimetableDevelopmentFiles()
@@ -212,7 +208,7 @@ namespace LISSDataManager1V0.UI
                 return new[] { (TimetableDevelopmentFile)_dataFile };
             }
 
-            return _dataFile.GetType() == typeof(DailyOrganiserFile) == false ? null : ((DailyOrganiserFile)_dataFile).TimetableFiles?.ToArray();
+            return _dataFile.GetType() == typeof(DailyOrganiserFile) ? ((DailyOrganiserFile)_dataFile).TimetableFiles?.ToArray() : null;
         }
 
         private void btnExportDeltasAndTimetable_Click(object sender, RoutedEventArgs e)
@@ -225,7 +221,7 @@ namespace LISSDataManager1V0.UI
             teacherexportTab.IsSelected = true;
         }
 
-        private void TextBlock_MouseLeftButtonDown_1(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        private void lbToggleDates_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             SlidingScale.UseDates = !SlidingScale.UseDates;
             SetDateSelection();

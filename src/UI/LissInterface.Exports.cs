@@ -442,7 +442,7 @@ namespace LISSDataManager1V0.UI
         /// and writes it to the chosen path. This casts _dataFile to DailyOrganiserFile, so it
         /// throws for any other file type.
         /// </summary>
-        private void lbDOLogFiles_MouseLeftButtonDown_1(object sender, MouseButtonEventArgs e)
+        private void lbDOLogFiles_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             SaveFileDialog saveFileDialog = new SaveFileDialog()
             {

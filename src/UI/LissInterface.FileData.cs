@@ -17,14 +17,14 @@ using Microsoft.Win32;
 namespace LISSDataManager1V0.UI
 {
     /// <summary>
-    /// Interaction logic for LissInterface.xaml
+    /// Reads the file's and the LISS server's data into the LissInterface screen.
     /// </summary>
     public partial class LissInterface : UserControl
     {
         //---------------------------------------------------------------------------------
         // Methods
 
-        private void InitaliseStudentData()
+        private void InitialiseStudentData()
         {
             var success = true;
             statusDates.Visibility =Visibility.Hidden;
@@ -68,17 +68,17 @@ namespace LISSDataManager1V0.UI
             if (success)
             {
                 AddConnectionHistoryItem("Comparing student data...");
-                ComparerResult companionResult = LissStudentDataComparer.MergeDataLists(
+                ComparerResult comparerResult = LissStudentDataComparer.MergeDataLists(
                    _studentDataItems, lissStudentItems);
                 AddConnectionHistoryItem("Comparing data...COMPLETE");
-                AddConnectionHistoryItem("New students - " + companionResult.newItems, true);
-                AddConnectionHistoryItem("Changed students - " + companionResult.changedItems, true);
-                AddConnectionHistoryItem("Remaining students - " + companionResult.unchangedItems, true);
+                AddConnectionHistoryItem("New students - " + comparerResult.newItems, true);
+                AddConnectionHistoryItem("Changed students - " + comparerResult.changedItems, true);
+                AddConnectionHistoryItem("Remaining students - " + comparerResult.unchangedItems, true);
                 // Add is offered when the server lacks some file students or holds them with
                 // different values. Delete is offered when the comparer reports remaining server
                 // students.
-                btnAddStudents.Visibility = ((companionResult.newItems > 0 || companionResult.changedItems > 0) ? Visibility.Visible : Visibility.Collapsed);
-                btnDeleteStudents.Visibility = ((companionResult.unchangedItems > 0) ? Visibility.Visible : Visibility.Collapsed);
+                btnAddStudents.Visibility = ((comparerResult.newItems > 0 || comparerResult.changedItems > 0) ? Visibility.Visible : Visibility.Collapsed);
+                btnDeleteStudents.Visibility = ((comparerResult.unchangedItems > 0) ? Visibility.Visible : Visibility.Collapsed);
                 SetStudentData();
             }
             else
@@ -217,16 +217,16 @@ namespace LISSDataManager1V0.UI
             if (success)
             {
                 AddConnectionHistoryItem("Comparing teacher data...");
-                ComparerResult companionResult = LissTeacherDataComparer.MergeDataLists(
+                ComparerResult comparerResult = LissTeacherDataComparer.MergeDataLists(
                     _teacherDataItems, lissTeacherItems);
                 AddConnectionHistoryItem("Comparing data...COMPLETE");
-                AddConnectionHistoryItem("New teachers - " + companionResult.newItems, true);
-                AddConnectionHistoryItem("Changed teachers - " + companionResult.changedItems, true);
-                AddConnectionHistoryItem("Remaining teachers - " + companionResult.unchangedItems, true);
+                AddConnectionHistoryItem("New teachers - " + comparerResult.newItems, true);
+                AddConnectionHistoryItem("Changed teachers - " + comparerResult.changedItems, true);
+                AddConnectionHistoryItem("Remaining teachers - " + comparerResult.unchangedItems, true);
                 // These button rules match the student ones: new or changed items allow adding,
                 // and remaining items allow deleting.
-                btnAddTeachers.Visibility = ((companionResult.newItems > 0 || companionResult.changedItems > 0) ? Visibility.Visible : Visibility.Collapsed);
-              btnDeleteTeachers.Visibility = ((companionResult.unchangedItems > 0) ? Visibility.Visible : Visibility.Collapsed);
+                btnAddTeachers.Visibility = ((comparerResult.newItems > 0 || comparerResult.changedItems > 0) ? Visibility.Visible : Visibility.Collapsed);
+              btnDeleteTeachers.Visibility = ((comparerResult.unchangedItems > 0) ? Visibility.Visible : Visibility.Collapsed);
                 SetTeacherData();
             }
             else
@@ -269,13 +269,13 @@ namespace LISSDataManager1V0.UI
 
              
                 AddConnectionHistoryItem("Comparing room data...");
-                ComparerResult companionResult = LissRoomDataComparer.MergeDataLists(_roomDataItems, lissRoomItems );
+                ComparerResult comparerResult = LissRoomDataComparer.MergeDataLists(_roomDataItems, lissRoomItems );
                 AddConnectionHistoryItem("Comparing data...COMPLETE");
-                AddConnectionHistoryItem("New rooms - " + companionResult.newItems, true);
-                AddConnectionHistoryItem("Changed rooms - " + companionResult.changedItems, true);
-                AddConnectionHistoryItem("Remaining rooms - " + companionResult.unchangedItems, true);
-             btnAddRooms.Visibility = ((companionResult.newItems > 0 || companionResult.changedItems > 0) ? Visibility.Visible : Visibility.Collapsed);
-                btnDeleteRooms.Visibility = ((companionResult.unchangedItems > 0) ? Visibility.Visible : Visibility.Collapsed);
+                AddConnectionHistoryItem("New rooms - " + comparerResult.newItems, true);
+                AddConnectionHistoryItem("Changed rooms - " + comparerResult.changedItems, true);
+                AddConnectionHistoryItem("Remaining rooms - " + comparerResult.unchangedItems, true);
+             btnAddRooms.Visibility = ((comparerResult.newItems > 0 || comparerResult.changedItems > 0) ? Visibility.Visible : Visibility.Collapsed);
+                btnDeleteRooms.Visibility = ((comparerResult.unchangedItems > 0) ? Visibility.Visible : Visibility.Collapsed);
                 SetRoomData();
             }
             else
@@ -299,10 +299,10 @@ namespace LISSDataManager1V0.UI
             {
                 btnExportRooms.IsEnabled = false;
             }
-            tbstudentClassTotal.Text = ttblFile.StudentClassTotal;
+            tbStudentClassTotal.Text = ttblFile.StudentClassTotal;
             tbStudentClassTallies.Text = ttblFile.StudentTotal + " students, " + ttblFile.ClassAvg + " Classes per student (Avg)";
             tbTimetableClassTotal.Text = ttblFile.TimetableClassTotal;
-            tbTimetableCLassTallies.Text = ttblFile.DayTotal + " days, " + ttblFile.PeriodAverage +
+            tbTimetableClassTallies.Text = ttblFile.DayTotal + " days, " + ttblFile.PeriodAverage +
                                            " Periods per day (Avg), " + ttblFile.ClassPeriodAverage +
                                            " classes per period (Avg)";
         }
@@ -318,10 +318,10 @@ namespace LISSDataManager1V0.UI
             {
                 btnExportRooms.IsEnabled = false;
             }
-            tbstudentClassTotal.Text = ttblFile.StudentClassTotal;
+            tbStudentClassTotal.Text = ttblFile.StudentClassTotal;
             tbStudentClassTallies.Text = ttblFile.StudentTotal + " students, " + ttblFile.ClassAvg + " Classes per student (Avg)";
             tbTimetableClassTotal.Text = ttblFile.TimetableClassTotal;
-            tbTimetableCLassTallies.Text = ttblFile.DayTotal + " days, " + ttblFile.PeriodAverage +
+            tbTimetableClassTallies.Text = ttblFile.DayTotal + " days, " + ttblFile.PeriodAverage +
                                            " Periods per day (Avg), " + ttblFile.ClassPeriodAverage +
                                            " classes per period (Avg)";
         }

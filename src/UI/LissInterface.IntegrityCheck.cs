@@ -1,6 +1,3 @@
-#pragma warning disable CS0219
-#pragma warning disable CS1591
-
 using System;
 using System.Linq;
 using System.Windows;
@@ -12,7 +9,7 @@ using LISSDataManager1V0.Files;
 namespace LISSDataManager1V0.UI
 {
     /// <summary>
-    /// Interaction logic for LissInterface.xaml
+    /// The timetable integrity check of the LissInterface screen.
     /// </summary>
     public partial class LissInterface : UserControl
     {

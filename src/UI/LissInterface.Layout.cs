@@ -47,7 +47,7 @@ namespace LISSDataManager1V0.UI
         private Button connectBtn;
         private TextBlock lbError;
         private Border brdError;
-        private TextBlock compasshelp_3;
+        private TextBlock compassHelpConnection;
         private Grid connectionPage;
         private TextBox tbFileName;
         private DatePicker dpttStart;
@@ -68,7 +68,7 @@ namespace LISSDataManager1V0.UI
         private Button btnOpen;
         private ProgressBar progress;
         private Label lbResetConnection;
-        private TextBlock compasshelp_1;
+        private TextBlock compassHelpOpenFile;
         private TextBlock versionNoLbl;
         private Grid openFilePage;
         private Image doImage;
@@ -99,14 +99,14 @@ namespace LISSDataManager1V0.UI
         private TextBlock tbClassesTotal_liss;
         private Grid lissClassStats;
         private Button btnExportStudentClasses;
-        private TextBlock tbstudentClassTotal;
+        private TextBlock tbStudentClassTotal;
         private TextBlock tbStudentClassTallies;
         private Button btnExportRooms;
         private TextBlock tbRoomsTotal;
         private Button btnBellTimes;
         private Button btnTimetableClasses;
         private TextBlock tbTimetableClassTotal;
-        private TextBlock tbTimetableCLassTallies;
+        private TextBlock tbTimetableClassTallies;
         private Label lbTDLogFiles;
         private RowDefinition roomsCtrls;
         private Grid grdClassStats;
@@ -137,7 +137,7 @@ namespace LISSDataManager1V0.UI
         private ProgressBar exportProgress;
         private RichTextBox connectionHistory;
         private ScrollViewer scroller;
-        private TextBlock compasshelp_2;
+        private TextBlock compassHelpFile;
         private StatusBarItem statusDates;
         private StatusBarItem statusBar;
         private StatusBarItem statusVersionNo;
@@ -233,10 +233,10 @@ namespace LISSDataManager1V0.UI
             requiredFieldWarning = new Grid();
             requiredFieldWarning.Children.Add(new TextBlock { Text = "Please fill in every required field." });
             connectBtn = new Button();
-            connectBtn.Click += button_Click;
+            connectBtn.Click += connectBtn_Click;
             lbError = new TextBlock();
             brdError = new Border { Child = lbError };
-            compasshelp_3 = new TextBlock();
+            compassHelpConnection = new TextBlock();
 
             connectionPage = new Grid();
             connectionPage.Children.Add(Stack(
@@ -246,12 +246,12 @@ namespace LISSDataManager1V0.UI
                 lbUserName, userNameBorder, rfUserName,
                 lbPassword, passwordBorder, rfPassword,
                 lissVersionDetails,
-                serverProgress, requiredFieldWarning, connectBtn, brdError, compasshelp_3));
+                serverProgress, requiredFieldWarning, connectBtn, brdError, compassHelpConnection));
 
             // Open file page
             tbFileName = new TextBox();
             var browseButton = new Button { Content = "Browse..." };
-            browseButton.Click += Button_Click_2;
+            browseButton.Click += browseButton_Click;
 
             dpttStart = new DatePicker();
             dpttFinish = new DatePicker();
@@ -284,7 +284,7 @@ namespace LISSDataManager1V0.UI
             grdSlidingScale.Children.Add(lbSlidingScale);
 
             lbToggleDates = new TextBlock();
-            lbToggleDates.MouseLeftButtonDown += TextBlock_MouseLeftButtonDown_1;
+            lbToggleDates.MouseLeftButtonDown += lbToggleDates_MouseLeftButtonDown;
             grdDateError = new Grid();
             grdDateError.Children.Add(new TextBlock { Text = "The finish date is before the start date." });
             // The date-range group holds both the date pickers and the day-number combos. The
@@ -298,13 +298,13 @@ namespace LISSDataManager1V0.UI
             btnOpen.Click += btnOpen_Click;
             progress = new ProgressBar();
             var resetConnectionLink = new TextBlock { Text = "Reset connection" };
-            resetConnectionLink.MouseLeftButtonDown += TextBlock_MouseLeftButtonDown;
+            resetConnectionLink.MouseLeftButtonDown += lbResetConnection_MouseLeftButtonDown;
             lbResetConnection = new Label { Content = resetConnectionLink };
-            compasshelp_1 = new TextBlock();
+            compassHelpOpenFile = new TextBlock();
             versionNoLbl = new TextBlock();
 
             openFilePage = new Grid();
-            openFilePage.Children.Add(Stack(tbFileName, browseButton, pnlOpenFile, btnOpen, progress, lbResetConnection, compasshelp_1, versionNoLbl));
+            openFilePage.Children.Add(Stack(tbFileName, browseButton, pnlOpenFile, btnOpen, progress, lbResetConnection, compassHelpOpenFile, versionNoLbl));
             // The connection and open-file pages are part of the start-up panel, so collapsing
             // pnlInitialisation hides whichever of them is showing.
             pnlInitialisation.Children.Add(Stack(image, connectionValidation, connectionPage, openFilePage));
@@ -332,7 +332,7 @@ namespace LISSDataManager1V0.UI
             // by position, so reordering these lines moves which edit handler serves which column.
             studentDataGrid.Columns.Add(TextColumn(tbStudentId_TextChanged));
             studentDataGrid.Columns.Add(TextColumn(tbFirstName_TextChanged));
-            studentDataGrid.Columns.Add(TextColumn(tbPreferedName_TextChanged));
+            studentDataGrid.Columns.Add(TextColumn(tbPreferredName_TextChanged));
             studentDataGrid.Columns.Add(TextColumn(tbSurname_TextChanged));
             studentDataGrid.Columns.Add(TextColumn(tbForm_TextChanged));
             studentDataGrid.Columns.Add(TextColumn(tbRollGroup_TextChanged));
@@ -389,7 +389,7 @@ namespace LISSDataManager1V0.UI
 
             btnExportStudentClasses = new Button { Content = "Send Student Class Data" };
             btnExportStudentClasses.Click += btnExportStudentClasses_Click;
-            tbstudentClassTotal = new TextBlock();
+            tbStudentClassTotal = new TextBlock();
             tbStudentClassTallies = new TextBlock();
 
             btnExportRooms = new Button { Content = "Send Room Data" };
@@ -402,7 +402,7 @@ namespace LISSDataManager1V0.UI
             btnTimetableClasses = new Button { Content = "Send Timetable Class Data" };
             btnTimetableClasses.Click += btnTimetableClasses_Click;
             tbTimetableClassTotal = new TextBlock();
-            tbTimetableCLassTallies = new TextBlock();
+            tbTimetableClassTallies = new TextBlock();
 
             lbTDLogFiles = new Label { Content = "Save request logs" };
             lbTDLogFiles.MouseLeftButtonDown += lbTDLogFiles_MouseLeftButtonDown;
@@ -416,11 +416,11 @@ namespace LISSDataManager1V0.UI
             grdClassStats.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             var classesPanel = Stack(
                 btnExportAllClasses, compassClassStats, lissClassStats,
-                btnExportStudentClasses, tbstudentClassTotal, tbStudentClassTallies);
+                btnExportStudentClasses, tbStudentClassTotal, tbStudentClassTallies);
             var roomsPanel = Stack(btnExportRooms, tbRoomsTotal);
             var bellTimesAndTimetablePanel = Stack(
                 btnBellTimes,
-                btnTimetableClasses, tbTimetableClassTotal, tbTimetableCLassTallies,
+                btnTimetableClasses, tbTimetableClassTotal, tbTimetableClassTallies,
                 lbTDLogFiles);
             Grid.SetRow(roomsPanel, 1);
             Grid.SetRow(bellTimesAndTimetablePanel, 2);
@@ -468,7 +468,7 @@ namespace LISSDataManager1V0.UI
             btnExportDeltasAndTimetable.Click += btnExportDeltasAndTimetable_Click;
             doAndTTLb = new TextBlock();
             lbDOLogFiles = new Label { Content = "Save request logs" };
-            lbDOLogFiles.MouseLeftButtonDown += lbDOLogFiles_MouseLeftButtonDown_1;
+            lbDOLogFiles.MouseLeftButtonDown += lbDOLogFiles_MouseLeftButtonDown;
 
             // The last three row definitions are kept in fields, so their sizes can be changed
             // after layout, for example to collapse a group of upload controls. The first row
@@ -509,11 +509,11 @@ namespace LISSDataManager1V0.UI
             // The log RichTextBox sits inside a ScrollViewer, so long connection histories scroll
             // instead of growing the page.
             scroller = new ScrollViewer { Content = connectionHistory };
-            compasshelp_2 = new TextBlock();
-            var firstFooterButton = new Button { Content = "Back" };
-            firstFooterButton.Click += Button_Click_1;
-            var secondFooterButton = new Button { Content = "Exit" };
-            secondFooterButton.Click += Button_Click_3;
+            compassHelpFile = new TextBlock();
+            var backButton = new Button { Content = "Back" };
+            backButton.Click += backButton_Click;
+            var exitButton = new Button { Content = "Exit" };
+            exitButton.Click += exitButton_Click;
 
             // The status items are added left to right as dates, status, then version.
             statusDates = new StatusBarItem();
@@ -527,8 +527,8 @@ namespace LISSDataManager1V0.UI
             pnlFile = new Grid();
             pnlFile.Children.Add(new ScrollViewer { Content = Stack(
                 doImage, tdImage, soImage, fileTitle, fileDescription,
-                tabControl, exportProgress, scroller, compasshelp_2,
-                firstFooterButton, secondFooterButton, footer) });
+                tabControl, exportProgress, scroller, compassHelpFile,
+                backButton, exitButton, footer) });
 
             // Error dialog
             closebtn = new Button { Content = "Close" };

@@ -28,12 +28,12 @@ namespace LISSDataManager1V0.UI
             bool force = false;
             try
             {
-                this.versionNoLbl.Text = "Version No - " + ((App)Application.Current).VersionNo;
-                this.statusVersionNo.Content = "Version No - " + ((App)Application.Current).VersionNo;
+                versionNoLbl.Text = "Version No - " + ((App)Application.Current).VersionNo;
+                statusVersionNo.Content = "Version No - " + ((App)Application.Current).VersionNo;
 
                 // The password box is filled before branching so the setup form also shows any
                 // saved password.
-                this.tbPassword.Password = this.LissConnectionSettings.Password;
+                tbPassword.Password = LissConnectionSettings.Password;
 
                 // The connection page gets its captions whichever branch below shows it. App
                 // lower-cases the system name, so the case labels are lower case; anything else,
@@ -50,7 +50,7 @@ namespace LISSDataManager1V0.UI
                         connectBtn.Content = "Save Compass Configuration";
                         connectionSubHeading.Text = "Please contact Compass to obtain your connection details";
                         lbPassword.Text = "API Key";
-                        compasshelp_3.Visibility = Visibility.Visible;
+                        compassHelpConnection.Visibility = Visibility.Visible;
                         break;
                     case "sentral":
                         schoolIdCol.Width = new GridLength(0);
@@ -60,7 +60,7 @@ namespace LISSDataManager1V0.UI
                         connectBtn.Content = "Test connection to LISS server";
                         connectionSubHeading.Text = "Please contact your system administration provider to obtain your connection details";
                         lbPassword.Text = "Password";
-                        compasshelp_3.Visibility = Visibility.Collapsed;
+                        compassHelpConnection.Visibility = Visibility.Collapsed;
                         break;
                     default:
                         // The star width gives the school ID column the remaining space again,
@@ -72,31 +72,31 @@ namespace LISSDataManager1V0.UI
                         connectBtn.Content = "Test connection to LISS server";
                         connectionSubHeading.Text = "Please contact your system administration provider to obtain your connection details";
                         lbPassword.Text = "Password";
-                        compasshelp_3.Visibility = Visibility.Collapsed;
+                        compassHelpConnection.Visibility = Visibility.Collapsed;
                         break;
                 }
 
-                if (!force && this.LissConnectionSettings.HasConnectionDetails())
+                if (!force && LissConnectionSettings.HasConnectionDetails())
                 {
-                    this.connectionValidation.Visibility = Visibility.Visible;
-                    this.serverProgress.Visibility = Visibility.Collapsed;
-                    this.pnlInitialisation.Visibility = Visibility.Visible;
-                    this.pnlFile.Visibility = Visibility.Collapsed;
-                    this.openFilePage.Visibility = Visibility.Collapsed;
-                    this.connectionPage.Visibility = Visibility.Collapsed;
-                    this.tbPassword.Password = this.LissConnectionSettings.Password;
+                    connectionValidation.Visibility = Visibility.Visible;
+                    serverProgress.Visibility = Visibility.Collapsed;
+                    pnlInitialisation.Visibility = Visibility.Visible;
+                    pnlFile.Visibility = Visibility.Collapsed;
+                    openFilePage.Visibility = Visibility.Collapsed;
+                    connectionPage.Visibility = Visibility.Collapsed;
+                    tbPassword.Password = LissConnectionSettings.Password;
                     // Not awaited, so this handler returns at once and exceptions thrown inside
                     // the connection work are not caught by the catch below.
-                    this.ConnectToLissServer();
+                    ConnectToLissServer();
                 }
                 else
                 {
-                    this.connectionValidation.Visibility = Visibility.Collapsed;
-                    this.serverProgress.Visibility = Visibility.Collapsed;
-                    this.pnlInitialisation.Visibility = Visibility.Visible;
-                    this.pnlFile.Visibility = Visibility.Collapsed;
-                    this.openFilePage.Visibility = Visibility.Collapsed;
-                    this.connectionPage.Visibility = Visibility.Visible;
+                    connectionValidation.Visibility = Visibility.Collapsed;
+                    serverProgress.Visibility = Visibility.Collapsed;
+                    pnlInitialisation.Visibility = Visibility.Visible;
+                    pnlFile.Visibility = Visibility.Collapsed;
+                    openFilePage.Visibility = Visibility.Collapsed;
+                    connectionPage.Visibility = Visibility.Visible;
                 }
             }
             catch (Exception error)
@@ -104,7 +104,7 @@ namespace LISSDataManager1V0.UI
                 Logger.LogException(error, "");
                 // The shutdown runs as the dialog's callback, so the user sees the error before
                 // the application closes.
-                this.OpenErrorDialog(error.Message, error.StackTrace, () => Application.Current.Shutdown());
+                OpenErrorDialog(error.Message, error.StackTrace, () => Application.Current.Shutdown());
             }
         }
     }

@@ -18,7 +18,8 @@ using Newtonsoft.Json.Linq;
 namespace LISSDataManager1V0.UI
 {
    /// <summary>
-   /// Interaction logic for LissInterface.xaml
+   /// The V10 integrity check, the Daily Organiser totals, the connection history and the
+   /// student and class filters of the LissInterface screen.
    /// </summary>
    public partial class LissInterface: UserControl
    {
@@ -321,7 +322,7 @@ namespace LISSDataManager1V0.UI
       /// Shows the daily-organiser totals and sets which export buttons are enabled. When an active
       /// timetable exists, it also lists the published files and shows its class data.
       /// </summary>
-      private void InitaliseDailyOrganiserData()
+      private void InitialiseDailyOrganiserData()
       {
          statusDates.Visibility = Visibility.Visible;
          statusDates.Content = "Date: " + ((DailyOrganiserFile)_dataFile).StartDate.ToShortDateString();
@@ -381,11 +382,11 @@ namespace LISSDataManager1V0.UI
 
       #region Connection history
 
-      private void AddConnectionHistoryItem(string historyEntry, bool hightlight = false)
+      private void AddConnectionHistoryItem(string historyEntry, bool highlight = false)
       {
          // Every history helper scrolls to the end, so the newest entry stays visible. The helpers
          // differ only in colour and highlight.
-         RecordResult(historyEntry, Brushes.Black, hightlight);
+         RecordResult(historyEntry, Brushes.Black, highlight);
          scroller.ScrollToEnd();
       }
 
@@ -429,7 +430,7 @@ namespace LISSDataManager1V0.UI
          {
             if (_firstNameFilter == string.Empty || item.FirstName.Contains(_firstNameFilter))
             {
-               if (_preferedNameFilter == string.Empty || item.PreferedName.Contains(_preferedNameFilter))
+               if (_preferredNameFilter == string.Empty || item.PreferedName.Contains(_preferredNameFilter))
                {
                   if (_surnameFilter == string.Empty || item.Surname.Contains(_surnameFilter))
                   {

@@ -20,7 +20,7 @@ namespace LISSDataManager1V0.UI
     /// <summary>
     /// This partial class implements the User Interface of the LISS Data Manager.
     /// </summary>
-    public partial class LissInterface : System.Windows.Controls.UserControl
+    public partial class LissInterface : UserControl
     {
         public LissConnectionSettings LissConnectionSettings { get; set; }
         public LastUsedFile LastUsedFile { get; set; }
@@ -32,7 +32,7 @@ namespace LISSDataManager1V0.UI
         private string quickEditDisplayValue = string.Empty;
         private string _studentIdFilter = string.Empty;
         private string _firstNameFilter = string.Empty;
-        private string _preferedNameFilter = string.Empty;
+        private string _preferredNameFilter = string.Empty;
         private string _surnameFilter = string.Empty;
         private string _houseFilter = string.Empty;
         private string _formFilter = string.Empty;
@@ -41,7 +41,7 @@ namespace LISSDataManager1V0.UI
         private string _teacherIdFilter = string.Empty;
         private string _teacherCodeFilter = string.Empty;
         private string _teacherFirstNameFilter = string.Empty;
-        private string _teacherPreferedNameFilter = string.Empty;
+        private string _teacherPreferredNameFilter = string.Empty;
         private string _teacherSurnameFilter = string.Empty;
         private string _teacherDisplayNameFilter = string.Empty;
         private string _teacherGenderFilter = string.Empty;
@@ -104,14 +104,14 @@ namespace LISSDataManager1V0.UI
 
             // For compass the user agent is fixed to the tool name plus the App's version number,
             // for example "Timetabler LDM V1.2".
-            if (((App)System.Windows.Application.Current).SMS == "compass")
-            { LissConnectionSettings.UserAgent = $"Timetabler LDM V{((App)System.Windows.Application.Current).VersionNo}"; }
+            if (((App)Application.Current).SMS == "compass")
+            { LissConnectionSettings.UserAgent = $"Timetabler LDM V{((App)Application.Current).VersionNo}"; }
 
             LastUsedFile = new LastUsedFile();
             SlidingScale = new DOSlidingScale();
             // The error dialog starts hidden, whatever visibility the XAML gives it.
             CloseErrorDialog();
-            InitaliseConnectionDisplay(false);
+            InitialiseConnectionDisplay(false);
         }
 
         /// <summary>
@@ -136,7 +136,7 @@ namespace LISSDataManager1V0.UI
         /// fields refilled but without the error. Passing true also shows the server's response in
         /// lbError.
         /// </summary>
-        private async void InitaliseConnectionDisplay(bool force)
+        private async void InitialiseConnectionDisplay(bool force)
         {
             // Runs the server test on a worker thread. Every control change goes through
             // Dispatcher.BeginInvoke because WPF controls may only be touched from the UI thread
@@ -147,7 +147,7 @@ namespace LISSDataManager1V0.UI
                 try
                 {
                     string response = LissServerActions.TestServerConnection(LissConnectionSettings);
-                    Dispatcher.BeginInvoke(new System.Action(() =>
+                    Dispatcher.BeginInvoke(new Action(() =>
                     {
                         // Any response other than the exact string "SUCCESS" counts as a failure:
                         // the connection page is shown, and its fields are refilled from the
@@ -165,7 +165,7 @@ namespace LISSDataManager1V0.UI
 
                             // For compass the LISS version and user-agent fields are hidden and
                             // the error border is always shown, even when force is false.
-                            if (((App)System.Windows.Application.Current).SMS == "compass")
+                            if (((App)Application.Current).SMS == "compass")
                             {
                                 lissVersionDetails.Visibility = Visibility.Collapsed;
                                 userAgentBorder.Visibility = Visibility.Collapsed;
@@ -197,7 +197,7 @@ namespace LISSDataManager1V0.UI
                     // Exceptions from the worker thread are marshalled back to the UI thread
                     // before logging and showing the dialog. Closing the dialog shuts the
                     // application down.
-                    Dispatcher.BeginInvoke(new System.Action(() =>
+                    Dispatcher.BeginInvoke(new Action(() =>
                     {
                         Logger.LogException(ex, string.Empty);
                         OpenErrorDialog("Failed fetching the LISS connection settings file.",
@@ -225,10 +225,9 @@ namespace LISSDataManager1V0.UI
             {
                 try
                 {
-                    string response = string.Empty;
-                    response = LissServerActions.TestServerConnection(LissConnectionSettings);
+                    string response = LissServerActions.TestServerConnection(LissConnectionSettings);
 
-                    Dispatcher.BeginInvoke(new System.Action(() =>
+                    Dispatcher.BeginInvoke(new Action(() =>
                     {
                         if (response == "SUCCESS")
                         {
@@ -240,7 +239,7 @@ namespace LISSDataManager1V0.UI
                             // This re-runs the connection test and refills the fields from the
                             // settings. The error text is then also set here, so it shows even
                             // before that second test returns.
-                            InitaliseConnectionDisplay(true);
+                            InitialiseConnectionDisplay(true);
                             lbError.Text = response;
                             brdError.Visibility = Visibility.Visible;
                         }
@@ -253,7 +252,7 @@ namespace LISSDataManager1V0.UI
                 }
                 catch (Exception ex)
                 {
-                    Dispatcher.BeginInvoke(new System.Action(() =>
+                    Dispatcher.BeginInvoke(new Action(() =>
                     {
                         Logger.LogException(ex, string.Empty);
                         OpenErrorDialog("Failed running the LISS connection test.",
@@ -279,7 +278,7 @@ namespace LISSDataManager1V0.UI
             pnlInitialisation.Visibility = Visibility.Visible;
             // A path handed to the App takes priority. The last used file is only the fallback,
             // and file details load only when one of the two gives a non-empty path.
-            tbFileName.Text = ((App)System.Windows.Application.Current).FilePath;
+            tbFileName.Text = ((App)Application.Current).FilePath;
 
             if (tbFileName.Text == string.Empty)
             {
@@ -291,13 +290,13 @@ namespace LISSDataManager1V0.UI
                 InitialiseFileDetails();
             }
 
-            if (((App)System.Windows.Application.Current).SMS == "compass")
+            if (((App)Application.Current).SMS == "compass")
             {
-                compasshelp_1.Visibility = Visibility.Visible;
+                compassHelpOpenFile.Visibility = Visibility.Visible;
             }
             else
             {
-                compasshelp_1.Visibility = Visibility.Collapsed;
+                compassHelpOpenFile.Visibility = Visibility.Collapsed;
             }
         }
 
@@ -497,7 +496,7 @@ namespace LISSDataManager1V0.UI
         {
             try
             {
-                // Cop the sliding scale numbers into the day numbering drop downs.
+                // Copy the sliding scale numbers into the day numbering drop downs.
                 int before = SlidingScale.DaysBefore * -1;
                 // A stored positive DaysBefore gives a negative index and is clamped to 0. Any
                 // index of 15 or more becomes 13.
@@ -556,7 +555,7 @@ namespace LISSDataManager1V0.UI
             {
                 case FileType.StudentOptions:
                 case FileType.StudentOptionsV10:
-                    InitaliseStudentData();
+                    InitialiseStudentData();
                     break;
 
                 case FileType.TimetableDevelopment:
@@ -582,17 +581,17 @@ namespace LISSDataManager1V0.UI
                     LastUsedFile.StartDate = dpttStart.SelectedDate ?? LastUsedFile.StartDate;
                     LastUsedFile.FinishDate = dpttFinish.SelectedDate ?? LastUsedFile.FinishDate;
                     InitialiseClassData(GetTimetableDevelopmentFiles());
-                    InitaliseDailyOrganiserData();
+                    InitialiseDailyOrganiserData();
                     break;
             }
 
-            if (((App)System.Windows.Application.Current).SMS == "compass")
+            if (((App)Application.Current).SMS == "compass")
             {
-                compasshelp_2.Visibility = Visibility.Visible;
+                compassHelpFile.Visibility = Visibility.Visible;
             }
             else
             {
-                compasshelp_2.Visibility = Visibility.Collapsed;
+                compassHelpFile.Visibility = Visibility.Collapsed;
             }
 
             // These two statistics panels are set the same way for every file type and SMS.
