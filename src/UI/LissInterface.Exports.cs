@@ -96,7 +96,7 @@ namespace LISSDataManager1V0.UI
                             // then student classes. A failure in any of the first three ends the
                             // export. The later steps for this file, and any remaining files, are
                             // not sent.
-                            if (LissServerActions.ExportClassList(LissConnectionSettings, dataFile, _classDataItems, _ttStructures, out string response2))
+                            if (LissServerActions.ExportClassList(LissConnectionSettings, dataFile, _classDataItems, _ttStructures, out string classResponse))
                             {
                                 Dispatcher.BeginInvoke(new Action(() =>
                                 {
@@ -107,12 +107,12 @@ namespace LISSDataManager1V0.UI
                             {
                                 Dispatcher.BeginInvoke(new Action(() =>
                                 {
-                                    AddConnectionHistoryErrorItem(response2);
+                                    AddConnectionHistoryErrorItem(classResponse);
                                 }));
                                 return;
                             }
 
-                            if (LissServerActions.ExportTimetableClassList(LissConnectionSettings, dataFile, out string response3))
+                            if (LissServerActions.ExportTimetableClassList(LissConnectionSettings, dataFile, out string timetableResponse))
                             {
                                 Dispatcher.BeginInvoke(new Action(() =>
                                 {
@@ -123,14 +123,14 @@ namespace LISSDataManager1V0.UI
                             {
                                 Dispatcher.BeginInvoke(new Action(() =>
                                 {
-                                    AddConnectionHistoryErrorItem(response3);
+                                    AddConnectionHistoryErrorItem(timetableResponse);
                                 }));
                                 return;
                             }
 
                             // A failed student class export is logged but does not return, so the
                             // loop moves on to the next published file.
-                            if (LissServerActions.ExportStudentClassList(LissConnectionSettings, dataFile, _classDataItems, out string response4))
+                            if (LissServerActions.ExportStudentClassList(LissConnectionSettings, dataFile, _classDataItems, out string studentClassResponse))
                             {
                                 Dispatcher.BeginInvoke(new Action(() =>
                                 {
@@ -141,7 +141,7 @@ namespace LISSDataManager1V0.UI
                             {
                                 Dispatcher.BeginInvoke(new Action(() =>
                                 {
-                                    AddConnectionHistoryErrorItem(response4);
+                                    AddConnectionHistoryErrorItem(studentClassResponse);
                                 }));
                             }
                         }
@@ -167,7 +167,7 @@ namespace LISSDataManager1V0.UI
                             }
                         }
 
-                        if (LissServerActions.ExportClassList(LissConnectionSettings, _dataFile, _classDataItems, _ttStructures, out string response2))
+                        if (LissServerActions.ExportClassList(LissConnectionSettings, _dataFile, _classDataItems, _ttStructures, out string classResponse))
                         {
                             Dispatcher.BeginInvoke(new Action(() =>
                             {
@@ -178,12 +178,12 @@ namespace LISSDataManager1V0.UI
                         {
                             Dispatcher.BeginInvoke(new Action(() =>
                             {
-                                AddConnectionHistoryErrorItem(response2);
+                                AddConnectionHistoryErrorItem(classResponse);
                             }));
                             return;
                         }
 
-                        if (LissServerActions.ExportTimetableClassList(LissConnectionSettings, _dataFile, out string response3))
+                        if (LissServerActions.ExportTimetableClassList(LissConnectionSettings, _dataFile, out string timetableResponse))
                         {
                             Dispatcher.BeginInvoke(new Action(() =>
                             {
@@ -194,12 +194,12 @@ namespace LISSDataManager1V0.UI
                         {
                             Dispatcher.BeginInvoke(new Action(() =>
                             {
-                                AddConnectionHistoryErrorItem(response3);
+                                AddConnectionHistoryErrorItem(timetableResponse);
                             }));
                             return;
                         }
 
-                        if (LissServerActions.ExportStudentClassList(LissConnectionSettings, _dataFile, _classDataItems, out string response4))
+                        if (LissServerActions.ExportStudentClassList(LissConnectionSettings, _dataFile, _classDataItems, out string studentClassResponse))
                         {
                             Dispatcher.BeginInvoke(new Action(() =>
                             {
@@ -210,7 +210,7 @@ namespace LISSDataManager1V0.UI
                         {
                             Dispatcher.BeginInvoke(new Action(() =>
                             {
-                                AddConnectionHistoryErrorItem(response4);
+                                AddConnectionHistoryErrorItem(studentClassResponse);
                             }));
                         }
                     }
@@ -287,7 +287,7 @@ namespace LISSDataManager1V0.UI
                                 }
                             }
 
-                            if (LissServerActions.ExportClassList(LissConnectionSettings, dataFile, _classDataItems, _ttStructures, out string response2))
+                            if (LissServerActions.ExportClassList(LissConnectionSettings, dataFile, _classDataItems, _ttStructures, out string classResponse))
                             {
                                 Dispatcher.BeginInvoke(new Action(() =>
                                 {
@@ -298,12 +298,12 @@ namespace LISSDataManager1V0.UI
                             {
                                 Dispatcher.BeginInvoke(new Action(() =>
                                 {
-                                    AddConnectionHistoryErrorItem(response2);
+                                    AddConnectionHistoryErrorItem(classResponse);
                                 }));
                                 return;
                             }
 
-                            if (LissServerActions.ExportTimetableClassList(LissConnectionSettings, dataFile, out string response3))
+                            if (LissServerActions.ExportTimetableClassList(LissConnectionSettings, dataFile, out string timetableResponse))
                             {
                                 Dispatcher.BeginInvoke(new Action(() =>
                                 {
@@ -314,12 +314,12 @@ namespace LISSDataManager1V0.UI
                             {
                                 Dispatcher.BeginInvoke(new Action(() =>
                                 {
-                                    AddConnectionHistoryErrorItem(response3);
+                                    AddConnectionHistoryErrorItem(timetableResponse);
                                 }));
                                 return;
                             }
 
-                            if (LissServerActions.ExportStudentClassList(LissConnectionSettings, dataFile, _classDataItems, out string response4))
+                            if (LissServerActions.ExportStudentClassList(LissConnectionSettings, dataFile, _classDataItems, out string studentClassResponse))
                             {
                                 Dispatcher.BeginInvoke(new Action(() =>
                                 {
@@ -330,14 +330,14 @@ namespace LISSDataManager1V0.UI
                             {
                                 Dispatcher.BeginInvoke(new Action(() =>
                                 {
-                                    AddConnectionHistoryErrorItem(response4);
+                                    AddConnectionHistoryErrorItem(studentClassResponse);
                                 }));
                             }
 
                             // Replacements are read from the daily organiser file itself, not from
                             // dataFile. With several published files, the same replacement data is
                             // sent once per file.
-                            if (LissServerActions.ExportReplacementsAndCancellations(LissConnectionSettings, (DailyOrganiserFile)_dataFile, out string response5))
+                            if (LissServerActions.ExportReplacementsAndCancellations(LissConnectionSettings, (DailyOrganiserFile)_dataFile, out string replacementsResponse))
                             {
                                 Dispatcher.BeginInvoke(new Action(() =>
                                 {
@@ -349,7 +349,7 @@ namespace LISSDataManager1V0.UI
                                 // A replacement failure is logged, and the loop carries on.
                                 Dispatcher.BeginInvoke(new Action(() =>
                                 {
-                                    AddConnectionHistoryErrorItem(response5);
+                                    AddConnectionHistoryErrorItem(replacementsResponse);
                                 }));
                             }
                         }
@@ -375,7 +375,7 @@ namespace LISSDataManager1V0.UI
                             }
                         }
 
-                        if (LissServerActions.ExportClassList(LissConnectionSettings, _dataFile, _classDataItems, _ttStructures, out string response2))
+                        if (LissServerActions.ExportClassList(LissConnectionSettings, _dataFile, _classDataItems, _ttStructures, out string classResponse))
                         {
                             Dispatcher.BeginInvoke(new Action(() =>
                             {
@@ -386,12 +386,12 @@ namespace LISSDataManager1V0.UI
                         {
                             Dispatcher.BeginInvoke(new Action(() =>
                             {
-                                AddConnectionHistoryErrorItem(response2);
+                                AddConnectionHistoryErrorItem(classResponse);
                             }));
                             return;
                         }
 
-                        if (LissServerActions.ExportTimetableClassList(LissConnectionSettings, _dataFile, out string response3))
+                        if (LissServerActions.ExportTimetableClassList(LissConnectionSettings, _dataFile, out string timetableResponse))
                         {
                             Dispatcher.BeginInvoke(new Action(() =>
                             {
@@ -402,12 +402,12 @@ namespace LISSDataManager1V0.UI
                         {
                             Dispatcher.BeginInvoke(new Action(() =>
                             {
-                                AddConnectionHistoryErrorItem(response3);
+                                AddConnectionHistoryErrorItem(timetableResponse);
                             }));
                             return;
                         }
 
-                        if (LissServerActions.ExportStudentClassList(LissConnectionSettings, _dataFile, _classDataItems, out string response4))
+                        if (LissServerActions.ExportStudentClassList(LissConnectionSettings, _dataFile, _classDataItems, out string studentClassResponse))
                         {
                             Dispatcher.BeginInvoke(new Action(() =>
                             {
@@ -418,7 +418,7 @@ namespace LISSDataManager1V0.UI
                         {
                             Dispatcher.BeginInvoke(new Action(() =>
                             {
-                                AddConnectionHistoryErrorItem(response4);
+                                AddConnectionHistoryErrorItem(studentClassResponse);
                             }));
                         }
                     }
