@@ -48,18 +48,18 @@ namespace LISSDataManager1V0.ServerActions
                 // This sets a process-wide callback on ServicePointManager, so it affects every
                 // later HttpWebRequest in the application, not just this one.
                 ServicePointManager.ServerCertificateValidationCallback =
-                    AcceptAllCertifications;
+                    ValidateServerCertificate;
 
-                var request = System.Net.WebRequest.Create(settings.ServerUrl);
+                var request = WebRequest.Create(settings.ServerUrl);
 
                 byte[] buffer;
                 if (((App)Application.Current).useJSON)
                 {
-                    buffer = System.Text.Encoding.UTF8.GetBytes(LissJsonRequestHeader.BuildTestHeader());
+                    buffer = Encoding.UTF8.GetBytes(LissJsonRequestHeader.BuildTestHeader());
                 }
                 else
                 {
-                    buffer = System.Text.Encoding.UTF8.GetBytes(LissRequestHeader.BuildTestHeader());
+                    buffer = Encoding.UTF8.GetBytes(LissRequestHeader.BuildTestHeader());
                 }
 
                 request.Method = "POST";
@@ -126,16 +126,16 @@ namespace LISSDataManager1V0.ServerActions
                     | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
             ServicePointManager.ServerCertificateValidationCallback =
-                AcceptAllCertifications;
+                ValidateServerCertificate;
 
-            var request = System.Net.WebRequest.Create(settings.ServerUrl);
-            string returnRPC = string.Empty;
+            var request = WebRequest.Create(settings.ServerUrl);
+            string payload = string.Empty;
             if (((App)Application.Current).useJSON)
             {
                 request.ContentType = "application/json";
                 // The as-at date is today normalised by ToAM. The XML branch passes DateTime.Now
                 // to AddAsAtDate, so any normalisation there happens inside that helper.
-                returnRPC = Payload.BuildPayLoad("liss.getStudents",
+                payload = Payload.BuildPayLoad("liss.getStudents",
                         new object[]
                         {
                             new Authentication(settings),
@@ -146,12 +146,12 @@ namespace LISSDataManager1V0.ServerActions
             {
                 MethodCall methodCall = LissRequestHeader.BuildRequestHeaderXML(settings, "liss.getStudents");
                 methodCall.Params.Param.Add(LissRequestHeader.AddAsAtDate(DateTime.Now));
-                returnRPC = LissRequestHeader.MethodCallToString(methodCall);
+                payload = LissRequestHeader.MethodCallToString(methodCall);
             }
             
             // The payload is sent as UTF-8, so accented names arrive as written. ContentLength
             // below is taken from this byte count, so the two stay consistent.
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
+            byte[] buffer = Encoding.UTF8.GetBytes(payload);
 
             request.Method = "POST";
             
@@ -182,24 +182,26 @@ namespace LISSDataManager1V0.ServerActions
                                     // a bare array. A mismatch makes deserialisation or the Select
                                     // throw, and the catch below then rethrows it.
                                     if(((App)Application.Current).SMS == "pcschool" || ((App)Application.Current).SMS == "tass")
-                                    {                                        var jsonResponse = JsonUtils.FromJson<ListModel<StudentJsonModel>>(new StringReader(reader.ReadToEnd()).ReadToEnd());
+                                    {
+                                        var jsonResponse = JsonUtils.FromJson<ListModel<StudentJsonModel>>(reader.ReadToEnd());
                                         returnList = jsonResponse.result.Select(x => new LissStudentImportItem(x)).ToList();
                                     }
                                     else
-                                    {                                        var jsonResponse = JsonUtils.FromJson<StudentJsonModel[]>(new StringReader(reader.ReadToEnd()).ReadToEnd());
+                                    {
+                                        var jsonResponse = JsonUtils.FromJson<StudentJsonModel[]>(reader.ReadToEnd());
                                         returnList = jsonResponse.Select(x => new LissStudentImportItem(x)).ToList();
                                     }
                                 }
                                 else
                                 {
-                                    var ser = new XmlSerializer(typeof(MethodResponse));
+                                    var serializer = new XmlSerializer(typeof(MethodResponse));
                                     var serverResult = new StringReader(reader.ReadToEnd());
-                                    var inst2 = (MethodResponse)ser.Deserialize(serverResult);
+                                    var methodResponse = (MethodResponse)serializer.Deserialize(serverResult);
                                     // Only the path up to Param is null-conditional, so a fault
                                     // response with Params absent yields null and reaches the
                                     // fault branch. A Params without Value, Array or Data throws a
                                     // NullReferenceException, which the catch wraps instead.
-                                    var dataValue = inst2?.Params?.Param?[0].Value.Array.Data.Value;
+                                    var dataValue = methodResponse?.Params?.Param?[0].Value.Array.Data.Value;
                                     if (dataValue != null)
                                     {
                                         returnList = dataValue.Select(dataItem => new LissStudentImportItem(dataItem.Struct)).ToList();
@@ -210,7 +212,7 @@ namespace LISSDataManager1V0.ServerActions
                                         // faultString. When the response holds neither data nor a
                                         // fault, the text reads "Unexpected Server response: -  -
                                         // ".
-                                        throw new System.Exception("Unexpected Server response: - " + inst2?.Fault?.Value?.Struct?.Member[1].Name + " - " + inst2?.Fault?.Value?.Struct?.Member[1].Value.String);
+                                        throw new Exception("Unexpected Server response: - " + methodResponse?.Fault?.Value?.Struct?.Member[1].Name + " - " + methodResponse?.Fault?.Value?.Struct?.Member[1].Value.String);
                                     }
                                 }
                             }
@@ -227,10 +229,10 @@ namespace LISSDataManager1V0.ServerActions
                 // Every failure, including the fault thrown just above, is re-thrown as a plain
                 // Exception carrying only the logged text, so callers cannot catch by specific
                 // exception type.
-                throw new System.Exception( Logger.LogException(ex, ""));
+                throw new Exception( Logger.LogException(ex, ""));
             }
             // This can only be reached when GetResponseStream returns null.
-            throw new System.Exception("Your server endpoint URL is either incorrect, or the server is not responding");
+            throw new Exception("Your server endpoint URL is either incorrect, or the server is not responding");
         }
 
         public static List<LissTeacherImportItem> ImportTeachers(LissConnectionSettings settings)
@@ -243,14 +245,14 @@ namespace LISSDataManager1V0.ServerActions
                     | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
             ServicePointManager.ServerCertificateValidationCallback =
-                AcceptAllCertifications;
+                ValidateServerCertificate;
             
-            var request = System.Net.WebRequest.Create(settings.ServerUrl);
-            string returnRPC = string.Empty;
+            var request = WebRequest.Create(settings.ServerUrl);
+            string payload = string.Empty;
             if (((App)Application.Current).useJSON)
             {
                 request.ContentType = "application/json";
-                returnRPC = Payload.BuildPayLoad("liss.getTeachers",
+                payload = Payload.BuildPayLoad("liss.getTeachers",
                         new object[]
                         {
                             new Authentication(settings),
@@ -261,9 +263,9 @@ namespace LISSDataManager1V0.ServerActions
             {
                 MethodCall methodCall = LissRequestHeader.BuildRequestHeaderXML(settings, "liss.getTeachers");
                 methodCall.Params.Param.Add(LissRequestHeader.AddAsAtDate(DateTime.Now));
-                returnRPC = LissRequestHeader.MethodCallToString(methodCall);
+                payload = LissRequestHeader.MethodCallToString(methodCall);
             }
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
+            byte[] buffer = Encoding.UTF8.GetBytes(payload);
 
             request.Method = "POST";
             
@@ -286,27 +288,29 @@ namespace LISSDataManager1V0.ServerActions
                                 if (((App)Application.Current).useJSON)
                                 {
                                     if (((App)Application.Current).SMS == "pcschool" || ((App)Application.Current).SMS == "tass")
-                                    {                                        var jsonResponse = JsonUtils.FromJson<ListModel<TeacherJsonModel>>(new StringReader(reader.ReadToEnd()).ReadToEnd());
+                                    {
+                                        var jsonResponse = JsonUtils.FromJson<ListModel<TeacherJsonModel>>(reader.ReadToEnd());
                                         returnList = jsonResponse.result.Select(x => new LissTeacherImportItem(x)).ToList();
                                     }
                                     else
-                                    {                                        var jsonResponse = JsonUtils.FromJson<TeacherJsonModel[]>(new StringReader(reader.ReadToEnd()).ReadToEnd());
+                                    {
+                                        var jsonResponse = JsonUtils.FromJson<TeacherJsonModel[]>(reader.ReadToEnd());
                                         returnList = jsonResponse.Select(x => new LissTeacherImportItem(x)).ToList();
                                     }
                                 }
                                 else
                                 {
-                                    var ser = new XmlSerializer(typeof(MethodResponse));
+                                    var serializer = new XmlSerializer(typeof(MethodResponse));
                                     var serverResult = new StringReader(reader.ReadToEnd());
-                                    var inst2 = (MethodResponse)ser.Deserialize(serverResult);
-                                    var dataValue = inst2?.Params?.Param?[0].Value.Array.Data.Value;
+                                    var methodResponse = (MethodResponse)serializer.Deserialize(serverResult);
+                                    var dataValue = methodResponse?.Params?.Param?[0].Value.Array.Data.Value;
                                     if (dataValue != null)
                                     {
                                         returnList = dataValue.Select(dataItem => new LissTeacherImportItem(dataItem.Struct)).ToList();
                                     }
                                     else
                                     {
-                                        throw new System.Exception("Unexpected Server response: - " + inst2?.Fault?.Value?.Struct?.Member[1].Name + " - " + inst2?.Fault?.Value?.Struct?.Member[1].Value.String);
+                                        throw new Exception("Unexpected Server response: - " + methodResponse?.Fault?.Value?.Struct?.Member[1].Name + " - " + methodResponse?.Fault?.Value?.Struct?.Member[1].Value.String);
                                     }
                                 }
                             }
@@ -319,9 +323,9 @@ namespace LISSDataManager1V0.ServerActions
             {
                 Logger.LogString("--- Server Error Response Start 2---", "");
                 Logger.LogString("--- Use JSON : " + ((App)Application.Current).useJSON + "---", "");
-                throw new System.Exception( Logger.LogException(ex, ""));
+                throw new Exception( Logger.LogException(ex, ""));
             }
-            throw new System.Exception("Your server endpoint URL is either incorrect, or the server is not responding");
+            throw new Exception("Your server endpoint URL is either incorrect, or the server is not responding");
         }
 
         public static List<LissRoomImportItem> ImportRooms(LissConnectionSettings settings)
@@ -334,15 +338,15 @@ namespace LISSDataManager1V0.ServerActions
                     | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
             ServicePointManager.ServerCertificateValidationCallback =
-                AcceptAllCertifications;
+                ValidateServerCertificate;
 
             
-            var request = System.Net.WebRequest.Create(settings.ServerUrl);
-            string returnRPC = string.Empty;
+            var request = WebRequest.Create(settings.ServerUrl);
+            string payload = string.Empty;
             if (((App)Application.Current).useJSON)
             {
                 request.ContentType = "application/json";
-                returnRPC = Payload.BuildPayLoad("liss.getRooms",
+                payload = Payload.BuildPayLoad("liss.getRooms",
                         new object[]
                         {
                             new Authentication(settings),
@@ -353,9 +357,9 @@ namespace LISSDataManager1V0.ServerActions
             {
                 // Unlike the student and teacher imports, the XML room request carries no as-at
                 // date parameter.
-                returnRPC = LissRequestHeader.MethodCallToString(LissRequestHeader.BuildRequestHeaderXML(settings, "liss.getRooms"));
+                payload = LissRequestHeader.MethodCallToString(LissRequestHeader.BuildRequestHeaderXML(settings, "liss.getRooms"));
             }
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
+            byte[] buffer = Encoding.UTF8.GetBytes(payload);
 
             request.Method = "POST";
             
@@ -377,30 +381,32 @@ namespace LISSDataManager1V0.ServerActions
                                 if (((App)Application.Current).useJSON)
                                 {
                                     if (((App)Application.Current).SMS == "pcschool" || ((App)Application.Current).SMS == "tass")
-                                    {                                        var jsonResponse = JsonUtils.FromJson<ListModel<RoomJsonModel>>(new StringReader(reader.ReadToEnd()).ReadToEnd());
+                                    {
+                                        var jsonResponse = JsonUtils.FromJson<ListModel<RoomJsonModel>>(reader.ReadToEnd());
                                         returnList = jsonResponse.result.Select(x => new LissRoomImportItem(x)).ToList();
                                     }
                                     else
-                                    {                                        var jsonResponse = JsonUtils.FromJson<RoomJsonModel[]>(new StringReader(reader.ReadToEnd()).ReadToEnd());
+                                    {
+                                        var jsonResponse = JsonUtils.FromJson<RoomJsonModel[]>(reader.ReadToEnd());
                                         returnList = jsonResponse.Select(x => new LissRoomImportItem(x)).ToList();
                                     }
                                 }
                                 else
                                 {
-                                    var ser = new XmlSerializer(typeof(MethodResponse));
+                                    var serializer = new XmlSerializer(typeof(MethodResponse));
                                     var serverResult = new StringReader(reader.ReadToEnd());
-                                    var inst2 = (MethodResponse)ser.Deserialize(serverResult);
+                                    var methodResponse = (MethodResponse)serializer.Deserialize(serverResult);
                                     // This chain is fully null-conditional, so a response missing
                                     // Value, Array or Data falls through to the fault message
                                     // instead of throwing a NullReferenceException.
-                                    var dataValue = inst2?.Params?.Param?[0].Value?.Array?.Data?.Value;
+                                    var dataValue = methodResponse?.Params?.Param?[0].Value?.Array?.Data?.Value;
                                     if (dataValue != null)
                                     {
                                         returnList = dataValue.Select(dataItem => new LissRoomImportItem(dataItem.Struct)).ToList();
                                     }
                                     else
                                     {
-                                        throw new System.Exception("Unexpected Server response: - " + inst2?.Fault?.Value?.Struct?.Member[1].Name + " - " + inst2?.Fault?.Value?.Struct?.Member[1].Value.String);
+                                        throw new Exception("Unexpected Server response: - " + methodResponse?.Fault?.Value?.Struct?.Member[1].Name + " - " + methodResponse?.Fault?.Value?.Struct?.Member[1].Value.String);
                                     }
                                 }
                             }
@@ -413,9 +419,9 @@ namespace LISSDataManager1V0.ServerActions
             {
                 Logger.LogString("--- Server Error Response Start 3---", "");
                 Logger.LogString("--- Use JSON : " + ((App)Application.Current).useJSON + "---", "");
-                throw new System.Exception(Logger.LogException(ex, ""));
+                throw new Exception(Logger.LogException(ex, ""));
             }
-            throw new System.Exception("Your server endpoint URL is either incorrect, or the server is not responding");
+            throw new Exception("Your server endpoint URL is either incorrect, or the server is not responding");
         }
 
         public static List<LissClassImportItem> ImportClassDetails(LissConnectionSettings settings)
@@ -428,27 +434,27 @@ namespace LISSDataManager1V0.ServerActions
                     | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
             ServicePointManager.ServerCertificateValidationCallback =
-                AcceptAllCertifications;
+                ValidateServerCertificate;
 
             
-            var request = System.Net.WebRequest.Create(settings.ServerUrl);
+            var request = WebRequest.Create(settings.ServerUrl);
 
 
 
             // The request and the reply follow the useJSON setting. There is no explicit timeout,
             // so the 100-second default applies.
-            string returnRPC;
+            string payload;
             if (((App)Application.Current).useJSON)
             {
                 request.ContentType = "application/json";
-                returnRPC = Payload.BuildPayLoad("liss.getClasses", new object[] { new Authentication(settings) });
+                payload = Payload.BuildPayLoad("liss.getClasses", new object[] { new Authentication(settings) });
             }
             else
             {
-                returnRPC = LissRequestHeader.MethodCallToString(LissRequestHeader.BuildRequestHeaderXML(settings, "liss.getClasses"));
+                payload = LissRequestHeader.MethodCallToString(LissRequestHeader.BuildRequestHeaderXML(settings, "liss.getClasses"));
             }
 
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
+            byte[] buffer = Encoding.UTF8.GetBytes(payload);
 
             request.Method = "POST";
             
@@ -477,10 +483,10 @@ namespace LISSDataManager1V0.ServerActions
                                     }).ToList();
                                 }
 
-                                var ser = new XmlSerializer(typeof(MethodResponse));
+                                var serializer = new XmlSerializer(typeof(MethodResponse));
                                 var serverResult = new StringReader(reader.ReadToEnd());
-                                var inst2 = (MethodResponse)ser.Deserialize(serverResult);
-                                var dataValue = inst2?.Params?.Param?[0].Value.Array.Data.Value;
+                                var methodResponse = (MethodResponse)serializer.Deserialize(serverResult);
+                                var dataValue = methodResponse?.Params?.Param?[0].Value.Array.Data.Value;
                                 if (dataValue != null)
                                 {
                                     // Members are read by position: 0 is the class code, 1 the
@@ -505,14 +511,14 @@ namespace LISSDataManager1V0.ServerActions
             {
                 Logger.LogString("--- Server Error Response Start 4---", "");
                 Logger.LogString("--- Use JSON : " + ((App)Application.Current).useJSON + "---", "");
-                throw new System.Exception(Logger.LogException(ex, ""));
+                throw new Exception(Logger.LogException(ex, ""));
             }
             // A fault or missing data results in an empty list rather than an exception, unlike
             // the student, teacher and room imports.
             return new List<LissClassImportItem>();
         }
 
-        public static List<LissTtStructureImportItem> ImportTsStructureDetails(LissConnectionSettings settings)
+        public static List<LissTtStructureImportItem> ImportTtStructureDetails(LissConnectionSettings settings)
         {
             if (((App)Application.Current).noTransmit)
             {
@@ -522,14 +528,14 @@ namespace LISSDataManager1V0.ServerActions
                     | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
             ServicePointManager.ServerCertificateValidationCallback =
-                AcceptAllCertifications;
+                ValidateServerCertificate;
             
-            var request = System.Net.WebRequest.Create(settings.ServerUrl);
-            string returnRPC = string.Empty;
+            var request = WebRequest.Create(settings.ServerUrl);
+            string payload = string.Empty;
             if (((App)Application.Current).useJSON)
             {
                 request.ContentType = "application/json";
-                returnRPC = Payload.BuildPayLoad("liss.getTimetableStructures",
+                payload = Payload.BuildPayLoad("liss.getTimetableStructures",
                         new object[]
                         {
                             new Authentication(settings),
@@ -540,10 +546,10 @@ namespace LISSDataManager1V0.ServerActions
             {
                 MethodCall methodCall = LissRequestHeader.BuildRequestHeaderXML(settings, "liss.getTimetableStructures");
                 methodCall.Params.Param.Add(LissRequestHeader.AddAsAtDate(DateTime.Now));
-                returnRPC = LissRequestHeader.MethodCallToString(methodCall);
+                payload = LissRequestHeader.MethodCallToString(methodCall);
             }
 
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
+            byte[] buffer = Encoding.UTF8.GetBytes(payload);
             
             request.Method = "POST";
             
@@ -566,24 +572,25 @@ namespace LISSDataManager1V0.ServerActions
                                 // array. There is no ListModel branch here for the SMS values
                                 // handled in the other imports.
                                 if (((App)Application.Current).useJSON)
-                                {                                    var jsonResponse = JsonUtils.FromJson<TtStructureJsonModel[]>(new StringReader(reader.ReadToEnd()).ReadToEnd());
+                                {
+                                    var jsonResponse = JsonUtils.FromJson<TtStructureJsonModel[]>(reader.ReadToEnd());
                                     returnList = jsonResponse.Select(x => new LissTtStructureImportItem(x)).ToList();
                                 }
                                 else
                                 {
-                                    var ser = new XmlSerializer(typeof(MethodResponse));
+                                    var serializer = new XmlSerializer(typeof(MethodResponse));
                                     var serverResult = new StringReader(reader.ReadToEnd());
-                                    var inst2 = (MethodResponse)ser.Deserialize(serverResult);
-                                    var dataValue = inst2?.Params?.Param?[0].Value.Array.Data.Value;
+                                    var methodResponse = (MethodResponse)serializer.Deserialize(serverResult);
+                                    var dataValue = methodResponse?.Params?.Param?[0].Value.Array.Data.Value;
                                     if (dataValue != null)
                                     {
                                         returnList = dataValue.Select(dataItem => new LissTtStructureImportItem(dataItem.Struct)).ToList();
                                     }
-                                    else if (inst2?.Fault != null)
+                                    else if (methodResponse?.Fault != null)
                                     {
                                         // A fault response is reported as an error carrying the
                                         // server's fault text.
-                                        throw new System.Exception("Unexpected Server response: - " + inst2.Fault.Value?.Struct?.Member[1].Value.String);
+                                        throw new Exception("Unexpected Server response: - " + methodResponse.Fault.Value?.Struct?.Member[1].Value.String);
                                     }
                                     else
                                     {
@@ -600,7 +607,7 @@ namespace LISSDataManager1V0.ServerActions
             {
                 Logger.LogString("--- Server Error Response Start 5---", "");
                 Logger.LogString("--- Use JSON : " + ((App)Application.Current).useJSON + "---", "");
-                throw new System.Exception(Logger.LogException(ex, ""));
+                throw new Exception(Logger.LogException(ex, ""));
             }
 
             return new List<LissTtStructureImportItem>();
@@ -616,17 +623,17 @@ namespace LISSDataManager1V0.ServerActions
                     | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
             ServicePointManager.ServerCertificateValidationCallback =
-                AcceptAllCertifications;
+                ValidateServerCertificate;
 
             
-            var request = System.Net.WebRequest.Create(settings.ServerUrl);
-            string returnRPC = string.Empty;
+            var request = WebRequest.Create(settings.ServerUrl);
+            string payload = string.Empty;
             if (((App)Application.Current).useJSON)
             {
                 request.ContentType = "application/json";
                 // Both branches call liss.getBellTimes, and both responses are parsed into
                 // timetable-structure items.
-                returnRPC = Payload.BuildPayLoad("liss.getBellTimes",
+                payload = Payload.BuildPayLoad("liss.getBellTimes",
                         new object[]
                         {
                             new Authentication(settings),
@@ -637,10 +644,10 @@ namespace LISSDataManager1V0.ServerActions
             {
                 MethodCall methodCall = LissRequestHeader.BuildRequestHeaderXML(settings, "liss.getBellTimes");
                 methodCall.Params.Param.Add(LissRequestHeader.AddAsAtDate(DateTime.Now));
-                returnRPC = LissRequestHeader.MethodCallToString(methodCall);
+                payload = LissRequestHeader.MethodCallToString(methodCall);
             }
 
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
+            byte[] buffer = Encoding.UTF8.GetBytes(payload);
             
             request.Method = "POST";
             
@@ -660,24 +667,25 @@ namespace LISSDataManager1V0.ServerActions
                             using (var reader = new StreamReader(dataStream))
                             {
                                 if (((App)Application.Current).useJSON)
-                                {                                    var jsonResponse = JsonUtils.FromJson<TtStructureJsonModel[]>(new StringReader(reader.ReadToEnd()).ReadToEnd());
+                                {
+                                    var jsonResponse = JsonUtils.FromJson<TtStructureJsonModel[]>(reader.ReadToEnd());
                                     returnList = jsonResponse.Select(x => new LissTtStructureImportItem(x)).ToList();
                                 }
                                 else
                                 {
-                                    var ser = new XmlSerializer(typeof(MethodResponse));
+                                    var serializer = new XmlSerializer(typeof(MethodResponse));
                                     var serverResult = new StringReader(reader.ReadToEnd());
-                                    var inst2 = (MethodResponse)ser.Deserialize(serverResult);
-                                    var dataValue = inst2?.Params?.Param?[0].Value.Array.Data.Value;
+                                    var methodResponse = (MethodResponse)serializer.Deserialize(serverResult);
+                                    var dataValue = methodResponse?.Params?.Param?[0].Value.Array.Data.Value;
                                     if (dataValue != null)
                                     {
                                         returnList = dataValue.Select(dataItem => new LissTtStructureImportItem(dataItem.Struct)).ToList();
                                     }
-                                    else if (inst2?.Fault != null)
+                                    else if (methodResponse?.Fault != null)
                                     {
                                         // As in the structure import, a fault is reported as an
                                         // error carrying the server's fault text.
-                                        throw new System.Exception("Unexpected Server response: - " + inst2.Fault.Value?.Struct?.Member[1].Value.String);
+                                        throw new Exception("Unexpected Server response: - " + methodResponse.Fault.Value?.Struct?.Member[1].Value.String);
                                     }
                                     else
                                     {
@@ -694,7 +702,7 @@ namespace LISSDataManager1V0.ServerActions
             {
                 Logger.LogString("--- Server Error Response Start 6---", "");
                 Logger.LogString("--- Use JSON : " + ((App)Application.Current).useJSON + "---", "");
-                throw new System.Exception(Logger.LogException(ex, ""));
+                throw new Exception(Logger.LogException(ex, ""));
             }
 
             return new List<LissTtStructureImportItem>();
@@ -712,20 +720,18 @@ namespace LISSDataManager1V0.ServerActions
                 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
             ServicePointManager.ServerCertificateValidationCallback =
-                AcceptAllCertifications;
+                ValidateServerCertificate;
            
-            var request = System.Net.WebRequest.Create(settings.ServerUrl);
+            var request = WebRequest.Create(settings.ServerUrl);
 
-            string returnRPC = string.Empty;
-            
             // The payload is built before the noTransmit check, so building errors still surface
             // in offline mode while nothing is sent.
-            returnRPC = BuildClassListPayload(settings, timetableFile, classData, ttStructures);
+            string payload = BuildClassListPayload(settings, timetableFile, classData, ttStructures);
             if (((App)Application.Current).noTransmit)
             {
                 return true;
             }
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
+            byte[] buffer = Encoding.UTF8.GetBytes(payload);
 
             request.Method = "POST";
             
@@ -750,30 +756,30 @@ namespace LISSDataManager1V0.ServerActions
                             {
                                 if (((App)Application.Current).useJSON)
                                 {
-                                    string aRequest = new StringReader(reader.ReadToEnd()).ReadToEnd();
+                                    string jsonReply = reader.ReadToEnd();
                                     // A JSON reply that is empty once quotes are removed, such as
                                     // a bare "" result, counts as success. Any other text is
                                     // treated as a failure and returned verbatim as the message.
-                                    if (string.IsNullOrEmpty(aRequest.RemoveQuotes()))
+                                    if (string.IsNullOrEmpty(jsonReply.RemoveQuotes()))
                                     {
                                         return true;
                                     }
-                                    serverResponseMessage = aRequest;
+                                    serverResponseMessage = jsonReply;
                                     return false;
                                 }
 
-                                var ser = new XmlSerializer(typeof(MethodResponse));
+                                var serializer = new XmlSerializer(typeof(MethodResponse));
                                 var serverResult = new StringReader(reader.ReadToEnd());
-                                var inst2 = (MethodResponse)ser.Deserialize(serverResult);
+                                var methodResponse = (MethodResponse)serializer.Deserialize(serverResult);
                                 // In XML mode any response without a Fault element counts as
                                 // success. The response body itself is not inspected.
-                                if (inst2.Fault == null)
+                                if (methodResponse.Fault == null)
                                 {
                                     return true;
                                 }
                                 // Member[1] is taken as faultString, following the XML-RPC fault
                                 // struct order.
-                                serverResponseMessage = inst2.Fault.Value.Struct.Member[1].Value.String;
+                                serverResponseMessage = methodResponse.Fault.Value.Struct.Member[1].Value.String;
                                 return false;
                             }
                         }
@@ -805,13 +811,13 @@ namespace LISSDataManager1V0.ServerActions
                     | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
             ServicePointManager.ServerCertificateValidationCallback =
-                AcceptAllCertifications;
+                ValidateServerCertificate;
             
-            var request = System.Net.WebRequest.Create(settings.ServerUrl);
+            var request = WebRequest.Create(settings.ServerUrl);
 
-            string returnRPC = BuildBellTimesPayload(settings, timetableFile, ttStructures);
+            string payload = BuildBellTimesPayload(settings, timetableFile, ttStructures);
             
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
+            byte[] buffer = Encoding.UTF8.GetBytes(payload);
 
             request.Method = "POST";
             
@@ -834,23 +840,23 @@ namespace LISSDataManager1V0.ServerActions
                             {
                                 if (((App)Application.Current).useJSON)
                                 {
-                                    string aRequest = new StringReader(reader.ReadToEnd()).ReadToEnd();
-                                    if (string.IsNullOrEmpty(aRequest.RemoveQuotes()))
+                                    string jsonReply = reader.ReadToEnd();
+                                    if (string.IsNullOrEmpty(jsonReply.RemoveQuotes()))
                                     {
                                         return true;
                                     }
-                                    serverResponseMessage = aRequest;
+                                    serverResponseMessage = jsonReply;
                                     return false;
                                 }
 
-                                var ser = new XmlSerializer(typeof(MethodResponse));
+                                var serializer = new XmlSerializer(typeof(MethodResponse));
                                 var serverResult = new StringReader(reader.ReadToEnd());
-                                var inst2 = (MethodResponse)ser.Deserialize(serverResult);
-                                if (inst2.Fault == null)
+                                var methodResponse = (MethodResponse)serializer.Deserialize(serverResult);
+                                if (methodResponse.Fault == null)
                                 {
                                     return true;
                                 }
-                                serverResponseMessage = inst2.Fault.Value.Struct.Member[1].Value.String;
+                                serverResponseMessage = methodResponse.Fault.Value.Struct.Member[1].Value.String;
                                 return false;
                             }
                         }
@@ -878,13 +884,13 @@ namespace LISSDataManager1V0.ServerActions
                 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
             ServicePointManager.ServerCertificateValidationCallback =
-                AcceptAllCertifications;
+                ValidateServerCertificate;
             
-            var request = System.Net.WebRequest.Create(settings.ServerUrl);
+            var request = WebRequest.Create(settings.ServerUrl);
 
-            string returnRPC = BuildRoomsPayload(settings, timetableFile);
+            string payload = BuildRoomsPayload(settings, timetableFile);
             
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
+            byte[] buffer = Encoding.UTF8.GetBytes(payload);
             
             request.Method = "POST";
             
@@ -907,23 +913,23 @@ namespace LISSDataManager1V0.ServerActions
                             {
                                 if (((App)Application.Current).useJSON)
                                 {
-                                    string aRequest = new StringReader(reader.ReadToEnd()).ReadToEnd();
-                                    if (string.IsNullOrEmpty(aRequest.RemoveQuotes()))
+                                    string jsonReply = reader.ReadToEnd();
+                                    if (string.IsNullOrEmpty(jsonReply.RemoveQuotes()))
                                     {
                                         return true;
                                     }
-                                    serverResponseMessage = aRequest;
+                                    serverResponseMessage = jsonReply;
                                     return false;
                                 }
 
-                                var ser = new XmlSerializer(typeof(MethodResponse));
+                                var serializer = new XmlSerializer(typeof(MethodResponse));
                                 var serverResult = new StringReader(reader.ReadToEnd());
-                                var inst2 = (MethodResponse)ser.Deserialize(serverResult);
-                                if (inst2.Fault == null)
+                                var methodResponse = (MethodResponse)serializer.Deserialize(serverResult);
+                                if (methodResponse.Fault == null)
                                 {
                                     return true;
                                 }
-                                serverResponseMessage = inst2.Fault.Value.Struct.Member[1].Value.String;
+                                serverResponseMessage = methodResponse.Fault.Value.Struct.Member[1].Value.String;
                                 return false;
                             }
                         }
@@ -951,13 +957,13 @@ namespace LISSDataManager1V0.ServerActions
                 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
             ServicePointManager.ServerCertificateValidationCallback =
-                AcceptAllCertifications;
+                ValidateServerCertificate;
             
-            var request = System.Net.WebRequest.Create(settings.ServerUrl);
+            var request = WebRequest.Create(settings.ServerUrl);
 
-            string returnRPC = BuildStudentClassListPayload(settings, timetableFile, classData);
+            string payload = BuildStudentClassListPayload(settings, timetableFile, classData);
             
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
+            byte[] buffer = Encoding.UTF8.GetBytes(payload);
 
             request.Method = "POST";
             
@@ -981,23 +987,23 @@ namespace LISSDataManager1V0.ServerActions
                             {
                                 if (((App)Application.Current).useJSON)
                                 {
-                                    string aRequest = new StringReader(reader.ReadToEnd()).ReadToEnd();
-                                    if (string.IsNullOrEmpty(aRequest.RemoveQuotes()))
+                                    string jsonReply = reader.ReadToEnd();
+                                    if (string.IsNullOrEmpty(jsonReply.RemoveQuotes()))
                                     {
                                         return true;
                                     }
-                                    serverResponseMessage = aRequest;
+                                    serverResponseMessage = jsonReply;
                                     return false;
                                 }
 
-                                var ser = new XmlSerializer(typeof(MethodResponse));
+                                var serializer = new XmlSerializer(typeof(MethodResponse));
                                 var serverResult = new StringReader(reader.ReadToEnd());
-                                var inst2 = (MethodResponse)ser.Deserialize(serverResult);
-                                if (inst2.Fault == null)
+                                var methodResponse = (MethodResponse)serializer.Deserialize(serverResult);
+                                if (methodResponse.Fault == null)
                                 {
                                     return true;
                                 }
-                                serverResponseMessage = inst2.Fault.Value.Struct.Member[1].Value.String;
+                                serverResponseMessage = methodResponse.Fault.Value.Struct.Member[1].Value.String;
                                 return false;
                             }
                         }
@@ -1025,13 +1031,13 @@ namespace LISSDataManager1V0.ServerActions
                 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
             ServicePointManager.ServerCertificateValidationCallback =
-                AcceptAllCertifications;
+                ValidateServerCertificate;
             
-            var request = System.Net.WebRequest.Create(settings.ServerUrl);
+            var request = WebRequest.Create(settings.ServerUrl);
 
-            string returnRPC = BuildTimetableClassListPayload(settings, timetableFile);
+            string payload = BuildTimetableClassListPayload(settings, timetableFile);
             
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
+            byte[] buffer = Encoding.UTF8.GetBytes(payload);
 
             request.Method = "POST";
             
@@ -1055,23 +1061,23 @@ namespace LISSDataManager1V0.ServerActions
                             {
                                 if (((App)Application.Current).useJSON)
                                 {
-                                    string aRequest = new StringReader(reader.ReadToEnd()).ReadToEnd();
-                                    if (string.IsNullOrEmpty(aRequest.RemoveQuotes()))
+                                    string jsonReply = reader.ReadToEnd();
+                                    if (string.IsNullOrEmpty(jsonReply.RemoveQuotes()))
                                     {
                                         return true;
                                     }
-                                    serverResponseMessage = aRequest;
+                                    serverResponseMessage = jsonReply;
                                     return false;
                                 }
 
-                                var ser = new XmlSerializer(typeof(MethodResponse));
+                                var serializer = new XmlSerializer(typeof(MethodResponse));
                                 var serverResult = new StringReader(reader.ReadToEnd());
-                                var inst2 = (MethodResponse)ser.Deserialize(serverResult);
-                                if (inst2.Fault == null)
+                                var methodResponse = (MethodResponse)serializer.Deserialize(serverResult);
+                                if (methodResponse.Fault == null)
                                 {
                                     return true;
                                 }
-                                serverResponseMessage = inst2.Fault.Value.Struct.Member[1].Value.String;
+                                serverResponseMessage = methodResponse.Fault.Value.Struct.Member[1].Value.String;
                                 return false;
                             }
                         }
@@ -1095,13 +1101,13 @@ namespace LISSDataManager1V0.ServerActions
                 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
             ServicePointManager.ServerCertificateValidationCallback =
-                AcceptAllCertifications;
+                ValidateServerCertificate;
             
-            var request = System.Net.WebRequest.Create(settings.ServerUrl);
+            var request = WebRequest.Create(settings.ServerUrl);
 
-            string returnRPC = BuildReplacementsPayload(settings, dailyOrganiserFile);
+            string payload = BuildReplacementsPayload(settings, dailyOrganiserFile);
 
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
+            byte[] buffer = Encoding.UTF8.GetBytes(payload);
             
             request.Method = "POST";
             
@@ -1131,23 +1137,23 @@ namespace LISSDataManager1V0.ServerActions
                             {
                                 if (((App)Application.Current).useJSON)
                                 {
-                                    string aRequest = new StringReader(reader.ReadToEnd()).ReadToEnd();
-                                    if (string.IsNullOrEmpty(aRequest.RemoveQuotes()))
+                                    string jsonReply = reader.ReadToEnd();
+                                    if (string.IsNullOrEmpty(jsonReply.RemoveQuotes()))
                                     {
                                         return true;
                                     }
-                                    serverResponseMessage = aRequest;
+                                    serverResponseMessage = jsonReply;
                                     return false;
                                 }
 
-                                var ser = new XmlSerializer(typeof(MethodResponse));
+                                var serializer = new XmlSerializer(typeof(MethodResponse));
                                 var serverResult = new StringReader(reader.ReadToEnd());
-                                var inst2 = (MethodResponse)ser.Deserialize(serverResult);
-                                if (inst2.Fault == null)
+                                var methodResponse = (MethodResponse)serializer.Deserialize(serverResult);
+                                if (methodResponse.Fault == null)
                                 {
                                     return true;
                                 }
-                                serverResponseMessage = inst2.Fault.Value.Struct.Member[1].Value.String;
+                                serverResponseMessage = methodResponse.Fault.Value.Struct.Member[1].Value.String;
                                 return false;
                             }
                         }
@@ -1175,13 +1181,13 @@ namespace LISSDataManager1V0.ServerActions
                 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
             ServicePointManager.ServerCertificateValidationCallback =
-                AcceptAllCertifications;
+                ValidateServerCertificate;
             
-            var request = System.Net.WebRequest.Create(settings.ServerUrl);
+            var request = WebRequest.Create(settings.ServerUrl);
 
-            string returnRPC = BuildAbsencesPayload(settings, dailyOrganiserFile);
+            string payload = BuildAbsencesPayload(settings, dailyOrganiserFile);
             
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(returnRPC);
+            byte[] buffer = Encoding.UTF8.GetBytes(payload);
             
             request.Method = "POST";
             
@@ -1205,23 +1211,23 @@ namespace LISSDataManager1V0.ServerActions
                             {
                                 if (((App)Application.Current).useJSON)
                                 {
-                                    string aRequest = new StringReader(reader.ReadToEnd()).ReadToEnd();
-                                    if (string.IsNullOrEmpty(aRequest.RemoveQuotes()))
+                                    string jsonReply = reader.ReadToEnd();
+                                    if (string.IsNullOrEmpty(jsonReply.RemoveQuotes()))
                                     {
                                         return true;
                                     }
-                                    serverResponseMessage = aRequest;
+                                    serverResponseMessage = jsonReply;
                                     return false;
                                 }
 
-                                var ser = new XmlSerializer(typeof(MethodResponse));
+                                var serializer = new XmlSerializer(typeof(MethodResponse));
                                 var serverResult = new StringReader(reader.ReadToEnd());
-                                var inst2 = (MethodResponse)ser.Deserialize(serverResult);
-                                if (inst2.Fault == null)
+                                var methodResponse = (MethodResponse)serializer.Deserialize(serverResult);
+                                if (methodResponse.Fault == null)
                                 {
                                     return true;
                                 }
-                                serverResponseMessage = inst2.Fault.Value.Struct.Member[1].Value.String;
+                                serverResponseMessage = methodResponse.Fault.Value.Struct.Member[1].Value.String;
                                 return false;
                             }
                         }
@@ -1238,9 +1244,9 @@ namespace LISSDataManager1V0.ServerActions
             return false;
         }
 
-        public static bool AcceptAllCertifications(object sender, X509Certificate certification, X509Chain chain, SslPolicyErrors sslPolicyErrors)
+        public static bool ValidateServerCertificate(object sender, X509Certificate certification, X509Chain chain, SslPolicyErrors sslPolicyErrors)
         {
-            // Despite the method name, this callback accepts a certificate only when the platform
+            // This callback accepts a certificate only when the platform
             // reports no SSL policy errors. Any name mismatch, untrusted chain or unavailable
             // certificate makes the HTTPS request fail.
             return sslPolicyErrors == SslPolicyErrors.None;
@@ -1450,9 +1456,9 @@ namespace LISSDataManager1V0.ServerActions
         /// </summary>
         public static string ProcessXMLServerTest(StreamReader streamReader)
         {
-            XmlSerializer ser = new XmlSerializer(typeof(MethodResponse));
+            XmlSerializer serializer = new XmlSerializer(typeof(MethodResponse));
             StringReader serverResult = new StringReader(streamReader.ReadToEnd());
-            MethodResponse methodResponse = (MethodResponse)ser.Deserialize(serverResult);
+            MethodResponse methodResponse = (MethodResponse)serializer.Deserialize(serverResult);
 
             if (methodResponse?.Params?.Param != null)
             {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using LISSDataManager1V0.ImportTypes.Tds;
 using LISSDataManager1V0.ImportTypes.Tds.model;
@@ -27,7 +28,7 @@ namespace LISSDataManager1V0.ServerActions
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12; //some servers use deprecated security methodology we need to force .net to use
             // The callback accepts a certificate only when SslPolicyErrors is None, so a
             // certificate with any policy error still fails the request.
-            ServicePointManager.ServerCertificateValidationCallback = AcceptAllCertifications;
+            ServicePointManager.ServerCertificateValidationCallback = ValidateServerCertificate;
             var request = WebRequest.Create(settings.serverUrl + "/authentication/authenticateuser");
             request.Headers.Add("Authorization", TdsRequestHeader.BuildPrelimBasicAuthentication(settings));
 
@@ -51,10 +52,9 @@ namespace LISSDataManager1V0.ServerActions
 
                 // The body is written and its stream closed before GetResponse is called, because
                 // the request is only sent once writing has finished.
-                using (var responseGhost = request.GetResponse())
+                using (var response = request.GetResponse())
                 {
-                    WebResponse responseReal = responseGhost;
-                    using (var responseStream = responseReal.GetResponseStream())
+                    using (var responseStream = response.GetResponseStream())
                     {
                         if (responseStream != null)
                         {
@@ -88,7 +88,7 @@ namespace LISSDataManager1V0.ServerActions
         public static List<TdsStudentImportModel> ImportStudents(TdsConnectionSettings settings)
         {
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12; //some servers use deprecated security methodology we need to force .net to use
-            ServicePointManager.ServerCertificateValidationCallback = AcceptAllCertifications;
+            ServicePointManager.ServerCertificateValidationCallback = ValidateServerCertificate;
 
             var request = WebRequest.Create(settings.serverUrl + "/students");
             // Uses BuildBasicAuthentication rather than the preliminary header used for sign-in.
@@ -127,10 +127,10 @@ namespace LISSDataManager1V0.ServerActions
         /// <summary>
         /// Same flow as ImportStudents, against the /teachers endpoint.
         /// </summary>
-        public static List<TdsTeacherImportModel> ImportTeacherss(TdsConnectionSettings settings)
+        public static List<TdsTeacherImportModel> ImportTeachers(TdsConnectionSettings settings)
         {
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12; //some servers use deprecated security methodology we need to force .net to use
-            ServicePointManager.ServerCertificateValidationCallback = AcceptAllCertifications;
+            ServicePointManager.ServerCertificateValidationCallback = ValidateServerCertificate;
 
             var request = WebRequest.Create(settings.serverUrl + "/teachers");
             request.Headers.Add("Authorization", TdsRequestHeader.BuildBasicAuthentication(settings));
@@ -170,7 +170,7 @@ namespace LISSDataManager1V0.ServerActions
         public static List<TdsSubjectImportModel> ImportSubjects(TdsConnectionSettings settings)
         {
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12; //some servers use deprecated security methodology we need to force .net to use
-            ServicePointManager.ServerCertificateValidationCallback = AcceptAllCertifications;
+            ServicePointManager.ServerCertificateValidationCallback = ValidateServerCertificate;
 
             var request = WebRequest.Create(settings.serverUrl + "/subjects");
             request.Headers.Add("Authorization", TdsRequestHeader.BuildBasicAuthentication(settings));
@@ -208,7 +208,7 @@ namespace LISSDataManager1V0.ServerActions
         public static List<TdsRoomImportModel> ImportRooms(TdsConnectionSettings settings)
         {
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12; //some servers use deprecated security methodology we need to force .net to use
-            ServicePointManager.ServerCertificateValidationCallback = AcceptAllCertifications;
+            ServicePointManager.ServerCertificateValidationCallback = ValidateServerCertificate;
 
             var request = WebRequest.Create(settings.serverUrl + "/rooms");
             request.Headers.Add("Authorization", TdsRequestHeader.BuildBasicAuthentication(settings));
@@ -245,9 +245,9 @@ namespace LISSDataManager1V0.ServerActions
         /// true only when SslPolicyErrors is None, so it passes the same certificates the default
         /// validation would.
         /// </summary>
-        public static bool AcceptAllCertifications(object sender, X509Certificate certification, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors sslPolicyErrors)
+        public static bool ValidateServerCertificate(object sender, X509Certificate certification, X509Chain chain, SslPolicyErrors sslPolicyErrors)
         {
-            return sslPolicyErrors == System.Net.Security.SslPolicyErrors.None;
+            return sslPolicyErrors == SslPolicyErrors.None;
         }
     }
 }

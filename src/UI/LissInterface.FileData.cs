@@ -334,7 +334,7 @@ namespace LISSDataManager1V0.UI
             _ttStructures = new TtStructureCollection();
             try
             {
-                _ttStructures.AddRange(LissServerActions.ImportTsStructureDetails(LissConnectionSettings));
+                _ttStructures.AddRange(LissServerActions.ImportTtStructureDetails(LissConnectionSettings));
                 AddConnectionHistoryItem("LISS timetable structure data request...COMPLETE");
              
             }

@@ -185,7 +185,7 @@ namespace LISSDataManager1V0.UI
                     case FileType.TimetableDevelopment:
                         var timetableFile = (TimetableDevelopmentFile)validator.DataFile;
                         timetableFile.OpenFile();
-                        AddListTab<TdsTeacherImportModel>("Teachers", timetableFile.BuildTdsTeacherImportItemsList, TdsServerActions.ImportTeacherss,
+                        AddListTab<TdsTeacherImportModel>("Teachers", timetableFile.BuildTdsTeacherImportItemsList, TdsServerActions.ImportTeachers,
                             TdsTeacherDataComparer.MergeDataLists, timetableFile.SaveTdsTeacherDataToFile, timetableFile.DeleteTdsTeacherDataFromFile);
                         AddListTab("Rooms", timetableFile.BuildTdsRoomImportItemsList, TdsServerActions.ImportRooms,
                             TdsRoomDataComparer.MergeDataLists, timetableFile.SaveTdsRoomDataRoFile, timetableFile.DeleteTdsRoomDataFromFile);
