@@ -5,11 +5,8 @@ namespace LISSDataManager1V0.Comparers
     /// </summary>
     public class ComparerResult
     {
-        public
-            int 		unchangedItems { get; set; }
-		public
-			int 		changedItems { get; set; }
-		public
-			int 		newItems { get; set; }
+        public int unchangedItems { get; set; }
+        public int changedItems { get; set; }
+        public int newItems { get; set; }
     }
 }

@@ -1,5 +1,5 @@
 using LISSDataManager1V0.ImportTypes.Liss;
-using LISSDataManager1V0.ImportTypes.Tds.model;
+using LISSDataManager1V0.ImportTypes.Tds;
 using LISSDataManager1V0.Utilities;
 using LISSDataManager1V0.XMLSerialisation.SO;
 using System;

@@ -8,7 +8,6 @@ using System.Windows;
 using System.Xml;
 using System.Xml.Serialization;
 using LISSDataManager1V0.ImportTypes.Liss;
-using LISSDataManager1V0.ImportTypes.Tds.model;
 using LISSDataManager1V0.ImportTypes.Tds;
 using LISSDataManager1V0.Utilities;
 using LISSDataManager1V0.XMLSerialisation.LISS;

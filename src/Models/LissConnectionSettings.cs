@@ -10,7 +10,7 @@ namespace LISSDataManager1V0.Models
     public class LissConnectionSettings : RegistryPersistedObject
     {
         /// <summary>
-        /// Create a new objects populayed from the current settings
+        /// Create a new object populated from the current settings
         /// </summary>
         public LissConnectionSettings()
         {

@@ -113,13 +113,13 @@ namespace LISSDataManager1V0.RequestHeaders
             var serializer = new XmlSerializer(typeof(MethodCall));
             var namespaces = new XmlSerializerNamespaces();
             namespaces.Add("", "");
-            using (var sww = new Utf8StringWriter())
+            using (var stringWriter = new Utf8StringWriter())
             {
-                using (var writer = XmlWriter.Create(sww))
+                using (var writer = XmlWriter.Create(stringWriter))
                 {
                     serializer.Serialize(writer, methodCall, namespaces);
                 }
-                return sww.ToString();
+                return stringWriter.ToString();
             }
         }
 

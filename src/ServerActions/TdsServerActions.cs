@@ -6,7 +6,6 @@ using System.Net;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using LISSDataManager1V0.ImportTypes.Tds;
-using LISSDataManager1V0.ImportTypes.Tds.model;
 using LISSDataManager1V0.Models;
 using LISSDataManager1V0.RequestHeaders;
 using LISSDataManager1V0.Utilities;

@@ -7,7 +7,6 @@ using LISSDataManager1V0.Comparers;
 using LISSDataManager1V0.Comparers.Tds;
 using LISSDataManager1V0.Files;
 using LISSDataManager1V0.ImportTypes.Tds;
-using LISSDataManager1V0.ImportTypes.Tds.model;
 using LISSDataManager1V0.Models;
 using LISSDataManager1V0.ServerActions;
 using LISSDataManager1V0.Utilities;

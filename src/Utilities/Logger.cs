@@ -59,7 +59,7 @@ namespace LISSDataManager1V0.Utilities
             try
             {
                 if (!Directory.Exists(appDataPath)) Directory.CreateDirectory(appDataPath);
-                var dirAc = Directory.GetAccessControl(appDataPath);
+                Directory.GetAccessControl(appDataPath);
             }
             catch
             {

@@ -5,7 +5,6 @@ using System.Linq;
 using LISSDataManager1V0.Comparers.Tds;
 using LISSDataManager1V0.Files;
 using LISSDataManager1V0.ImportTypes.Tds;
-using LISSDataManager1V0.ImportTypes.Tds.model;
 using LISSDataManager1V0.Models;
 using Newtonsoft.Json;
 using Xunit;

@@ -35,7 +35,7 @@ namespace LISSDataManager1V0.Comparers.Liss
                             mainItem.Capacity = newItem.Capacity;
 
                             //mark it as changed
-                            mainItem.Type = 1;
+                            mainItem.Type = ListItemStatus.CHANGED;
                             isChanged = true;
                         }
                         break;

@@ -44,7 +44,7 @@ namespace LISSDataManager1V0.Comparers.Liss
                             mainItem.Surname = newItem.Surname;
 
                             //mark it as changed
-                            mainItem.Type = 1;
+                            mainItem.Type = ListItemStatus.CHANGED;
                             isChanged = true;
                         }
                         break;

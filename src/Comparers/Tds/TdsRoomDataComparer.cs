@@ -1,5 +1,5 @@
 using LISSDataManager1V0.ImportTypes.Liss;
-using LISSDataManager1V0.ImportTypes.Tds.model;
+using LISSDataManager1V0.ImportTypes.Tds;
 using System.Collections.Generic;
 
 namespace LISSDataManager1V0.Comparers.Tds
@@ -44,7 +44,7 @@ namespace LISSDataManager1V0.Comparers.Tds
                             mainItem.Notes = newItem.Notes;
 
                             // Type 1 flags the record as changed for the Type sort below.
-                            mainItem.Type = 1;
+                            mainItem.Type = ListItemStatus.CHANGED;
                             isChanged = true;
                         }
                         break;

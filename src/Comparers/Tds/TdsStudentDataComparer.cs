@@ -1,5 +1,5 @@
 using LISSDataManager1V0.ImportTypes.Liss;
-using LISSDataManager1V0.ImportTypes.Tds.model;
+using LISSDataManager1V0.ImportTypes.Tds;
 using System.Collections.Generic;
 
 namespace LISSDataManager1V0.Comparers.Tds
@@ -67,7 +67,7 @@ namespace LISSDataManager1V0.Comparers.Tds
                             mainItem.SpareField3 = newItem.SpareField3;
 
                             //mark it as changed
-                            mainItem.Type = 1;
+                            mainItem.Type = ListItemStatus.CHANGED;
                             isChanged = true;
                         }
                         break;

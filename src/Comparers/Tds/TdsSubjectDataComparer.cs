@@ -1,5 +1,5 @@
 using LISSDataManager1V0.ImportTypes.Liss;
-using LISSDataManager1V0.ImportTypes.Tds.model;
+using LISSDataManager1V0.ImportTypes.Tds;
 using System.Collections.Generic;
 
 namespace LISSDataManager1V0.Comparers.Tds
@@ -51,7 +51,7 @@ namespace LISSDataManager1V0.Comparers.Tds
                             mainItem.BOSCode = newItem.BOSCode;
                             mainItem.NoOfSubgrids = newItem.NoOfSubgrids;
 
-                            mainItem.Type = 1;
+                            mainItem.Type = ListItemStatus.CHANGED;
                             isChanged = true;
                         }
                         break;

@@ -65,7 +65,7 @@ namespace LISSDataManager1V0.Comparers.Tds
 
                             // Type 1 marks a changed record; the sort below orders by Type
                             // ascending.
-                            mainItem.Type = 1;
+                            mainItem.Type = ListItemStatus.CHANGED;
                             isChanged = true;
                         }
                         break;

@@ -1,4 +1,5 @@
 using LISSDataManager1V0.Annotations;
+using LISSDataManager1V0.ImportTypes.Liss;
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
@@ -65,7 +66,7 @@ namespace LISSDataManager1V0.ImportTypes.Tds
 
         public TdsTeacherImportModel()
         {
-            Type = 0;
+            Type = ListItemStatus.NEW;
             // _edit starts false, so this assignment passes the equality check and raises
             // PropertyChanged before any handler can be attached. New rows start flagged for
             // editing.

@@ -1,9 +1,10 @@
 using LISSDataManager1V0.Annotations;
+using LISSDataManager1V0.ImportTypes.Liss;
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
-namespace LISSDataManager1V0.ImportTypes.Tds.model
+namespace LISSDataManager1V0.ImportTypes.Tds
 {
     /// <summary>
     /// One room row in an import grid. Only Edit notifies; Capacity, Code and the other plain
@@ -32,7 +33,7 @@ namespace LISSDataManager1V0.ImportTypes.Tds.model
 
         public TdsRoomImportModel()
         {
-            Type = 0;
+            Type = ListItemStatus.NEW;
             // New rows start flagged for editing. The single notification raised here has no
             // listener yet.
             Edit = true;

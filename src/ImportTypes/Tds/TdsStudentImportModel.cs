@@ -1,9 +1,10 @@
 using LISSDataManager1V0.Annotations;
+using LISSDataManager1V0.ImportTypes.Liss;
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
-namespace LISSDataManager1V0.ImportTypes.Tds.model
+namespace LISSDataManager1V0.ImportTypes.Tds
 {
     /// <summary>
     /// One student row in an import grid. Only Edit raises PropertyChanged; every other property is
@@ -42,11 +43,11 @@ namespace LISSDataManager1V0.ImportTypes.Tds.model
         /// BOSCode is never null: it starts empty, and a null assignment becomes an empty string.
         /// Callers can use string methods on it without a null check.
         /// </summary>
-        private string _BosCode = string.Empty;
+        private string _bosCode = string.Empty;
         public string BOSCode
         {
-            get { return _BosCode; }
-            set { _BosCode = value ?? string.Empty; }
+            get { return _bosCode; }
+            set { _bosCode = value ?? string.Empty; }
         }
         public string Code { get; set; }
         public int? DefaultEmailID { get; set; }
@@ -72,7 +73,7 @@ namespace LISSDataManager1V0.ImportTypes.Tds.model
 
         public TdsStudentImportModel()
         {
-            Type = 0;
+            Type = ListItemStatus.NEW;
             // New rows start flagged for editing, with Type 0.
             Edit = true;
         }

@@ -1,9 +1,10 @@
 using LISSDataManager1V0.Annotations;
+using LISSDataManager1V0.ImportTypes.Liss;
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
-namespace LISSDataManager1V0.ImportTypes.Tds.model
+namespace LISSDataManager1V0.ImportTypes.Tds
 {
     /// <summary>
     /// The coercing setters act only on assignment. A new instance returns null for BOSCode,
@@ -76,7 +77,7 @@ namespace LISSDataManager1V0.ImportTypes.Tds.model
 
         public TdsSubjectImportModel()
         {
-            Type = 0;
+            Type = ListItemStatus.NEW;
             // New rows start flagged for editing. Only Edit notifies bindings.
             Edit = true;
         }
