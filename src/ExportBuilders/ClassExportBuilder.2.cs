@@ -85,7 +85,7 @@ namespace LISSDataManager1V0.ExportBuilders
                                  // The selected class item's own dates are used.
                                  StartDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(ci.StartDate)),
                                  EndDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(ci.EndDate)),
-                                 TtStructure = ttStructures.Count > 0 ? ttStructures.GetTtStructureKeyfromDateTime(ci.StartDate, ci.Campus) : ci.Campus,
+                                 TtStructure = ttStructures.Count > 0 ? ttStructures.GetTtStructureKeyFromDateTime(ci.StartDate, ci.Campus) : ci.Campus,
                                  Faculty = h?.Name ?? "",
                              };
                 // Several timetable rows can yield the same class code, for example one row per
@@ -178,7 +178,7 @@ namespace LISSDataManager1V0.ExportBuilders
                             EndDate = (y.clss != null)
                                                 ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(y.clss.EndDate))
                                                 : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(finishDate)),
-                            TtStructure = ttStructures.Count > 0 ? ttStructures.GetTtStructureKeyfromDateTime(y.clss != null ? y.clss.StartDate : startDate, y.clss.Campus) : y.clss.Campus,
+                            TtStructure = ttStructures.Count > 0 ? ttStructures.GetTtStructureKeyFromDateTime(y.clss != null ? y.clss.StartDate : startDate, y.clss.Campus) : y.clss.Campus,
                             DefaultTeacher = "",
                             Type = "StaffMeeting"
                         });
@@ -253,7 +253,7 @@ namespace LISSDataManager1V0.ExportBuilders
                                  // requested range.
                                  StartDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(startDate)),
                                  EndDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(finishDate)),
-                                 TtStructure = ttStructures.Count > 0 ? ttStructures.GetTtStructureKeyfromDateTime(startDate, "1") : "1",
+                                 TtStructure = ttStructures.Count > 0 ? ttStructures.GetTtStructureKeyFromDateTime(startDate, "1") : "1",
                                  Faculty = h?.Name ?? "",
                              };
                 // As above, duplicate codes keep only their first row.

@@ -89,7 +89,7 @@ namespace LISSDataManager1V0.ExportBuilders
                         // When timetable structures exist, the key is looked up from the class
                         // start date and campus. When there are none, the campus itself becomes
                         // the structure.
-                        classItem.TtStructure = ttStructures.Count > 0 ? ttStructures.GetTtStructureKeyfromDateTime(a.clss != null ? a.clss.StartDate : startDate, a.clss.Campus) : a.clss.Campus;
+                        classItem.TtStructure = ttStructures.Count > 0 ? ttStructures.GetTtStructureKeyFromDateTime(a.clss != null ? a.clss.StartDate : startDate, a.clss.Campus) : a.clss.Campus;
                         classItem.Form = a.yd?["Code"]?.Value<string>() ?? "";
                         classItem.Faculty = a.faculty?["Name"]?.Value<string>() ?? "";
 

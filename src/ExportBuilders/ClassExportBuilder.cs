@@ -41,7 +41,7 @@ namespace LISSDataManager1V0.ExportBuilders
                                                                                                                             DayNumber = td.Days.Day.FindIndex(x => x.DayID == day.DayID).ToString(),
                                                                                                                             DayName = day.Name,
                                                                                                                             Period = prd.Name,
-                                                                                                                            TtStructure = ttStructures.Count > 0 ?  ttStructures.GetTtStructureKeyfromDateTime(startDate, "") : "",
+                                                                                                                            TtStructure = ttStructures.Count > 0 ?  ttStructures.GetTtStructureKeyFromDateTime(startDate, "") : "",
                                                                                                                             StartTime =  BuildLissTimestamp(prd.StartTime),
                                                                                                                             EndTime = BuildLissTimestamp(prd.FinishTime),
                                                                                                                             Type = "T"

@@ -80,9 +80,9 @@ namespace LISSDataManager1V0.Tests
                 Structure("Term2", "20250422T00:00:00", "20250627T00:00:00")
             };
 
-            Assert.Equal("Term2", structures.GetTtStructureKeyfromDateTime(new DateTime(2025, 6, 27, 15, 0, 0), "none"));
-            Assert.Equal("Term1", structures.GetTtStructureKeyfromDateTime(new DateTime(2025, 2, 3), "none"));
-            Assert.Equal("none", structures.GetTtStructureKeyfromDateTime(new DateTime(2025, 4, 10), "none"));
+            Assert.Equal("Term2", structures.GetTtStructureKeyFromDateTime(new DateTime(2025, 6, 27, 15, 0, 0), "none"));
+            Assert.Equal("Term1", structures.GetTtStructureKeyFromDateTime(new DateTime(2025, 2, 3), "none"));
+            Assert.Equal("none", structures.GetTtStructureKeyFromDateTime(new DateTime(2025, 4, 10), "none"));
         }
     }
 }

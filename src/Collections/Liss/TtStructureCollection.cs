@@ -8,7 +8,7 @@ namespace LISSDataManager1V0.Collections.Liss
 {
     public class TtStructureCollection : List<LissTtStructureImportItem>
     {
-        public string GetTtStructureKeyfromDateTime(DateTime date, string defaultStructure)
+        public string GetTtStructureKeyFromDateTime(DateTime date, string defaultStructure)
         {
             // Returned when no term range covers the date, or when any structure has null Terms.
             string structure = defaultStructure;
@@ -18,11 +18,11 @@ namespace LISSDataManager1V0.Collections.Liss
             {
                 // Compares whole days; a term includes both its start and end dates. With
                 // overlapping terms the first structure in list order wins.
-                var s = this.Where(item =>
+                var matchingStructure = this.Where(item =>
                     item.Terms.Any(x => x.StartDate.Date.Ticks <= date.Date.Ticks && x.EndDate.Date.Ticks >= date.Date.Ticks)).FirstOrDefault();
-                if (s != null)
+                if (matchingStructure != null)
                 {
-                    structure = s.TtStructure;
+                    structure = matchingStructure.TtStructure;
                 }
             }
 
