@@ -50,43 +50,43 @@ namespace LISSDataManager1V0.ExportBuilders
                              in filedata.ClassGroups.ClassGroup
                              on co.ClassGroupID
                              equals cg.ClassGroupID
-                             into grp_cg
-                             from d_grp in grp_cg.DefaultIfEmpty()
+                             into classGroups
+                             from classGroup in classGroups.DefaultIfEmpty()
                              join rm
                              in filedata.RollClasses.RollClass
-                             on d_grp?.RollClassID
+                             on classGroup?.RollClassID
                              equals rm.RollClassID
-                             into e_grp
-                             from e in e_grp.DefaultIfEmpty()
+                             into rollClasses
+                             from rollClass in rollClasses.DefaultIfEmpty()
                              join yl
                              in filedata.YearLevels.YearLevel
-                             on e?.YearLevelID
+                             on rollClass?.YearLevelID
                              equals yl.YearLevelID
-                             into f_grp
-                             from f in f_grp.DefaultIfEmpty()
+                             into yearLevels
+                             from yearLevel in yearLevels.DefaultIfEmpty()
                              join tchr
                              in filedata.Teachers.Teacher
                              on co.TeacherID
                              equals tchr.TeacherID
-                             into g_grp
-                             from g in g_grp.DefaultIfEmpty()
-                             join f_fclt
+                             into teachers
+                             from teacher in teachers.DefaultIfEmpty()
+                             join fclt
                              in filedata.Faculties.Faculty
                              on cl.FacultyID
-                             equals f_fclt.FacultyID
-                             into h_grp
-                             from h in h_grp.DefaultIfEmpty()
+                             equals fclt.FacultyID
+                             into faculties
+                             from faculty in faculties.DefaultIfEmpty()
                              select new ClassExportItem
                              {
                                  ClassCode = ci.ClassCode,
                                  CourseName = cl.SubjectName,
-                                 Form = f?.Code ?? "",
-                                 DefaultTeacher = g?.Code ?? "",
+                                 Form = yearLevel?.Code ?? "",
+                                 DefaultTeacher = teacher?.Code ?? "",
                                  // The selected class item's own dates are used.
                                  StartDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(ci.StartDate)),
                                  EndDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(ci.EndDate)),
                                  TtStructure = ttStructures.Count > 0 ? ttStructures.GetTtStructureKeyFromDateTime(ci.StartDate, ci.Campus) : ci.Campus,
-                                 Faculty = h?.Name ?? "",
+                                 Faculty = faculty?.Name ?? "",
                              };
                 // Several timetable rows can yield the same class code, for example one row per
                 // course or teacher. Only the first row for each code is kept, so the year level,
@@ -155,7 +155,7 @@ namespace LISSDataManager1V0.ExportBuilders
                         return list;
                     }
                     // Both codes are upper-cased and trimmed before they are compared.
-                    var yardMeetingsResult = from ci in validClassItems
+                    var meetingsResult = from ci in validClassItems
                                              join mtng in filedata.Meetings.Meeting
                                              on ci.ClassCode.ToUpper().Trim()
                                              equals mtng.Code.ToUpper().Trim()
@@ -166,19 +166,19 @@ namespace LISSDataManager1V0.ExportBuilders
                                              };
 
 
-                    foreach (var y in yardMeetingsResult)
+                    foreach (var meeting in meetingsResult)
                     {
                         list.Add(new ClassExportItem
                         {
-                            ClassCode = y.mt.Code.ToUpper().Trim(),
-                            CourseName = y.mt.Name,
-                            StartDate = (y.clss != null)
-                                                ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(y.clss.StartDate))
+                            ClassCode = meeting.mt.Code.ToUpper().Trim(),
+                            CourseName = meeting.mt.Name,
+                            StartDate = (meeting.clss != null)
+                                                ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(meeting.clss.StartDate))
                                                 : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(startDate)),
-                            EndDate = (y.clss != null)
-                                                ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(y.clss.EndDate))
+                            EndDate = (meeting.clss != null)
+                                                ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(meeting.clss.EndDate))
                                                 : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(finishDate)),
-                            TtStructure = ttStructures.Count > 0 ? ttStructures.GetTtStructureKeyFromDateTime(y.clss != null ? y.clss.StartDate : startDate, y.clss.Campus) : y.clss.Campus,
+                            TtStructure = ttStructures.Count > 0 ? ttStructures.GetTtStructureKeyFromDateTime(meeting.clss != null ? meeting.clss.StartDate : startDate, meeting.clss.Campus) : meeting.clss.Campus,
                             DefaultTeacher = "",
                             Type = "StaffMeeting"
                         });
@@ -215,46 +215,46 @@ namespace LISSDataManager1V0.ExportBuilders
                              in filedata.ClassGroups.ClassGroup
                              on cg.ClassGroupID
                              equals cgrp.ClassGroupID
-                             into d_grp
-                             from d in d_grp.DefaultIfEmpty()
+                             into classGroups
+                             from classGroup in classGroups.DefaultIfEmpty()
                              join rm
                              in filedata.RollClasses.RollClass
-                             on d?.RollClassID
+                             on classGroup?.RollClassID
                              equals rm.RollClassID
-                             into e_grp
-                             from e in e_grp.DefaultIfEmpty()
+                             into rollClasses
+                             from rollClass in rollClasses.DefaultIfEmpty()
                              join yl
                              in filedata.YearLevels.YearLevel
-                             on e?.YearLevelID
+                             on rollClass?.YearLevelID
                              equals yl.YearLevelID
-                             into f_grp
-                             from f in f_grp.DefaultIfEmpty()
+                             into yearLevels
+                             from yearLevel in yearLevels.DefaultIfEmpty()
                              join tchr
                              in filedata.Teachers.Teacher
                              on a.tchr.TeacherID
                              equals tchr.TeacherID
-                             into g_grp
-                             from g in g_grp.DefaultIfEmpty()
-                             join f_fclt
+                             into teachers
+                             from teacher in teachers.DefaultIfEmpty()
+                             join fclt
                              in filedata.Faculties.Faculty
                              on a.clss.FacultyID
-                             equals f_fclt.FacultyID
-                             into h_grp
-                             from h in h_grp.DefaultIfEmpty()
+                             equals fclt.FacultyID
+                             into faculties
+                             from faculty in faculties.DefaultIfEmpty()
                              select new ClassExportItem
                              {
                                  // Here the export code is the class ID rather than the
                                  // subject-and-suffix code built in the selected-items branch.
                                  ClassCode = a.clss.ClassID,
                                  CourseName = a.clss.SubjectName,
-                                 Form = f?.Code ?? "",
-                                 DefaultTeacher = g?.Code ?? "",
+                                 Form = yearLevel?.Code ?? "",
+                                 DefaultTeacher = teacher?.Code ?? "",
                                  // Classes carry no dates of their own, so every row spans the
                                  // requested range.
                                  StartDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(startDate)),
                                  EndDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(finishDate)),
                                  TtStructure = ttStructures.Count > 0 ? ttStructures.GetTtStructureKeyFromDateTime(startDate, "1") : "1",
-                                 Faculty = h?.Name ?? "",
+                                 Faculty = faculty?.Name ?? "",
                              };
                 // As above, duplicate codes keep only their first row.
                 list.AddRange(result.Where(x => x.ClassCode != string.Empty).GroupBy(x => x.ClassCode)
@@ -276,8 +276,8 @@ namespace LISSDataManager1V0.ExportBuilders
                                  in filedata.Teachers.Teacher
                                  on yd.TeacherID
                                  equals t.TeacherID
-                                 into grp_c
-                                 from t in grp_c.DefaultIfEmpty()
+                                 into teachers
+                                 from t in teachers.DefaultIfEmpty()
                                  select new
                                  {
                                      yda = cl,
@@ -310,19 +310,19 @@ namespace LISSDataManager1V0.ExportBuilders
                     }
                     // Without selected items, every meeting in the file is exported using the
                     // requested date range and structure "1".
-                    var yardMeetingsResult = from mtng in filedata.Meetings.Meeting
+                    var meetingsResult = from mtng in filedata.Meetings.Meeting
                                              select new
                                              {
                                                  mt = mtng,
                                              };
 
 
-                    foreach (var y in yardMeetingsResult)
+                    foreach (var meeting in meetingsResult)
                     {
                         list.Add(new ClassExportItem
                         {
-                            ClassCode = y.mt.Code.ToUpper().Trim(),
-                            CourseName = y.mt.Name,
+                            ClassCode = meeting.mt.Code.ToUpper().Trim(),
+                            CourseName = meeting.mt.Name,
                             StartDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(startDate)),
                             EndDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(finishDate)),
                             TtStructure = "1",

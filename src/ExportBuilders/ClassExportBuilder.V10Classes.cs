@@ -1,6 +1,5 @@
 using LISSDataManager1V0.Collections.Liss;
 using LISSDataManager1V0.Files;
-using LISSDataManager1V0.ExportBuilders;
 using LISSDataManager1V0.ExportTypes;
 using LISSDataManager1V0.ImportTypes.Liss;
 using LISSDataManager1V0.Utilities;
@@ -8,7 +7,6 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.Win32;
 
 
 namespace LISSDataManager1V0.ExportBuilders
@@ -24,13 +22,13 @@ namespace LISSDataManager1V0.ExportBuilders
         /// </summary>
         public static List<ClassExportItem> BuildV10ClassItemList(TimetableDevelopmentV10File file, List<LissClassImportItem> classItems, TtStructureCollection ttStructures, DateTime startDate, DateTime finishDate)
         {
-            List<ClassExportItem> tempItems = new List<ClassExportItem>();
+            List<ClassExportItem> exportItems = new List<ClassExportItem>();
 
             // Adding classes
             if (classItems != null && classItems.Count > 0)
             {
                 // Input classes first...
-                var editedClasses = classItems.Where(x => x.Edit == true && x.ValidDates == true && x.HasValidCode == true);
+                var editedClasses = classItems.Where(x => x.Edit && x.ValidDates && x.HasValidCode);
 
                 // Then other classes from file...
                 var allCourses = (file.TimetableData["ClassNames"]?.ToList() ?? new List<JToken>());
@@ -38,7 +36,7 @@ namespace LISSDataManager1V0.ExportBuilders
                 // further down can find it. The tag is added only when the last property doesn't
                 // already match, so enumerating again leaves the shared JSON as it is. The file's
                 // tokens are changed in place, not copies.
-                var allClassGroupCourses = (file.TimetableData["ClassGroups"]?.ToList() ?? new List<JToken>()).ToList().SelectMany(_x => (_x["ClassGroupCourses"]?.ToList() ?? new List<JToken>()).Select(_y => {
+                var allClassGroupCourses = (file.TimetableData["ClassGroups"]?.ToList() ?? new List<JToken>()).SelectMany(_x => (_x["ClassGroupCourses"]?.ToList() ?? new List<JToken>()).Select(_y => {
                     string lastText = _y.Last.ToString();
                     var propToAdd = new JProperty("RollClassID", _x["RollClassID"].Value<string>());
                     string propText = propToAdd.ToString();
@@ -47,20 +45,20 @@ namespace LISSDataManager1V0.ExportBuilders
                         _y.Last.AddAfterSelf(propToAdd);
                     }
                     return _y;
-                })).ToList() ?? new List<JToken>();
+                })).ToList();
                 var allTeachers = (file.TimetableData["Teachers"]?.ToList() ?? new List<JToken>());
                 var allRollClasses = (file.TimetableData["RollClasses"]?.ToList() ?? new List<JToken>());
                 var allYearLevels = (file.TimetableData["YearLevels"]?.ToList() ?? new List<JToken>());
                 var allFaculties = (file.TimetableData["Faculties"]?.ToList() ?? new List<JToken>());
 
-                // Contstruct class items
-                tempItems.AddRange(editedClasses.
+                // Construct class items
+                exportItems.AddRange(editedClasses.
                     Join(allCourses, a => a.ClassCode.ToUpper().Trim(), b => ((b?["SubjectCode"]?.Value<string>() ?? "").ToUpper().Trim() + " " + (b?["Suffix"]?.Value<string>() ?? "").ToUpper().Trim()).Trim(), (a, b) => new { clss = a, b = b }).
                     Join(allClassGroupCourses, x => x.b?["ClassNameID"]?.Value<string>() ?? "", y => y?["ClassNameID"]?.Value<string>() ?? "", (x, y) => new { x = x, c = y }).
-                    GroupJoin(allRollClasses, x => x.c?["RollClassID"]?.Value<string>() ?? "", y => y?["RollClassID"]?.Value<string>() ?? "", (x, y) => new { x, e_grp = y }).SelectMany(_x => _x.e_grp.DefaultIfEmpty(), (n, y) => new { n, y }).
-                    GroupJoin(allYearLevels, x => x.y?["YearLevelID"]?.Value<string>() ?? "", y => y?["YearLevelID"]?.Value<string>() ?? "", (x, y) => new { x, f_grp = y }).SelectMany(_x => _x.f_grp.DefaultIfEmpty(), (n, y) => new { n, y }).
-                    GroupJoin(allTeachers, x => x.n.x.n.x.c?["TeacherID"]?.Value<string>() ?? "", y => y?["TeacherID"]?.Value<string>() ?? "", (x, y) => new { x, g_grp = y }).SelectMany(_x => _x.g_grp.DefaultIfEmpty(), (o, y) => new { o, y }).
-                    GroupJoin(allFaculties, x => x.o.x.n.x.n.x.x.b?["FacultyID"]?.Value<string>() ?? "", y => y?["FacultyID"]?.Value<string>() ?? "", (x, y) => new { x, h_grp = y }).SelectMany(_x => _x.h_grp.DefaultIfEmpty(), (p, faculty) => new
+                    GroupJoin(allRollClasses, x => x.c?["RollClassID"]?.Value<string>() ?? "", y => y?["RollClassID"]?.Value<string>() ?? "", (x, y) => new { x, rollClassMatches = y }).SelectMany(_x => _x.rollClassMatches.DefaultIfEmpty(), (n, y) => new { n, y }).
+                    GroupJoin(allYearLevels, x => x.y?["YearLevelID"]?.Value<string>() ?? "", y => y?["YearLevelID"]?.Value<string>() ?? "", (x, y) => new { x, yearLevelMatches = y }).SelectMany(_x => _x.yearLevelMatches.DefaultIfEmpty(), (n, y) => new { n, y }).
+                    GroupJoin(allTeachers, x => x.n.x.n.x.c?["TeacherID"]?.Value<string>() ?? "", y => y?["TeacherID"]?.Value<string>() ?? "", (x, y) => new { x, teacherMatches = y }).SelectMany(_x => _x.teacherMatches.DefaultIfEmpty(), (o, y) => new { o, y }).
+                    GroupJoin(allFaculties, x => x.o.x.n.x.n.x.x.b?["FacultyID"]?.Value<string>() ?? "", y => y?["FacultyID"]?.Value<string>() ?? "", (x, y) => new { x, facultyMatches = y }).SelectMany(_x => _x.facultyMatches.DefaultIfEmpty(), (p, faculty) => new
                     {
                         clss = p.x.o.x.n.x.n.x.x.clss,
                         course = p.x.o.x.n.x.n.x.x.b,
@@ -84,8 +82,8 @@ namespace LISSDataManager1V0.ExportBuilders
                         // Start dates are moved to AM and end dates to PM, so the range covers
                         // both whole days. The edited class's own dates are used in preference to
                         // the dates passed in.
-                        classItem.StartDate = a.clss != null ? Utilities.DateTimeUtils.ToLissDateTime(Utilities.DateTimeUtils.ToAM(a.clss.StartDate)) : Utilities.DateTimeUtils.ToLissDateTime(Utilities.DateTimeUtils.ToAM(startDate));
-                        classItem.EndDate = a.clss != null ? Utilities.DateTimeUtils.ToLissDateTime(Utilities.DateTimeUtils.ToPM(a.clss.EndDate)) : Utilities.DateTimeUtils.ToLissDateTime(Utilities.DateTimeUtils.ToPM(finishDate));
+                        classItem.StartDate = a.clss != null ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(a.clss.StartDate)) : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(startDate));
+                        classItem.EndDate = a.clss != null ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(a.clss.EndDate)) : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(finishDate));
                         // When timetable structures exist, the key is looked up from the class
                         // start date and campus. When there are none, the campus itself becomes
                         // the structure.
@@ -112,7 +110,7 @@ namespace LISSDataManager1V0.ExportBuilders
                 classItemDutyList.AddRange(editedClasses.
                     Join(allYardDutyAreas, a => a.ClassCode.ToUpper().Trim(), b => (b?["Code"]?.Value<string>() ?? "").ToUpper().Trim(), (a, b) => new { clss = a, yda = b }).
                     Join(allDuties, x => x.yda?["YardDutyAreaID"]?.Value<string>() ?? "", y => y?["YardDutyAreaID"]?.Value<string>() ?? "", (x, y) => new { x, duty = y }).
-                    GroupJoin(allTeachers, x => x.duty?["TeacherID"]?.Value<string>() ?? "", y => y?["TeacherID"]?.Value<string>() ?? "", (x, y) => new { x, grp_c = y }).SelectMany(_x => _x.grp_c.DefaultIfEmpty(), (l, tchr) => new { l, tchr }).
+                    GroupJoin(allTeachers, x => x.duty?["TeacherID"]?.Value<string>() ?? "", y => y?["TeacherID"]?.Value<string>() ?? "", (x, y) => new { x, teacherMatches = y }).SelectMany(_x => _x.teacherMatches.DefaultIfEmpty(), (l, tchr) => new { l, tchr }).
                     GroupBy(grp => new { grp.l.x.x.clss, grp.l.x.x.yda }, grp => new { yd = grp.l.x.duty, tchr = grp.tchr }).
                     Select(grp => new
                     {
@@ -129,8 +127,8 @@ namespace LISSDataManager1V0.ExportBuilders
                         {
                             ClassCode = "DUTY " + (a.yda?["Code"]?.Value<string>() ?? "").ToUpper().Trim(),
                             CourseName = (a.yda?["Name"]?.Value<string>() ?? ""),
-                            StartDate = a.clss != null ? Utilities.DateTimeUtils.ToLissDateTime(Utilities.DateTimeUtils.ToAM(a.clss.StartDate)) : Utilities.DateTimeUtils.ToLissDateTime(Utilities.DateTimeUtils.ToAM(startDate)),
-                            EndDate = a.clss != null ? Utilities.DateTimeUtils.ToLissDateTime(Utilities.DateTimeUtils.ToPM(a.clss.EndDate)) : Utilities.DateTimeUtils.ToLissDateTime(Utilities.DateTimeUtils.ToPM(finishDate)),
+                            StartDate = a.clss != null ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(a.clss.StartDate)) : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(startDate)),
+                            EndDate = a.clss != null ? DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(a.clss.EndDate)) : DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(finishDate)),
                             TtStructure = a.yda?["Site"]?.Value<string>() ?? "",
                             DefaultTeacher = a.tchr?["Code"]?.Value<string>() ?? "",
                             Type = "Duty"
@@ -142,9 +140,9 @@ namespace LISSDataManager1V0.ExportBuilders
                 );
 
                 // Duty rows are not de-duplicated against the class rows.
-                tempItems.AddRange(classItemDutyList);
+                exportItems.AddRange(classItemDutyList);
 
-                return tempItems;
+                return exportItems;
             }
 
             // Input timetable lines instead...
@@ -159,20 +157,20 @@ namespace LISSDataManager1V0.ExportBuilders
 
 
             // Original full output
-            tempItems.AddRange(timetableLines.
+            exportItems.AddRange(timetableLines.
                 Join(classNames, a => a["ClassNameID"].Value<string>(), b => b["ClassNameID"].Value<string>(), (a, b) => new { tt = a, clss = b }). 
                 Join(teachers, x => x.tt["TeacherID"].Value<string>(), y => y["TeacherID"].Value<string>(), (x, y) => new { x, cc = y }).Where(mp => !string.IsNullOrWhiteSpace(mp.x.tt["TeacherID"].Value<string>())). 
                 GroupBy(grp => new { grp.x.tt, grp.x.clss }, grp => grp.cc). 
                 Select(grp => new { tt = grp.Key.tt, clss = grp.Key.clss, tchr = grp.First() }). 
                 ToList(). 
-                GroupJoin(rollClasses, x => x.tt["RollClassID"]?.Value<string>() ?? "", y => y["RollClassID"].Value<string>(), (x, y) => new { x, e_grp = y }). 
-                SelectMany(_x => _x.e_grp.DefaultIfEmpty(), (n, y) => new { n, y }). 
-                GroupJoin(yearLevels, x => x.y?["YearLevelID"]?.Value<string>() ?? "", y => y["YearLevelID"].Value<string>(), (x, y) => new { x, f_grp = y }). 
-                SelectMany(_x => _x.f_grp.DefaultIfEmpty(), (n, y) => new { n, y }). 
-                GroupJoin(teachers, x => x.n.x.n.x.tchr["TeacherID"]?.Value<string>() ?? "", y => y["TeacherID"].Value<string>(), (x, y) => new { x, g_grp = y }). 
-                SelectMany(_x => _x.g_grp.DefaultIfEmpty(), (o, y) => new { o, y }). 
-                GroupJoin(faculties, x => x.o.x.n.x.n.x.clss["FacultyID"]?.Value<string>() ?? "", y => y["FacultyID"].Value<string>(), (x, y) => new { x, h_grp = y }). 
-                SelectMany(_x => _x.h_grp.DefaultIfEmpty(), (p, faculty) => new
+                GroupJoin(rollClasses, x => x.tt["RollClassID"]?.Value<string>() ?? "", y => y["RollClassID"].Value<string>(), (x, y) => new { x, rollClassMatches = y }). 
+                SelectMany(_x => _x.rollClassMatches.DefaultIfEmpty(), (n, y) => new { n, y }). 
+                GroupJoin(yearLevels, x => x.y?["YearLevelID"]?.Value<string>() ?? "", y => y["YearLevelID"].Value<string>(), (x, y) => new { x, yearLevelMatches = y }). 
+                SelectMany(_x => _x.yearLevelMatches.DefaultIfEmpty(), (n, y) => new { n, y }). 
+                GroupJoin(teachers, x => x.n.x.n.x.tchr["TeacherID"]?.Value<string>() ?? "", y => y["TeacherID"].Value<string>(), (x, y) => new { x, teacherMatches = y }). 
+                SelectMany(_x => _x.teacherMatches.DefaultIfEmpty(), (o, y) => new { o, y }). 
+                GroupJoin(faculties, x => x.o.x.n.x.n.x.clss["FacultyID"]?.Value<string>() ?? "", y => y["FacultyID"].Value<string>(), (x, y) => new { x, facultyMatches = y }). 
+                SelectMany(_x => _x.facultyMatches.DefaultIfEmpty(), (p, faculty) => new
                 {
                     tt = p.x.o.x.n.x.n.x.tt,
                     clss = p.x.o.x.n.x.n.x.clss,
@@ -191,8 +189,8 @@ namespace LISSDataManager1V0.ExportBuilders
 
                     // Timetable lines carry no dates of their own, so every row spans startDate AM
                     // to finishDate PM. No TtStructure is set on these rows.
-                    classItem.StartDate = Utilities.DateTimeUtils.ToLissDateTime(Utilities.DateTimeUtils.ToAM(startDate));
-                    classItem.EndDate = Utilities.DateTimeUtils.ToLissDateTime(Utilities.DateTimeUtils.ToPM(finishDate));
+                    classItem.StartDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(startDate));
+                    classItem.EndDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(finishDate));
                     classItem.Form = a.yd?["Code"].Value<string>() ?? "";
                     classItem.Faculty = a.faculty?["Name"].Value<string>() ?? "";
 
@@ -210,8 +208,8 @@ namespace LISSDataManager1V0.ExportBuilders
 
             // Every yard duty area that has at least one duty produces one row, using the first
             // duty and teacher found for it. Areas with no duties are dropped by the inner join.
-            foreach (var v in yardDutyAreas.Join(yardDuties, x => x?["YardDutyAreaID"]?.Value<string>() ?? "", y => y?["YardDutyAreaID"]?.Value<string>() ?? "", (x, y) => new { yda = x, duty = y }).
-                GroupJoin(teachers, x => x.duty?["TeacherID"]?.Value<string>() ?? "", y => y?["TeacherID"]?.Value<string>() ?? "", (x, y) => new { x, grp_c = y }).SelectMany(_x => _x.grp_c.DefaultIfEmpty(), (l, tchr) => new { l, tchr }).
+            foreach (var dutyItem in yardDutyAreas.Join(yardDuties, x => x?["YardDutyAreaID"]?.Value<string>() ?? "", y => y?["YardDutyAreaID"]?.Value<string>() ?? "", (x, y) => new { yda = x, duty = y }).
+                GroupJoin(teachers, x => x.duty?["TeacherID"]?.Value<string>() ?? "", y => y?["TeacherID"]?.Value<string>() ?? "", (x, y) => new { x, teacherMatches = y }).SelectMany(_x => _x.teacherMatches.DefaultIfEmpty(), (l, tchr) => new { l, tchr }).
                 GroupBy(grp => new { grp.l.x.yda }, grp => new { yd = grp.l.x.duty, tchr = grp.tchr }).
                 Select(grp => new
                 {
@@ -225,8 +223,8 @@ namespace LISSDataManager1V0.ExportBuilders
                     {
                         ClassCode = "DUTY " + (a.yda?["Code"]?.Value<string>() ?? "").ToUpper().Trim(),
                         CourseName = a.yda?["Name"]?.Value<string>() ?? "",
-                        StartDate = Utilities.DateTimeUtils.ToLissDateTime(Utilities.DateTimeUtils.ToAM(startDate)),
-                        EndDate = Utilities.DateTimeUtils.ToLissDateTime(Utilities.DateTimeUtils.ToPM(finishDate)),
+                        StartDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToAM(startDate)),
+                        EndDate = DateTimeUtils.ToLissDateTime(DateTimeUtils.ToPM(finishDate)),
                         TtStructure = a.yda?["Site"]?.Value<string>() ?? "",
                         DefaultTeacher = a.tchr?["Code"]?.Value<string>() ?? "",
                         Type = "Duty"
@@ -236,11 +234,11 @@ namespace LISSDataManager1V0.ExportBuilders
                 })
                 .ToList())
             {
-                dutyItemList.Add(v);
+                dutyItemList.Add(dutyItem);
             }
-            tempItems.AddRange(dutyItemList);
+            exportItems.AddRange(dutyItemList);
 
-            return tempItems;
+            return exportItems;
         }
     }
 }
