@@ -1,12 +1,9 @@
-using LISSDataManager1V0.Collections.Liss;
 using LISSDataManager1V0.ExportTypes;
 using LISSDataManager1V0.XMLSerialisation.TD;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
-using System.IO.Compression;
 using System.Linq;
-using System.Windows;
 
 namespace LISSDataManager1V0.ExportBuilders
 {
@@ -18,11 +15,11 @@ namespace LISSDataManager1V0.ExportBuilders
 
         public static List<RoomExportItem> BuildRoomItemList(TimetableDevelopmentData data)
         {
-            var lst = new List<RoomExportItem>();
+            var roomItems = new List<RoomExportItem>();
 
             // Builds one item per Room element, in document order. An empty Rooms list yields an
             // empty result.
-            lst.AddRange((from Room room in data.Rooms.Room
+            roomItems.AddRange((from room in data.Rooms.Room
                           select new RoomExportItem
                           {
                               RoomId = room.RoomID,
@@ -34,20 +31,20 @@ namespace LISSDataManager1V0.ExportBuilders
                           .ToList()
                 );
 
-            return lst;
+            return roomItems;
         }
 
         /// <summary>
         /// Create a List of Room Export Items from the TD Data.
         /// </summary>
 
-        public static List<RoomExportItem> BuildV10RoomItemList(Newtonsoft.Json.Linq.JToken data)
+        public static List<RoomExportItem> BuildV10RoomItemList(JToken data)
         {
-            var lst = new List<RoomExportItem>();
+            var roomItems = new List<RoomExportItem>();
 
             // JSON export path. Every field is read as a string, so seat count and site number
             // stay text, as Capacity and Campus expect.
-            lst.AddRange((from room in data["Rooms"]
+            roomItems.AddRange((from room in data["Rooms"]
                           select new RoomExportItem
                           {
                               RoomId = room["RoomID"].Value<string>(),
@@ -59,7 +56,7 @@ namespace LISSDataManager1V0.ExportBuilders
                           .ToList()
                 );
 
-            return lst;
+            return roomItems;
         }
 
         private static string BuildLissTimestamp(string timeStr)

@@ -13,11 +13,11 @@ namespace LISSDataManager1V0.ExportBuilders
         /// </summary>
         public static List<TimetableExportItem> BuildTimetableItemList(TimetableDevelopmentData data, DateTime startDate, DateTime finishDate)
         {
-            List<TimetableExportItem> toReturn = new List<TimetableExportItem>();
+            List<TimetableExportItem> timetableItems = new List<TimetableExportItem>();
 
             if (data != null && data.Timetables != null)
             {
-                toReturn = (from x in data.Timetables.Timetable
+                timetableItems = (from x in data.Timetables.Timetable
                     let teacher = data.Teachers.Teacher.FirstOrDefault(t => t.TeacherID == x.TeacherID)
                     let room = data.Rooms.Room.FirstOrDefault(r => r.RoomID == x.RoomID)
                     let period = data.Periods.Period.FirstOrDefault(p => p.PeriodID == x.PeriodID)
@@ -45,12 +45,12 @@ namespace LISSDataManager1V0.ExportBuilders
                 data.YardDutyAreas == null || data.YardDutyAreas.YardDutyArea.Count == 0 ||
                 data.YardDuties == null || data.YardDuties.YardDuty.Count == 0)
             {
-                return toReturn;
+                return timetableItems;
             }
 
             // Supervision rows reuse the timetable row shape: RoomId carries the session Id and
             // ClassCode carries the area Id.
-            toReturn.AddRange((from x in data.YardDuties.YardDuty
+            timetableItems.AddRange((from x in data.YardDuties.YardDuty
                 let teacher = data.Teachers.Teacher.FirstOrDefault(t => t.TeacherID == x.TeacherID)
                 let area = data.YardDutyAreas.YardDutyArea.FirstOrDefault(a => a.YardDutyAreaID == x.YardDutyAreaID)
                 let session = data.YardDutySessions?.YardDutySession.FirstOrDefault(s => s.YardDutySessionID == x.YardDutySessionID)
@@ -70,7 +70,7 @@ namespace LISSDataManager1V0.ExportBuilders
                 where e.ClassCode != String.Empty && e.TeacherId != String.Empty && e.Period != String.Empty && e.DayNumber != String.Empty
                 select e).ToList());
 
-            return toReturn;
+            return timetableItems;
 
         }
     }

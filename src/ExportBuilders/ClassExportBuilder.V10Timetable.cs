@@ -21,50 +21,50 @@ namespace LISSDataManager1V0.ExportBuilders
             List<TimetableExportItem> outputList = new List<TimetableExportItem>();
 
             // Lesson rows come first in the output, followed by yard duty rows.
-            List<JToken> _ttableList = data["Timetable"]?.ToList() ?? new List<JToken>();
+            List<JToken> timetableLines = data["Timetable"]?.ToList() ?? new List<JToken>();
 
-            List<JToken> _classes = data["ClassNames"]?.ToList() ?? new List<JToken>();
-            List<JToken> _teachers = data["Teachers"]?.ToList() ?? new List<JToken>();
+            List<JToken> classNames = data["ClassNames"]?.ToList() ?? new List<JToken>();
+            List<JToken> teachers = data["Teachers"]?.ToList() ?? new List<JToken>();
 
             // Export numbers depend on list order. DayNumber is the 1-based position in Days, so
             // the third day gives "3". RoomId is the 0-based position in Rooms, and a room that is
             // not found gives "-1".
-            List<JToken> _periods = data["Periods"]?.ToList() ?? new List<JToken>();
-            List<JToken> _days = data["Days"]?.ToList() ?? new List<JToken>();
-            List<JToken> _rooms = data["Rooms"]?.ToList() ?? new List<JToken>();
+            List<JToken> periods = data["Periods"]?.ToList() ?? new List<JToken>();
+            List<JToken> days = data["Days"]?.ToList() ?? new List<JToken>();
+            List<JToken> rooms = data["Rooms"]?.ToList() ?? new List<JToken>();
 
             // Teacher IDs are compared as strings, with a missing ID read as "". A lesson without
             // TeacherID therefore pairs with the first teacher that also lacks one.
-            outputList.AddRange(_ttableList.Select(ttable => new { ttable, teacher = _teachers.FirstOrDefault(x => (x?["TeacherID"]?.Value<string>() ?? "") == (ttable?["TeacherID"]?.Value<string>() ?? "")) })
-                .Select(a => new { a, room = _rooms.FirstOrDefault(_ => (string)_?["RoomID"] == (string)a.ttable?["RoomID"]) })
-                .Select(a => new { a, period = _periods.FirstOrDefault(_ => (string)_?["PeriodID"] == (string)a.a.ttable?["PeriodID"]) })
-                .Select(a => new { a, day = _days.FirstOrDefault(_ => (string)_?["DayID"] == (string)a.a.a.ttable?["DayID"]) })
-                .Select(a => new { a, className = _classes.FirstOrDefault(_ => (string)_?["ClassNameID"] == (string)a.a.a.a.ttable?["ClassNameID"]) })
+            outputList.AddRange(timetableLines.Select(ttable => new { ttable, teacher = teachers.FirstOrDefault(x => (x?["TeacherID"]?.Value<string>() ?? "") == (ttable?["TeacherID"]?.Value<string>() ?? "")) })
+                .Select(a => new { a, room = rooms.FirstOrDefault(_ => (string)_?["RoomID"] == (string)a.ttable?["RoomID"]) })
+                .Select(a => new { a, period = periods.FirstOrDefault(_ => (string)_?["PeriodID"] == (string)a.a.ttable?["PeriodID"]) })
+                .Select(a => new { a, day = days.FirstOrDefault(_ => (string)_?["DayID"] == (string)a.a.a.ttable?["DayID"]) })
+                .Select(a => new { a, className = classNames.FirstOrDefault(_ => (string)_?["ClassNameID"] == (string)a.a.a.a.ttable?["ClassNameID"]) })
                 .Select(a => new TimetableExportItem
                 {
-                    DayNumber = (_days.ToList().IndexOf(a.a.day) + 1).ToString(),
+                    DayNumber = (days.IndexOf(a.a.day) + 1).ToString(),
                     Period = (a.a.a.period?["Code"]?.Value<string>() ?? "").ToUpper().Trim(),
                     ClassCode = (a.className?["SubjectCode"]?.Value<string>() ?? "").ToUpper().Trim() + " " + (a.className?["Suffix"]?.Value<string>() ?? "").ToUpper().Trim(),
                     TeacherId = a.a.a.a.a.teacher?["Code"]?.Value<string>() ?? "",
-                    RoomId = _rooms.ToList().IndexOf(a.a.a.a.room).ToString(),
+                    RoomId = rooms.IndexOf(a.a.a.a.room).ToString(),
                     RoomCode = a.a.a.a.room?["Code"]?.Value<string>() ?? string.Empty
                 })
                 .Where(x => x.ClassCode.Trim() != string.Empty && x.Period != string.Empty && x.DayNumber != string.Empty));
 
             // Yard duties
-            List<JToken> _ydList = data["YardDuties"]?.ToList() ?? new List<JToken>();
-            List<JToken> _yarddutyareas = data["YardDutyAreas"]?.ToList() ?? new List<JToken>();
-            List<JToken> _yarddutysessions = data["YardDutySessions"]?.ToList() ?? new List<JToken>();
+            List<JToken> yardDuties = data["YardDuties"]?.ToList() ?? new List<JToken>();
+            List<JToken> yardDutyAreas = data["YardDutyAreas"]?.ToList() ?? new List<JToken>();
+            List<JToken> yardDutySessions = data["YardDutySessions"]?.ToList() ?? new List<JToken>();
             // Duty rows take their Period from the yard duty session's Code, not from the Periods
             // entry. Rows without a teacher code are dropped.
-            outputList.AddRange(_ydList.Select(yardduty => new { yardduty, teacher = _teachers.FirstOrDefault(x => (x?["TeacherID"]?.Value<string>() ?? "") == (yardduty?["TeacherID"]?.Value<string>() ?? "")) })
-                .Select(a => new { a, yarddutyarea = _yarddutyareas.FirstOrDefault(_ => (string)_?["YardDutyAreaID"] == (string)a.yardduty?["YardDutyAreaID"]) })
-                .Select(a => new { a, yarddutysession = _yarddutysessions.FirstOrDefault(_ => (string)_?["YardDutySessionID"] == (string)a.a.yardduty?["YardDutySessionID"]) })
-                .Select(a => new { a, period = _periods.FirstOrDefault(_ => (string)_?["PeriodID"] == (string)a.a.a.yardduty?["PeriodID"]) })
-                .Select(a => new { a, day = _days.FirstOrDefault(_ => (string)_?["DayID"] == (string)a.a.a.a.yardduty?["DayID"]) })
+            outputList.AddRange(yardDuties.Select(yardduty => new { yardduty, teacher = teachers.FirstOrDefault(x => (x?["TeacherID"]?.Value<string>() ?? "") == (yardduty?["TeacherID"]?.Value<string>() ?? "")) })
+                .Select(a => new { a, yarddutyarea = yardDutyAreas.FirstOrDefault(_ => (string)_?["YardDutyAreaID"] == (string)a.yardduty?["YardDutyAreaID"]) })
+                .Select(a => new { a, yarddutysession = yardDutySessions.FirstOrDefault(_ => (string)_?["YardDutySessionID"] == (string)a.a.yardduty?["YardDutySessionID"]) })
+                .Select(a => new { a, period = periods.FirstOrDefault(_ => (string)_?["PeriodID"] == (string)a.a.a.yardduty?["PeriodID"]) })
+                .Select(a => new { a, day = days.FirstOrDefault(_ => (string)_?["DayID"] == (string)a.a.a.a.yardduty?["DayID"]) })
                 .Select(a => new TimetableExportItem
                 {
-                    DayNumber = (_days.ToList().IndexOf(a.day) + 1).ToString(),
+                    DayNumber = (days.IndexOf(a.day) + 1).ToString(),
                     Period = (a.a.a.yarddutysession?["Code"]?.Value<string>() ?? "").ToUpper().Trim(),
                     ClassCode = "DUTY " + (a.a.a.a.yarddutyarea?["Code"]?.Value<string>() ?? "").ToUpper().Trim(),
                     TeacherId = a.a.a.a.a.teacher?["Code"]?.Value<string>() ?? ""

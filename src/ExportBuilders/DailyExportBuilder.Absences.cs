@@ -17,7 +17,7 @@ namespace LISSDataManager1V0.ExportBuilders
         /// </summary>
         public static List<AbsenceExportItem> BuildAbsenceAndActivityItemList(DateTime date, DailyOrganiserFile data)
         {
-            var returnData = new List<AbsenceExportItem>();            
+            var returnData = new List<AbsenceExportItem>();
 
             // The organiser's Date element holds the day as a day count from 30 December 1899.
             var dateDefine = data.OrganiserData.Dates.Date.FirstOrDefault(x => DelphiDaysToDate(x.Datex) == date.Date);
@@ -42,16 +42,16 @@ namespace LISSDataManager1V0.ExportBuilders
                 // Only absences without an archive error are exported. The join drops any absence
                 // whose reason has no reason definition.
                 var taData = from ta in dateDefine.TeacherAbsences?.TeacherAbsence.Where(x => x.ArchiveErrorType == "0")
-                             join rsnDefine in data.OrganiserData.TeacherAbsenceReasons?.TeacherAbsenceReason
-                             on ta.TeacherAbsenceReasonID equals rsnDefine.TeacherAbsenceReasonID
-                             select new { ta, rsnDefine };
+                             join reason in data.OrganiserData.TeacherAbsenceReasons?.TeacherAbsenceReason
+                             on ta.TeacherAbsenceReasonID equals reason.TeacherAbsenceReasonID
+                             select new { ta, reason };
 
                 // Periods with StartTime "0" are left out. An absence whose PeriodCode names no
                 // remaining period adds nothing.
                 var groupedPeriod = from p in taData
-                             join test in data.PublishTimetableData[ttDate].Periods?.Period.Where(x => x.@StartTime != "0")
-                             on p.ta.@PeriodCode equals (test.@Code)
-                             group test by new { p.ta.@TeacherCode, AbsReasonCode = p.rsnDefine.Code, AbsReasonName = p.rsnDefine.Name }
+                             join period in data.PublishTimetableData[ttDate].Periods?.Period.Where(x => x.StartTime != "0")
+                             on p.ta.PeriodCode equals period.Code
+                             group period by new { p.ta.TeacherCode, AbsReasonCode = p.reason.Code, AbsReasonName = p.reason.Name }
                              into grp
                              select grp;
 
@@ -63,7 +63,7 @@ namespace LISSDataManager1V0.ExportBuilders
                     {
                         start = BuildPeriodStartDate(date, grp.ToList()),
                         finish = BuildPeriodEndDate(date, grp.ToList()),
-                        who = grp.Key.@TeacherCode,
+                        who = grp.Key.TeacherCode,
                         reasonCode = grp.Key.AbsReasonCode,
                         text = grp.Key.AbsReasonName
                     });
@@ -78,29 +78,29 @@ namespace LISSDataManager1V0.ExportBuilders
                 var calendarActivity = data.OrganiserData.CalendarActivities?.CalendarActivity;
 
                 var calendarActivityCalendarActivityDay = from d in calendarActivityDay
-                                                          join @by in calendarActivity
-                                                              on d.@CalendarActivityID equals @by.@CalendarActivityID
-                                                          select new { d, @by };
+                                                          join activity in calendarActivity
+                                                              on d.CalendarActivityID equals activity.CalendarActivityID
+                                                          select new { d, activity };
 
                 var groupedActivity = from cacad in calendarActivityCalendarActivityDay
                                       join a in data.OrganiserData.CalendarActivityPeriods?.CalendarActivityPeriod
-                                          on cacad.d.@CalendarActivityDayID equals a.@CalendarActivityDayID
+                                          on cacad.d.CalendarActivityDayID equals a.CalendarActivityDayID
                                       join p in data.PublishTimetableData[ttDate].Periods?.Period
-                                          on a.@PeriodCode equals p.@Code
+                                          on a.PeriodCode equals p.Code
                                       join b in data.OrganiserData.CalendarActivityTeachers?.CalendarActivityTeacher
-                                          on cacad.d.@CalendarActivityDayID equals b.@CalendarActivityDayID
+                                          on cacad.d.CalendarActivityDayID equals b.CalendarActivityDayID
                                       join t in data.PublishTimetableData[ttDate].Teachers?.Teacher
-                                          on b.@TeacherCode equals t.@Code
+                                          on b.TeacherCode equals t.Code
                                       join c in data.OrganiserData.TeacherAbsenceReasons?.TeacherAbsenceReason
-                                          on cacad.@by.AbsenceReasonID equals c.TeacherAbsenceReasonID
+                                          on cacad.activity.AbsenceReasonID equals c.TeacherAbsenceReasonID
                                       group p by new
                                       {
                                           // Both the activity day and its Date are in the key, so
                                           // one teacher with two activities on the same day gets
                                           // two items.
-                                          cacad.d.@CalendarActivityDayID,
+                                          cacad.d.CalendarActivityDayID,
                                           cacad.d.Date,
-                                          t.@TeacherID,
+                                          t.TeacherID,
                                           t.Code,
                                           AbsReasonCode = c.Code,
                                           AbsReasonName = c.Name
@@ -130,19 +130,19 @@ namespace LISSDataManager1V0.ExportBuilders
                 var calendarActivity = data.OrganiserData.CalendarActivities?.CalendarActivity;
 
                 returnData.AddRange((from cacad in calendarActivityDay
-                                            join @by in calendarActivity on cacad.@CalendarActivityID equals @by.@CalendarActivityID
-                                            join a in data.OrganiserData.CalendarActivityPeriods?.CalendarActivityPeriod on cacad.@CalendarActivityDayID equals a.@CalendarActivityDayID
-                                            join p in data.PublishTimetableData[ttDate].Periods?.Period on a.@PeriodCode equals p.@Code
-                                            group p by new { cacad.@Date, @by.@Code }
-                                        into w
+                                            join activity in calendarActivity on cacad.CalendarActivityID equals activity.CalendarActivityID
+                                            join a in data.OrganiserData.CalendarActivityPeriods?.CalendarActivityPeriod on cacad.CalendarActivityDayID equals a.CalendarActivityDayID
+                                            join p in data.PublishTimetableData[ttDate].Periods?.Period on a.PeriodCode equals p.Code
+                                            group p by new { cacad.Date, activity.Code }
+                                        into activityPeriods
                                             select new AbsenceExportItem
                                             {
                                                 // When several activity days on the same date share
                                                 // an activity code, their periods are merged into
                                                 // one span.
-                                                start = BuildPeriodStartDate(DelphiDaysToDate(w.Key.Date), w.ToList()),
-                                                finish = BuildPeriodEndDate(DelphiDaysToDate(w.Key.Date), w.ToList()),
-                                                who = w.Key.Code
+                                                start = BuildPeriodStartDate(DelphiDaysToDate(activityPeriods.Key.Date), activityPeriods.ToList()),
+                                                finish = BuildPeriodEndDate(DelphiDaysToDate(activityPeriods.Key.Date), activityPeriods.ToList()),
+                                                who = activityPeriods.Key.Code
                                             }).ToList());
             }
 

@@ -1,27 +1,29 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LISSDataManager1V0.Utilities;
+using LISSDataManager1V0.XMLSerialisation.DO;
 using LISSDataManager1V0.XMLSerialisation.TD;
 
 namespace LISSDataManager1V0.ExportBuilders
 {
     public partial class DailyExportBuilder
     {
-        internal static string BuildReplacementTeacherType(XMLSerialisation.DO.PeriodReplacement rep)
+        internal static string BuildReplacementTeacherType(PeriodReplacement rep)
         {
-            return (rep.NotRequired == "true") ? "no-cover" : Utilities.RegexString.ToAlphaOnlyString(rep.ReplacementTeacherCode);
+            return (rep.NotRequired == "true") ? "no-cover" : RegexString.ToAlphaOnlyString(rep.ReplacementTeacherCode);
         }
 
-        internal static string BuildReferenceTeacherType(XMLSerialisation.DO.PeriodReplacement rep)
+        internal static string BuildReferenceTeacherType(PeriodReplacement rep)
         {
-            return Utilities.RegexString.ToAlphaOnlyString(rep.ReferenceTeacherCode);
+            return RegexString.ToAlphaOnlyString(rep.ReferenceTeacherCode);
         }
 
-        internal static string BuildYardDutyReplacementTeacherType(XMLSerialisation.DO.YardDutyReplacement rep)
+        internal static string BuildYardDutyReplacementTeacherType(YardDutyReplacement rep)
         {
-            return (rep.NotRequired == "true") ? "no-cover" : Utilities.RegexString.ToAlphaOnlyString(rep.ReplacementTeacherCode);
+            return (rep.NotRequired == "true") ? "no-cover" : RegexString.ToAlphaOnlyString(rep.ReplacementTeacherCode);
         }
-        internal static string BuildReplacementCoverType(XMLSerialisation.DO.PeriodReplacement rep)
+        internal static string BuildReplacementCoverType(PeriodReplacement rep)
         {
             // Any InLieu value other than "0", even an empty one, marks the cover as in lieu
             // before the load check.
@@ -34,14 +36,14 @@ namespace LISSDataManager1V0.ExportBuilders
             return String.Compare(rep.Count, rep.Load, StringComparison.Ordinal) == 0 ? "extra" : "underload";
         }
 
-        internal static string BuildYardDutyReplacementCoverType(XMLSerialisation.DO.YardDutyReplacement rep)
+        internal static string BuildYardDutyReplacementCoverType(YardDutyReplacement rep)
         {
             return String.Compare(rep.Count, rep.Load, StringComparison.Ordinal) == 0 ? "extra" : "underload";
         }
 
-        internal static string BuildYardDutyReferenceTeacherType(XMLSerialisation.DO.YardDutyReplacement rep)
+        internal static string BuildYardDutyReferenceTeacherType(YardDutyReplacement rep)
         {
-            return Utilities.RegexString.ToAlphaOnlyString(rep.ReferenceTeacherCode);
+            return RegexString.ToAlphaOnlyString(rep.ReferenceTeacherCode);
         }
 
         /// <summary>
@@ -90,8 +92,8 @@ namespace LISSDataManager1V0.ExportBuilders
             // AM".
             var sortedPeriods = periods.OrderBy(x => BuildCALLANIXDateTimeFromTime(date, x.StartTime)).ToList();
 
-            var earlyPeriodStr = BuildCALLANIXDateTimeFromTime(date, sortedPeriods[0].StartTime);
-            return Utilities.DateTimeUtils.ToLissDateTime(earlyPeriodStr);
+            var earliestStart = BuildCALLANIXDateTimeFromTime(date, sortedPeriods[0].StartTime);
+            return DateTimeUtils.ToLissDateTime(earliestStart);
         }
 
         private static string BuildPeriodEndDate(DateTime date, List<Period> periods)
@@ -101,8 +103,8 @@ namespace LISSDataManager1V0.ExportBuilders
 
             var sortedPeriods= periods.OrderBy(x => BuildCALLANIXDateTimeFromTime(date, x.FinishTime)).ToList();
 
-            var latePeriodStr = BuildCALLANIXDateTimeFromTime(date, sortedPeriods[sortedPeriods.Count - 1].FinishTime);
-            return Utilities.DateTimeUtils.ToLissDateTime(latePeriodStr);
+            var latestFinish = BuildCALLANIXDateTimeFromTime(date, sortedPeriods[sortedPeriods.Count - 1].FinishTime);
+            return DateTimeUtils.ToLissDateTime(latestFinish);
         }               
     }
 }

@@ -44,15 +44,15 @@ namespace LISSDataManager1V0.ExportBuilders
                     // combination.
                     if (dateData.PeriodReplacements != null && dateData.PeriodReplacements.PeriodReplacement.Count > 0)
                     {
-                        // Overriden Timetable Entries (Period Replacements)...
+                        // Overridden Timetable Entries (Period Replacements)...
                         var allPeriodReplacements =
                             from cancellation in dateData.PeriodReplacements?.PeriodReplacement
                             join rollClass in latestTimetable.RollClasses.RollClass on cancellation.RollClassCode equals rollClass.Code
                             join teacher in latestTimetable.Teachers.Teacher on cancellation.ReferenceTeacherCode equals teacher.Code
                             join period in latestTimetable.Periods.Period on cancellation.PeriodCode equals period.Code
                             join day in latestTimetable.Days.Day on period.DayID equals day.DayID
-                            join Class in latestTimetable.Classes.Class on cancellation.ClassCode equals Class.Code into jointClass
-                            from clss in jointClass.DefaultIfEmpty()
+                            join classRow in latestTimetable.Classes.Class on cancellation.ClassCode equals classRow.Code into matchingClasses
+                            from clss in matchingClasses.DefaultIfEmpty()
                             join timetable in latestTimetable.Timetables.Timetable on
                                 new { ClassID = clss?.ClassID, rollClass.RollClassID, period.PeriodID }
                                 equals
@@ -71,7 +71,7 @@ namespace LISSDataManager1V0.ExportBuilders
                     // the replacement is dropped.
                     if (dateData.YardDutyReplacements != null && dateData.YardDutyReplacements.YardDutyReplacement.Count > 0)
                     {
-                        // Overriden Yard Duty Entries...
+                        // Overridden Yard Duty Entries...
                         var yardDutyCancellations =
                             from yardDutyReplacement in dateData.YardDutyReplacements?.YardDutyReplacement.Where(x => x.TimeframeOrderNo != null)
                             join period in data.PublishTimetableData[currentStartDate].Periods.Period on yardDutyReplacement.PeriodCode equals period.Code
@@ -93,7 +93,7 @@ namespace LISSDataManager1V0.ExportBuilders
                     // the timetable, clss is null and the item is still passed on to the builder.
                     if (dateData.RoomEdits != null && dateData.RoomEdits.RoomEdit.Count > 0)
                     {
-                        // Overriden Room Entries (Room Edits)...
+                        // Overridden Room Entries (Room Edits)...
                         var allSpecialClasses =
                             from rep in dateData.RoomEdits?.RoomEdit.Where(x => !string.IsNullOrWhiteSpace(x.ClassCode))
                             let clss = latestTimetable.Classes.Class.FirstOrDefault(cls => cls.Code == rep.ClassCode)
@@ -104,7 +104,7 @@ namespace LISSDataManager1V0.ExportBuilders
 
                     if (dateData.RoomReplacements != null && dateData.RoomReplacements.RoomReplacement.Count > 0)
                     {
-                        // Overriden Room Entries (RoomReplacements)...
+                        // Overridden Room Entries (RoomReplacements)...
                         var allRoomReplacements =
                             from rep in dateData.RoomReplacements?.RoomReplacement.Where(x => !string.IsNullOrWhiteSpace(x.ClassCode))
                             let clss = latestTimetable.Classes.Class.FirstOrDefault(cls => cls.Code == rep.ClassCode)
@@ -123,7 +123,7 @@ namespace LISSDataManager1V0.ExportBuilders
                         {
                             // The cancelled period comes from the cancellation's timeframe, and
                             // the cancelled class is the one its teacher has in that period.
-                            var pd = latestTimetable.Periods.Period.FirstOrDefault(p => p.PeriodID == data.PeriodIdFromTimeframeOrderNo(int.Parse(cancel.TimeframeOrderNo)));
+                            var cancelledPeriod = latestTimetable.Periods.Period.FirstOrDefault(p => p.PeriodID == data.PeriodIdFromTimeframeOrderNo(int.Parse(cancel.TimeframeOrderNo)));
                             var cancelTeacher = latestTimetable.Teachers.Teacher.FirstOrDefault(t => t.Code == cancel.TeacherCode);
 
                             // Joins class groups to courses, roll classes and classes, then the
@@ -134,9 +134,9 @@ namespace LISSDataManager1V0.ExportBuilders
                             join course in latestTimetable.Courses.Course on classGroup.ClassGroupID equals course.ClassGroupID
                             join rollclass in latestTimetable.RollClasses.RollClass on classGroup.RollClassID equals rollclass.RollClassID
                             join classobj in latestTimetable.Classes.Class on course.ClassID equals classobj.ClassID
-                            join ttableObj in latestTimetable.Timetables.Timetable on new { course.ClassID, rollclass.RollClassID } equals new { ttableObj.ClassID, ttableObj.RollClassID } into g_ttableObj
-                            from _ttableObj in g_ttableObj.DefaultIfEmpty()
-                            where _ttableObj != null && _ttableObj.PeriodID == pd?.PeriodID && _ttableObj.TeacherID == cancelTeacher?.TeacherID
+                            join timetableRow in latestTimetable.Timetables.Timetable on new { course.ClassID, rollclass.RollClassID } equals new { timetableRow.ClassID, timetableRow.RollClassID } into timetableRows
+                            from timetableEntry in timetableRows.DefaultIfEmpty()
+                            where timetableEntry != null && timetableEntry.PeriodID == cancelledPeriod?.PeriodID && timetableEntry.TeacherID == cancelTeacher?.TeacherID
                             select
                                 new
                                 {
@@ -144,7 +144,7 @@ namespace LISSDataManager1V0.ExportBuilders
                                     // and "7A" give "MATH 7A".
                                     ClassCode = classobj?.SubjectCode + " " + classobj?.Suffix,
                                     ClassName = classobj.Name,
-                                    TeacherIds = _ttableObj != null ? _ttableObj.TeacherID : course.TeacherID,
+                                    TeacherIds = timetableEntry != null ? timetableEntry.TeacherID : course.TeacherID,
                                     Rooms = course.RoomID
                                 };
                             // Only the first matching class row is used, even if the class code
@@ -153,9 +153,9 @@ namespace LISSDataManager1V0.ExportBuilders
 
                             // An unknown reason leaves the description null. Unlike a missing
                             // period or class, it does not skip the item.
-                            var pnNo = data.OrganiserData.CancelReasons.CancelReason.FirstOrDefault(x => x.CancelReasonID == cancel.CancellationReasonID);
+                            var cancelReason = data.OrganiserData.CancelReasons.CancelReason.FirstOrDefault(x => x.CancelReasonID == cancel.CancellationReasonID);
 
-                            if (pd == null || classData == null)
+                            if (cancelledPeriod == null || classData == null)
                                 continue;
 
                             // The class row holds teacher and room IDs; their codes are exported.
@@ -164,13 +164,13 @@ namespace LISSDataManager1V0.ExportBuilders
                             dailyExport.Add(new ReplacementExportItem
                             {
                                 Date = date.ToLissDateTime(),
-                                Period = pd.Code,
+                                Period = cancelledPeriod.Code,
                                 ClassCode = classData.ClassCode,
                                 ClassName = classData.ClassName,
                                 TeacherIds = teacher?.Code,
                                 Rooms = room?.Code,
                                 isCancelled = "1",
-                                description = pnNo?.Name
+                                description = cancelReason?.Name
                             });
                         }
                     }
@@ -184,7 +184,7 @@ namespace LISSDataManager1V0.ExportBuilders
                             // area on its code. Only the first such duty is used.
                             var period = latestTimetable.Periods.Period.FirstOrDefault(p => p.Code == cancel.PeriodCode);
                             Func<YardDutySession, bool> inSession = s => s.PeriodID == period?.PeriodID && s.Precedes == cancel.Precedes && s.SessionNo == cancel.SessionNo;
-                            var allyardDutyData =
+                            var allYardDutyData =
                                 from yardDuty in latestTimetable.YardDuties.YardDuty
                                 join ydSess in latestTimetable.YardDutySessions.YardDutySession on yardDuty.YardDutySessionID equals ydSess.YardDutySessionID
                                 join yardDutyArea in latestTimetable.YardDutyAreas.YardDutyArea on yardDuty.YardDutyAreaID equals yardDutyArea.YardDutyAreaID
@@ -198,29 +198,29 @@ namespace LISSDataManager1V0.ExportBuilders
                                         ClassName = yardDutyArea.Name,
                                         TeacherIds = yardDuty.TeacherID
                                     };
-                            var yardDutyData = allyardDutyData.FirstOrDefault();
+                            var yardDutyData = allYardDutyData.FirstOrDefault();
 
                             // The period must resolve even when the session code ends up used
                             // instead. If it does not resolve, the cancellation is skipped.
-                            var pnNo = data.OrganiserData.CancelReasons.CancelReason.FirstOrDefault(x => x.CancelReasonID == cancel.CancelReasonID);
+                            var cancelReason = data.OrganiserData.CancelReasons.CancelReason.FirstOrDefault(x => x.CancelReasonID == cancel.CancelReasonID);
 
                             if (period == null || yardDutyData == null)
                                 continue;
 
-                            var timeSess = latestTimetable.YardDutySessions.YardDutySession.FirstOrDefault(inSession);
+                            var dutySession = latestTimetable.YardDutySessions.YardDutySession.FirstOrDefault(inSession);
                             // The teacher comes from the cancellation's own TeacherCode, not from
                             // the duty row found above.
                             var teacher = latestTimetable.Teachers.Teacher.FirstOrDefault(x => x.Code == cancel.TeacherCode);
                             dailyExport.Add(new ReplacementExportItem
                             {
                                 Date = date.ToLissDateTime(),
-                                Period = timeSess != null && !string.IsNullOrWhiteSpace(timeSess.Code) ? timeSess.Code : period.Code,
+                                Period = dutySession != null && !string.IsNullOrWhiteSpace(dutySession.Code) ? dutySession.Code : period.Code,
                                 ClassCode = yardDutyData.ClassCode,
                                 ClassName = yardDutyData.ClassName,
                                 Type = "duty",
                                 TeacherIds = teacher?.Code,
                                 isCancelled = "1",
-                                description = pnNo?.Name
+                                description = cancelReason?.Name
                             });
                         }
                     }
