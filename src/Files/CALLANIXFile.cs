@@ -60,7 +60,7 @@ namespace LISSDataManager1V0.Files
             var path = System.IO.Path.GetDirectoryName(Path);
             // The backup sits beside the original, named timestamp, underscore, full filename,
             // then ".bkup", on a 24-hour clock.
-            var newPath = $"{path}\\{DateTime.Now.ToString("yyyMMddHHmmss")}_{Filename}.bkup";
+            var newPath = $"{path}\\{DateTime.Now.ToString("yyyyMMddHHmmss")}_{Filename}.bkup";
             // File.Copy without overwrite throws if a backup of that name already exists, e.g. two
             // backups within one second.
             File.Copy(Path, newPath);
@@ -77,14 +77,14 @@ namespace LISSDataManager1V0.Files
                 var serializer = new XmlSerializer(dataType);
                 // Serialising into a UTF-8 string writer makes the XML declaration say UTF-8,
                 // matching how File.WriteAllText encodes by default.
-                using (var sww = new Utf8StringWriter())
+                using (var stringWriter = new Utf8StringWriter())
                 {
-                    using (var writer = XmlWriter.Create(sww))
+                    using (var writer = XmlWriter.Create(stringWriter))
                     {
                         serializer.Serialize(writer, dataSet);
 
                         // The whole file is replaced with the new XML.
-                        File.WriteAllText(Path, sww.ToString());
+                        File.WriteAllText(Path, stringWriter.ToString());
                     }
                 }
             }

@@ -76,7 +76,7 @@ namespace LISSDataManager1V0.Files
 
         #region Private Variables
 
-        private string ArchivePath = string.Empty;
+        private string _archivePath = string.Empty;
         private List<string> _periodIdTimeframeList = new List<string>();
         private readonly List<ReplacementExportItem> _replacementItems = new List<ReplacementExportItem>();
         private readonly List<AbsenceExportItem> _absenceItems = new List<AbsenceExportItem>();
@@ -90,7 +90,7 @@ namespace LISSDataManager1V0.Files
             Description = "Daily Organiser File - " + Filename;
             StartDate = startDate;
             FinishDate = finishDate;
-            ArchivePath = archivePath;
+            _archivePath = archivePath;
         }
 
         #endregion
@@ -203,7 +203,7 @@ namespace LISSDataManager1V0.Files
             }
 
             //latest timetable
-            var activeArchiveFile = PublishFiles.OrderByDescending(x => x.StartDate).FirstOrDefault(x => x.StartDate.Date <= DateTime.Now.Date && x.StartDate.Date <= DateTime.Now.Date);
+            var activeArchiveFile = PublishFiles.OrderByDescending(x => x.StartDate).FirstOrDefault(x => x.StartDate.Date <= DateTime.Now.Date);
 
             // When a single publish file exists and it only starts in the future, it is still used
             // as the active timetable.
@@ -331,7 +331,7 @@ namespace LISSDataManager1V0.Files
         private bool LoadPeriodTimeframes(DateTime date)
         {
             // set latest date from TD
-            var latestDate = PublishTimetableData.Keys.OrderByDescending(x => x).FirstOrDefault(x => x <= date && x <= date);
+            var latestDate = PublishTimetableData.Keys.OrderByDescending(x => x).FirstOrDefault(x => x <= date);
 
             if (latestDate == DateTime.MinValue)
             {
@@ -368,9 +368,9 @@ namespace LISSDataManager1V0.Files
             // An explicit archive path takes priority. The organiser's own folder and then the
             // path in its settings are tried only when the explicit path gives no files, and the
             // settings path needs OrganiserData to be loaded first.
-            if (!string.IsNullOrEmpty(ArchivePath))
+            if (!string.IsNullOrEmpty(_archivePath))
             {
-                publishFiles = ParsePublishList(ArchivePath);
+                publishFiles = ParsePublishList(_archivePath);
 
                 if (publishFiles.Length != 0)
                 {

@@ -245,8 +245,8 @@ namespace LISSDataManager1V0.Files
         /// </summary>
         public void DeleteLissStudentDataFromFile(List<LissStudentImportItem> data)
         {
-            var deleteable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.StudentId).ToList();
-            this.StudentData.Students.Student.RemoveAll(x=>deleteable.Contains(x.StudentCode));
+            var deletable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.StudentId).ToList();
+            this.StudentData.Students.Student.RemoveAll(x=>deletable.Contains(x.StudentCode));
             SaveData(this.StudentData, typeof(StudentOptionsData));
         }
 
@@ -338,8 +338,8 @@ namespace LISSDataManager1V0.Files
         /// </summary>
         public void DeleteTdsStudentDataFromFile(List<TdsStudentImportModel> data)
         {
-            var deleteable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.Code).ToList();
-            this.StudentData.Students.Student.RemoveAll(x => deleteable.Contains(x.StudentCode));
+            var deletable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.Code).ToList();
+            this.StudentData.Students.Student.RemoveAll(x => deletable.Contains(x.StudentCode));
             SaveData(this.StudentData, typeof(StudentOptionsData));
         }
 
@@ -402,8 +402,8 @@ namespace LISSDataManager1V0.Files
         /// </summary>
         public void DeleteTdsSubjectDataFromFile(List<TdsSubjectImportModel> data)
         {
-            var deleteable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.Code).ToList();
-            this.StudentData.Subjects.Subject.RemoveAll(x => deleteable.Contains(x.SubjectCode));
+            var deletable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.Code).ToList();
+            this.StudentData.Subjects.Subject.RemoveAll(x => deletable.Contains(x.SubjectCode));
             SaveData(this.StudentData, typeof(StudentOptionsData));
         }
 

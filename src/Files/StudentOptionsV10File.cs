@@ -187,11 +187,11 @@ namespace LISSDataManager1V0.Files
         public void DeleteLissStudentDataFromFile(List<LissStudentImportItem> data)
         {
             // Only items still DELETED and flagged Edit are deleted.
-            var deleteable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.StudentId).ToList();
+            var deletable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.StudentId).ToList();
 
             // The array is rebuilt rather than edited in place. Every record with a listed code is
             // dropped, including duplicates.
-            StudentData["Students"] = new JArray(StudentData["Students"].Where(x => !deleteable.Contains(x["StudentCode"].Value<string>())));
+            StudentData["Students"] = new JArray(StudentData["Students"].Where(x => !deletable.Contains(x["StudentCode"].Value<string>())));
 
             SaveJsonData(StudentData);
         }

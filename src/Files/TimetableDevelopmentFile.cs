@@ -32,7 +32,7 @@ namespace LISSDataManager1V0.Files
         /// Average of student lessons per student to two places, e.g. 1234 lessons for 100 students
         /// gives "12.34". It shows "0.0" when either list is missing or there are no students.
         /// </summary>
-        public string ClassAvg => (TimetableData?.StudentLessons?.StudentLesson?.Count is int eq && TimetableData?.Students?.Student?.Count is int q && q != 0 ? ((decimal)eq/q).ToString("F2") : "0.0");
+        public string ClassAvg => (TimetableData?.StudentLessons?.StudentLesson?.Count is int lessons && TimetableData?.Students?.Student?.Count is int students && students != 0 ? ((decimal)lessons/students).ToString("F2") : "0.0");
 
         public string ClassTotal => TimetableData?.Classes?.Class?.Count.ToString() ?? "0";
 
@@ -164,18 +164,18 @@ namespace LISSDataManager1V0.Files
             // instead of giving an empty result.
             if (TimetableData?.Courses == null) return new List<LissClassImportItem>();
 
-            var lissItemClasses =  TimetableData.Courses.Course
-                .Select(course => new {course, @class = TimetableData?.Classes?.Class.FirstOrDefault(x => x.ClassID == course.ClassID)})
-                .Select(@t => new {@t, room = TimetableData?.Rooms?.Room.FirstOrDefault(x => x.RoomID == @t.course.RoomID)})
+            var lissItemClasses = TimetableData.Courses.Course
+                .Select(course => new {course, classRow = TimetableData?.Classes?.Class.FirstOrDefault(x => x.ClassID == course.ClassID)})
+                .Select(courseClass => new {courseClass, room = TimetableData?.Rooms?.Room.FirstOrDefault(x => x.RoomID == courseClass.course.RoomID)})
                 .Select(
-                    @t => new LissClassImportItem
+                    row => new LissClassImportItem
                     {
-                        ClassCode = (@t.@t.@class != null ? $"{@t.@t.@class?.SubjectCode} {@t.@t.@class?.Suffix}" : ""),
+                        ClassCode = (row.courseClass.classRow != null ? $"{row.courseClass.classRow?.SubjectCode} {row.courseClass.classRow?.Suffix}" : ""),
                         StartDate = (StartDate.Date < DateTime.Now.Date ? DateTime.Now.Date : StartDate),
                         EndDate = (FinishDate.Date < DateTime.Now.Date ? DateTime.Now.Date : FinishDate),
-                        Campus = @t.room?.SiteNo ?? "1"
+                        Campus = row.room?.SiteNo ?? "1"
                     })
-                .Where(@class => @class.ClassCode != string.Empty)
+                .Where(classItem => classItem.ClassCode != string.Empty)
                 .GroupBy(x => x.ClassCode)
                 .Select(y=>y.First())
                 .ToList();
@@ -321,11 +321,11 @@ namespace LISSDataManager1V0.Files
 
         public void DeleteLissTeacherDataFromFile(List<LissTeacherImportItem> data)
         {
-            var deleteable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.TeacherCode).ToList();
+            var deletable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.TeacherCode).ToList();
 
             // Removes every teacher with a listed code, including duplicates. Throws if the file
             // has no Teachers list.
-            TimetableData.Teachers.Teacher.RemoveAll(x => deleteable.Contains(x.Code));
+            TimetableData.Teachers.Teacher.RemoveAll(x => deletable.Contains(x.Code));
 
             SaveData(TimetableData, typeof(TimetableDevelopmentData));
         }
@@ -363,9 +363,9 @@ namespace LISSDataManager1V0.Files
 
         public void DeleteLissRoomDataFromFile(List<LissRoomImportItem> data)
         {
-            var deleteable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.RoomCode).ToList();
+            var deletable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.RoomCode).ToList();
 
-            TimetableData.Rooms.Room.RemoveAll(x => deleteable.Contains(x.Code));
+            TimetableData.Rooms.Room.RemoveAll(x => deletable.Contains(x.Code));
 
             SaveData(TimetableData, typeof(TimetableDevelopmentData));
         }
@@ -429,14 +429,14 @@ namespace LISSDataManager1V0.Files
 
         public void DeleteTdsTeacherDataFromFile(List<TdsTeacherImportModel> data)
         {
-            var deleteable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.Code).ToList();
+            var deletable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.Code).ToList();
 
-            TimetableData.Teachers.Teacher.RemoveAll(x => deleteable.Contains(x.Code));
+            TimetableData.Teachers.Teacher.RemoveAll(x => deletable.Contains(x.Code));
 
             SaveData(TimetableData, typeof(TimetableDevelopmentData));
         }
 
-        public void SaveTdsRoomDataRoFile(List<TdsRoomImportModel> data)
+        public void SaveTdsRoomDataToFile(List<TdsRoomImportModel> data)
         {
             if (TimetableData.Rooms == null) TimetableData.Rooms = new Rooms();
             if (TimetableData.Rooms.Room == null) TimetableData.Rooms.Room = new List<Room>();
@@ -473,10 +473,10 @@ namespace LISSDataManager1V0.Files
 
         public void DeleteTdsRoomDataFromFile(List<TdsRoomImportModel> data)
         {
-            var deleteable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.Code).ToList();
+            var deletable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.Code).ToList();
 
             // Throws if the file has no Rooms list.
-            TimetableData.Rooms.Room.RemoveAll(x => deleteable.Contains(x.Code));
+            TimetableData.Rooms.Room.RemoveAll(x => deletable.Contains(x.Code));
 
             SaveData(TimetableData, typeof(TimetableDevelopmentData));
         }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows;
+using System.Xml;
 using System.Xml.Serialization;
 using LISSDataManager1V0.ImportTypes.Liss;
 using LISSDataManager1V0.Utilities;
@@ -195,9 +196,9 @@ namespace LISSDataManager1V0.Files
             try
             {
                 string json;
-                using (StreamReader r = new StreamReader(Path))
+                using (StreamReader reader = new StreamReader(Path))
                 {
-                    json = r.ReadToEnd();
+                    json = reader.ReadToEnd();
                 }
                 TimetableData = JObject.Parse(json);
             }
@@ -265,11 +266,11 @@ namespace LISSDataManager1V0.Files
 
         public void DeleteLissTeacherDataFromFile(List<LissTeacherImportItem> data)
         {
-            var deleteable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.TeacherId).ToList();
+            var deletable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.TeacherId).ToList();
 
             // Rebuilds the array without the selected TeacherIDs. If "Teachers" is absent, Where
             // throws, because this method does not create it as the save method does.
-            TimetableData["Teachers"] = new JArray(TimetableData["Teachers"].Where(x => !deleteable.Contains(x["TeacherID"].Value<string>())));
+            TimetableData["Teachers"] = new JArray(TimetableData["Teachers"].Where(x => !deletable.Contains(x["TeacherID"].Value<string>())));
 
             SaveJsonData(TimetableData);
         }
@@ -322,10 +323,10 @@ namespace LISSDataManager1V0.Files
 
         public void DeleteLissRoomDataFromFile(List<LissRoomImportItem> data)
         {
-            var deleteable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.RoomId).ToList();
+            var deletable = data.Where(x => x.Type == ListItemStatus.DELETED && x.Edit).Select(y => y.RoomId).ToList();
 
             // This behaves like the teacher delete, but keyed on RoomID.
-            TimetableData["Rooms"] = new JArray(TimetableData["Rooms"].Where(x => !deleteable.Contains(x["RoomID"].Value<string>())));
+            TimetableData["Rooms"] = new JArray(TimetableData["Rooms"].Where(x => !deletable.Contains(x["RoomID"].Value<string>())));
 
             SaveJsonData(TimetableData);
         }
@@ -371,10 +372,10 @@ namespace LISSDataManager1V0.Files
             // flushed yet, so the file may miss the tail of the document.
             using (Utf8StringWriter textWriter = new Utf8StringWriter())
             {
-                using (System.Xml.XmlWriter xmlWriter = System.Xml.XmlWriter.Create(textWriter))
+                using (XmlWriter xmlWriter = XmlWriter.Create(textWriter))
                 {
                     serialiser.Serialize(xmlWriter, lissData);
-                    System.IO.File.WriteAllText(LISS_FILE_PATH, textWriter.ToString());
+                    File.WriteAllText(LISS_FILE_PATH, textWriter.ToString());
                 }
             }
         }
@@ -424,14 +425,14 @@ namespace LISSDataManager1V0.Files
         {
             get
             {
-                int studentclasstotal = int.Parse(StudentClassTotal);
-                int studenttotal = TimetableData["Students"]?.Count() ?? 0;
+                int studentClassTotal = int.Parse(StudentClassTotal);
+                int studentTotal = TimetableData["Students"]?.Count() ?? 0;
 
-                if (studentclasstotal == 0 || studenttotal == 0)
+                if (studentClassTotal == 0 || studentTotal == 0)
                 {
                     return "0.00";
                 }
-                return ((decimal)studentclasstotal / studenttotal).ToString("F2");
+                return ((decimal)studentClassTotal / studentTotal).ToString("F2");
             }
         }
 
@@ -881,13 +882,13 @@ namespace LISSDataManager1V0.Files
             {
                 // Splits on single spaces only. A name with leading, trailing or double spaces
                 // counts as more than one word.
-                var invalidRecods = TimetableData["ClassNames"].Where(x => x["SubjectName"].Value<string>().Split(' ').Length == 1).Select(x => x["Code"].Value<string>() + " (" + x["SubjectName"].Value<string>() + ")");
+                var invalidRecords = TimetableData["ClassNames"].Where(x => x["SubjectName"].Value<string>().Split(' ').Length == 1).Select(x => x["Code"].Value<string>() + " (" + x["SubjectName"].Value<string>() + ")");
 
-                var errorMessage = string.Join(", ", invalidRecods.Take(5));
+                var errorMessage = string.Join(", ", invalidRecords.Take(5));
 
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
-                    returnItems.Add("The class(es) " + errorMessage + (invalidRecods.Count() > 5 ? string.Format(" and {0} others", invalidRecods.Count() - 5) : string.Empty) + " have a subject name that contains only one word. Adjust in Timetable Development Module [7C] Class Names​.");
+                    returnItems.Add("The class(es) " + errorMessage + (invalidRecords.Count() > 5 ? string.Format(" and {0} others", invalidRecords.Count() - 5) : string.Empty) + " have a subject name that contains only one word. Adjust in Timetable Development Module [7C] Class Names​.");
                 }
             }
 

@@ -187,7 +187,7 @@ namespace LISSDataManager1V0.UI
                         AddListTab<TdsTeacherImportModel>("Teachers", timetableFile.BuildTdsTeacherImportItemsList, TdsServerActions.ImportTeachers,
                             TdsTeacherDataComparer.MergeDataLists, timetableFile.SaveTdsTeacherDataToFile, timetableFile.DeleteTdsTeacherDataFromFile);
                         AddListTab("Rooms", timetableFile.BuildTdsRoomImportItemsList, TdsServerActions.ImportRooms,
-                            TdsRoomDataComparer.MergeDataLists, timetableFile.SaveTdsRoomDataRoFile, timetableFile.DeleteTdsRoomDataFromFile);
+                            TdsRoomDataComparer.MergeDataLists, timetableFile.SaveTdsRoomDataToFile, timetableFile.DeleteTdsRoomDataFromFile);
                         break;
                     case FileType.StudentOptionsV10:
                     case FileType.TimetableDevelopmentV10:

@@ -86,7 +86,7 @@ namespace LISSDataManager1V0.Tests
             TickOnly(rooms, x => x.Code != "R102", (x, tick) => x.Edit = tick);
             file.SaveTdsTeacherDataToFile(teachers);
             file.DeleteTdsTeacherDataFromFile(teachers);
-            file.SaveTdsRoomDataRoFile(rooms);
+            file.SaveTdsRoomDataToFile(rooms);
             file.DeleteTdsRoomDataFromFile(rooms);
 
             Assert.Equal((3, 0, 1), (teacherResult.unchangedItems, teacherResult.changedItems, teacherResult.newItems));
