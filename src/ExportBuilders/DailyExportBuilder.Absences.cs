@@ -20,7 +20,7 @@ namespace LISSDataManager1V0.ExportBuilders
             var returnData = new List<AbsenceExportItem>();
 
             // The organiser's Date element holds the day as a day count from 30 December 1899.
-            var dateDefine = data.OrganiserData.Dates.Date.FirstOrDefault(x => DelphiDaysToDate(x.Datex) == date.Date);
+            var dateDefine = data.OrganiserData.Dates.Date.FirstOrDefault(x => DelphiDaysToDate(x.SerialDate) == date.Date);
 
             if (dateDefine == null)
             {

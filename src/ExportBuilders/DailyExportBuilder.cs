@@ -18,7 +18,7 @@ namespace LISSDataManager1V0.ExportBuilders
                 var dailyExport = new List<ReplacementExportItem>();
 
                 // The organiser's Date element holds the day as a day count from 30 December 1899.
-                var dateData = data.OrganiserData.Dates.Date.FirstOrDefault(x => DelphiDaysToDate(x.Datex) == date.Date);
+                var dateData = data.OrganiserData.Dates.Date.FirstOrDefault(x => DelphiDaysToDate(x.SerialDate) == date.Date);
                 // A date with no organiser entry gives an empty list, not null.
                 if (dateData == null) return dailyExport;
 

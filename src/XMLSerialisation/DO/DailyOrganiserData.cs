@@ -334,7 +334,7 @@ namespace LISSDataManager1V0.XMLSerialisation.DO
     public class Date
     {
         [XmlElement(ElementName="Date", Namespace="http://www.timetabling.com.au/DOV9")]
-        public string Datex { get; set; }
+        public string SerialDate { get; set; }
         [XmlElement(ElementName="DateString", Namespace="http://www.timetabling.com.au/DOV9")]
         public string DateString { get; set; }
         [XmlElement(ElementName="Day", Namespace="http://www.timetabling.com.au/DOV9")]
