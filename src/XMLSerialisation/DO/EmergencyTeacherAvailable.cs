@@ -40,7 +40,7 @@ namespace LISSDataManager1V0.XMLSerialisation.DO
         /// </summary>
         public EmergencyTeacherAvailable()
         {
-        }//EmergencyTeacherAvailable()
+        }
     }
 
 }

@@ -9,7 +9,7 @@ namespace LISSDataManager1V0.XMLSerialisation.DO
         [XmlElement(ElementName = "EmergencyTeacherAvailable", Namespace = "http://www.vendor.example/DOV9")]
         public List<EmergencyTeacherAvailable> EmergencyTeacherAvailable { get; set; }
 
-        public EmergencyTeacherAvailables() { }//EmergencyTeacherAvailables()
+        public EmergencyTeacherAvailables() { }
     }
 
 }

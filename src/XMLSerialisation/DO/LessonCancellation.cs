@@ -43,7 +43,7 @@ namespace LISSDataManager1V0.XMLSerialisation.DO
         /// </summary>
         public LessonCancellation()
         {
-        }//LessonCancellation()
+        }
     }
 
 }

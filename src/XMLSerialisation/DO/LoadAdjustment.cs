@@ -35,7 +35,7 @@ namespace LISSDataManager1V0.XMLSerialisation.DO
         /// </summary>
         public LoadAdjustment()
         {
-        }//LoadAdjustment()
+        }
     }
 
 }

@@ -8,7 +8,7 @@ namespace LISSDataManager1V0.XMLSerialisation.DO
     {
         [XmlElement(ElementName = "LoadAdjustment", Namespace = "http://www.vendor.example/DOV9")]
         public List<LoadAdjustment> LoadAdjustment { get; set; }
-        public LoadAdjustments() { }//LoadAdjustments()
+        public LoadAdjustments() { }
     }
 
 }

@@ -13,14 +13,14 @@ namespace LISSDataManager1V0.XMLSerialisation.DO
         public string NoticeID { get; set; }
 
         [XmlElement(ElementName = "Notice", Namespace = "http://www.vendor.example/DOV9")]
-        public string Noticex { get; set; }
+        public string NoticeText { get; set; }
 
         [XmlElement(ElementName = "Date", Namespace = "http://www.vendor.example/DOV9")]
         public string Date { get; set; }
 
         public Notice()
         {
-        }//Notice()
+        }
     }
 
 }

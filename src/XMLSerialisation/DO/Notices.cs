@@ -15,7 +15,7 @@ namespace LISSDataManager1V0.XMLSerialisation.DO
 
         public Notices()
         {
-        }//Notices()
+        }
 
     }
 

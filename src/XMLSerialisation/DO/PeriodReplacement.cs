@@ -86,7 +86,7 @@ namespace LISSDataManager1V0.XMLSerialisation.DO
         /// </summary>
         public PeriodReplacement()
         {
-        }//PeriodReplacement()
+        }
     }
 
 }

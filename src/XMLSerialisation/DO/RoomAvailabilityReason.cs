@@ -20,6 +20,6 @@ namespace LISSDataManager1V0.XMLSerialisation.DO
 
         public RoomAvailabilityReason()
         {
-        }//RoomAvailabilityReason()
+        }
     }
 }

@@ -50,7 +50,7 @@ namespace LISSDataManager1V0.XMLSerialisation.DO
         /// </summary>
         public RoomAvailable()
         {
-        }//RoomAvailable()
+        }
     }
 
 }

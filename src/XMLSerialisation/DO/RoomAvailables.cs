@@ -14,7 +14,7 @@ namespace LISSDataManager1V0.XMLSerialisation.DO
 
         public RoomAvailables()
         {
-        }//RoomAvailables()
+        }
 
     }
 

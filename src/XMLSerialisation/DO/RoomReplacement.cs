@@ -53,7 +53,7 @@ namespace LISSDataManager1V0.XMLSerialisation.DO
         /// </summary>
         public RoomReplacement()
         {
-        }//RoomReplacement()
+        }
     }
 
 }

@@ -75,7 +75,7 @@ namespace LISSDataManager1V0.XMLSerialisation.DO
         /// </summary>
         public Settings()
         {
-        }//Settings()
+        }
     }
 
 }

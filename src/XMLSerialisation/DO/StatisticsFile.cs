@@ -26,7 +26,7 @@ namespace LISSDataManager1V0.XMLSerialisation.DO
         /// <summary>
         /// A public parameterless constructor is required by XmlSerializer.
         /// </summary>
-        public StatisticsFile() { }//StatisticsFile()
+        public StatisticsFile() { }
     }
 
 }

@@ -44,7 +44,7 @@ namespace LISSDataManager1V0.XMLSerialisation.DO
         /// </summary>
         public Teacher()
         {
-        }//Teacher()
+        }
     }
 
 }
