@@ -1,9 +1,5 @@
 using LISSDataManager1V0.UI;
-using LISSDataManager1V0.XMLSerialisation;
-using Newtonsoft.Json;
-using System.IO.Compression;
 using System.Windows;
-using System.Windows.Controls;
 
 namespace LISSDataManager1V0
 {

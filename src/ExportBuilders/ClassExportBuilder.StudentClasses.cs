@@ -1,5 +1,4 @@
 using LISSDataManager1V0.ExportTypes;
-using LISSDataManager1V0.ImportTypes;
 using LISSDataManager1V0.ImportTypes.Liss;
 using LISSDataManager1V0.Utilities;
 using LISSDataManager1V0.XMLSerialisation.TD;

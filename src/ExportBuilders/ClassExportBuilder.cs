@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Xml.Serialization;
 using LISSDataManager1V0.Collections.Liss;
 using LISSDataManager1V0.Files;
-using LISSDataManager1V0.XMLSerialisation.TD;
 using LISSDataManager1V0.ExportTypes;
 
 namespace LISSDataManager1V0.ExportBuilders

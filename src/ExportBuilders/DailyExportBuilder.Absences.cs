@@ -3,8 +3,6 @@ using LISSDataManager1V0.Files;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LISSDataManager1V0.XMLSerialisation.DO;
-using Period = LISSDataManager1V0.XMLSerialisation.TD.Period;
 
 namespace LISSDataManager1V0.ExportBuilders
 {

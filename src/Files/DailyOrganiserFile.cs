@@ -1,4 +1,3 @@
-using LISSDataManager1V0.Models;
 using LISSDataManager1V0.ExportBuilders;
 using LISSDataManager1V0.ExportTypes;
 using LISSDataManager1V0.Utilities;

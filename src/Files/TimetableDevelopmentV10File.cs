@@ -10,7 +10,6 @@ using System.Xml.Serialization;
 using LISSDataManager1V0.ImportTypes.Liss;
 using LISSDataManager1V0.Utilities;
 using LISSDataManager1V0.XMLSerialisation.LISS;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace LISSDataManager1V0.Files

@@ -1,4 +1,3 @@
-using Microsoft.Win32;
 using System;
 
 namespace LISSDataManager1V0.Models

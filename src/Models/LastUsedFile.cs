@@ -1,7 +1,4 @@
 using System;
-using System.Security.Cryptography;
-using Microsoft.Win32;
-using System.Security.Permissions;
 
 namespace LISSDataManager1V0.Models
 {

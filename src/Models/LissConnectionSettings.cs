@@ -1,5 +1,4 @@
 using LISSDataManager1V0.Utilities;
-using Microsoft.Win32;
 using System;
 
 namespace LISSDataManager1V0.Models

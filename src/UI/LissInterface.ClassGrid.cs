@@ -1,20 +1,14 @@
 using System;
 using System.Collections.Generic;
-using System.IO.Compression;
-using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using LISSDataManager1V0.Collections.Liss;
 using LISSDataManager1V0.Files;
 using LISSDataManager1V0.ImportTypes.Liss;
-using LISSDataManager1V0.Models;
 using LISSDataManager1V0.ServerActions;
 using LISSDataManager1V0.Utilities;
-using Microsoft.Win32;
-using Newtonsoft.Json;
 
 namespace LISSDataManager1V0.UI
 {

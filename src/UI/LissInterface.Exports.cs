@@ -1,11 +1,9 @@
 using LISSDataManager1V0.Files;
 using LISSDataManager1V0.ImportTypes.Liss;
-using LISSDataManager1V0.Models;
 using LISSDataManager1V0.ServerActions;
 using LISSDataManager1V0.Utilities;
 using Microsoft.Win32;
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;

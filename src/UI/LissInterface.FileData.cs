@@ -7,12 +7,9 @@ using LISSDataManager1V0.Collections.Liss;
 using LISSDataManager1V0.Comparers;
 using LISSDataManager1V0.Comparers.Liss;
 using LISSDataManager1V0.Files;
-using LISSDataManager1V0.ImportTypes;
 using LISSDataManager1V0.ImportTypes.Liss;
-using LISSDataManager1V0.Models;
 using LISSDataManager1V0.ServerActions;
 using LISSDataManager1V0.Utilities;
-using Microsoft.Win32;
 
 namespace LISSDataManager1V0.UI
 {

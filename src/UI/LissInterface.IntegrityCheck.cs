@@ -1,8 +1,6 @@
-using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.IO.Compression;
 using System.Collections.Generic;
 using LISSDataManager1V0.Files;
 

@@ -1,15 +1,7 @@
 using LISSDataManager1V0.Utilities;
-
-using Microsoft.Win32;
-
-using Newtonsoft.Json;
-
-
 using System;
-using System.Net.NetworkInformation;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Input;
 
 namespace LISSDataManager1V0.UI
 {

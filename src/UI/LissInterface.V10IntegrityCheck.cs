@@ -1,19 +1,10 @@
-using System;
 using System.Collections.Generic;
-using System.IO.Compression;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Input;
 using System.Windows.Media;
 using LISSDataManager1V0.Files;
-using LISSDataManager1V0.ImportTypes;
 using LISSDataManager1V0.ImportTypes.Liss;
-using LISSDataManager1V0.Models;
-using Microsoft.Win32;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 
 namespace LISSDataManager1V0.UI
 {

@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Documents;
 using Microsoft.Win32;
-using Newtonsoft.Json;
 using LISSDataManager1V0.Collections.Liss;
 using LISSDataManager1V0.Files;
 using LISSDataManager1V0.ImportTypes.Liss;

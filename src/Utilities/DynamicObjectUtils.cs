@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 
 namespace LISSDataManager1V0.Utilities

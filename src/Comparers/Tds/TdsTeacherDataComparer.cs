@@ -1,6 +1,5 @@
 using LISSDataManager1V0.ImportTypes.Liss;
 using LISSDataManager1V0.ImportTypes.Tds;
-using System;
 using System.Collections.Generic;
 
 namespace LISSDataManager1V0.Comparers.Tds

@@ -1,6 +1,4 @@
 using LISSDataManager1V0.Annotations;
-using LISSDataManager1V0.JsonSerialisation.Models;
-using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 

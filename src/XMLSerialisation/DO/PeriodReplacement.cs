@@ -1,6 +1,5 @@
 namespace LISSDataManager1V0.XMLSerialisation.DO
 {
-    using System;
     using System.Xml.Serialization;
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using System.Xml;
-using System.Xml.Schema;
 
 namespace LISSDataManager1V0.XMLSerialisation.TD
 {
