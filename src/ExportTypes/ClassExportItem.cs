@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using LISSDataManager1V0.XMLSerialisation;
 
 namespace LISSDataManager1V0.ExportTypes
 {
@@ -48,123 +49,123 @@ namespace LISSDataManager1V0.ExportTypes
         /// Fourteen members are always added in this order, including nulls; the three fixed values
         /// are sent every time.
         /// </summary>
-        public XMLSerialisation.Value BuildMethodCallParam()
+        public Value BuildMethodCallParam()
         {
-            var value = new XMLSerialisation.Value
+            var value = new Value
             {
-                Struct = new XMLSerialisation.Struct
+                Struct = new Struct
                 {
-                    Member = new List<XMLSerialisation.Member>()
+                    Member = new List<Member>()
                 }
             };
-            value.Struct.Member.Add(new XMLSerialisation.Member
+            value.Struct.Member.Add(new Member
             {
                 Name = "ClassCode",
-                Value = new XMLSerialisation.Value
+                Value = new Value
                 {
                     String = ClassCode
                 }
             });
-            value.Struct.Member.Add(new XMLSerialisation.Member
+            value.Struct.Member.Add(new Member
             {
                 Name = "CourseName",
-                Value = new XMLSerialisation.Value
+                Value = new Value
                 {
                     String = CourseName
                 }
             });
-            value.Struct.Member.Add(new XMLSerialisation.Member
+            value.Struct.Member.Add(new Member
             {
                 Name = "DefaultTeacher",
-                Value = new XMLSerialisation.Value
+                Value = new Value
                 {
                     String = DefaultTeacher
                 }
             });
-            value.Struct.Member.Add(new XMLSerialisation.Member
+            value.Struct.Member.Add(new Member
             {
                 Name = "Type",
-                Value = new XMLSerialisation.Value
+                Value = new Value
                 {
                     String = Type
                 }
             });
-            value.Struct.Member.Add(new XMLSerialisation.Member
+            value.Struct.Member.Add(new Member
             {
                 Name = "TtStructure",
-                Value = new XMLSerialisation.Value
+                Value = new Value
                 {
                     String = TtStructure
                 }
             });
-            value.Struct.Member.Add(new XMLSerialisation.Member
+            value.Struct.Member.Add(new Member
             {
                 Name = "StartDate",
-                Value = new XMLSerialisation.Value
+                Value = new Value
                 {
                     dateTime_iso8601 = StartDate
                 }
             });
-            value.Struct.Member.Add(new XMLSerialisation.Member
+            value.Struct.Member.Add(new Member
             {
                 Name = "EndDate",
-                Value = new XMLSerialisation.Value
+                Value = new Value
                 {
                     dateTime_iso8601 = EndDate
                 }
             });
-            value.Struct.Member.Add(new XMLSerialisation.Member
+            value.Struct.Member.Add(new Member
             {
                 Name = "Colour",
-                Value = new XMLSerialisation.Value
+                Value = new Value
                 {
                     String = Colour
                 }
             });
-            value.Struct.Member.Add(new XMLSerialisation.Member
+            value.Struct.Member.Add(new Member
             {
                 Name = "Form",
-                Value = new XMLSerialisation.Value
+                Value = new Value
                 {
                     String = Form
                 }
             });
-            value.Struct.Member.Add(new XMLSerialisation.Member
+            value.Struct.Member.Add(new Member
             {
                 Name = "Faculty",
-                Value = new XMLSerialisation.Value
+                Value = new Value
                 {
                     String = Faculty
                 }
             });
-            value.Struct.Member.Add(new XMLSerialisation.Member
+            value.Struct.Member.Add(new Member
             {
                 Name = "Rotations",
-                Value = new XMLSerialisation.Value
+                Value = new Value
                 {
                     Int = Rotations
                 }
             });
-            value.Struct.Member.Add(new XMLSerialisation.Member
+            value.Struct.Member.Add(new Member
             {
                 Name = "Composite",
-                Value = new XMLSerialisation.Value
+                Value = new Value
                 {
                     String = Composite
                 }
             });
-            value.Struct.Member.Add(new XMLSerialisation.Member
+            value.Struct.Member.Add(new Member
             {
                 Name = "PriorityInClash",
-                Value = new XMLSerialisation.Value
+                Value = new Value
                 {
                     Int = PriorityInClash
                 }
             });
-            value.Struct.Member.Add(new XMLSerialisation.Member
+            value.Struct.Member.Add(new Member
             {
                 Name = "Guid",
-                Value = new XMLSerialisation.Value
+                Value = new Value
                 {
                     String = Guid
                 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using LISSDataManager1V0.XMLSerialisation;
 
 namespace LISSDataManager1V0.ExportTypes
 {
@@ -32,30 +33,30 @@ namespace LISSDataManager1V0.ExportTypes
         /// Member order: Date, Period, ClassCode, ClassName, TeacherIds, Rooms, isCancelled,
         /// description, Replacing, CoverType, WorkInstructions, Type.
         /// </summary>
-        public LISSDataManager1V0.XMLSerialisation.Value BuildMethodCallParam()
+        public Value BuildMethodCallParam()
         {
-            var value = new XMLSerialisation.Value
+            var value = new Value
             {
-                Struct = new XMLSerialisation.Struct
+                Struct = new Struct
                 {
-                    Member = new List<XMLSerialisation.Member>()
+                    Member = new List<Member>()
                 }
             };
             // Date is added even when null or empty, so every struct carries a Date member.
-            value.Struct.Member.Add(new XMLSerialisation.Member
+            value.Struct.Member.Add(new Member
             {
                 Name = "Date",
-                Value = new XMLSerialisation.Value
+                Value = new Value
                 {
                     dateTime_iso8601 = Date
                 }
             });
             if (!string.IsNullOrEmpty(Period))
             {
-                value.Struct.Member.Add(new XMLSerialisation.Member
+                value.Struct.Member.Add(new Member
                 {
                     Name = "Period",
-                    Value = new XMLSerialisation.Value
+                    Value = new Value
                     {
                         String = Period
                     }
@@ -63,10 +64,10 @@ namespace LISSDataManager1V0.ExportTypes
             }
             if (!string.IsNullOrEmpty(ClassCode))
             {
-                value.Struct.Member.Add(new XMLSerialisation.Member
+                value.Struct.Member.Add(new Member
                 {
                     Name = "ClassCode",
-                    Value = new XMLSerialisation.Value
+                    Value = new Value
                     {
                         String = ClassCode
                     }
@@ -74,10 +75,10 @@ namespace LISSDataManager1V0.ExportTypes
             }
             if (!string.IsNullOrEmpty(ClassName))
             {
-                value.Struct.Member.Add(new XMLSerialisation.Member
+                value.Struct.Member.Add(new Member
                 {
                     Name = "ClassName",
-                    Value = new XMLSerialisation.Value
+                    Value = new Value
                     {
                         String = ClassName
                     }
@@ -87,10 +88,10 @@ namespace LISSDataManager1V0.ExportTypes
             // joined into one value.
             if (!string.IsNullOrEmpty(TeacherIds))
             {
-                value.Struct.Member.Add(new XMLSerialisation.Member
+                value.Struct.Member.Add(new Member
                 {
                     Name = "TeacherIds",
-                    Value = new XMLSerialisation.Value
+                    Value = new Value
                     {
                         String = TeacherIds
                     }
@@ -98,10 +99,10 @@ namespace LISSDataManager1V0.ExportTypes
             }
             if (!string.IsNullOrEmpty(Rooms))
             {
-                value.Struct.Member.Add(new XMLSerialisation.Member
+                value.Struct.Member.Add(new Member
                 {
                     Name = "Rooms",
-                    Value = new XMLSerialisation.Value
+                    Value = new Value
                     {
                         String = Rooms
                     }
@@ -111,10 +112,10 @@ namespace LISSDataManager1V0.ExportTypes
             {
                 // isCancelled goes out as a boolean-typed value taken straight from the text; the
                 // text must already be in the form the receiver accepts for a boolean.
-                value.Struct.Member.Add(new XMLSerialisation.Member
+                value.Struct.Member.Add(new Member
                 {
                     Name = "isCancelled",
-                    Value = new XMLSerialisation.Value
+                    Value = new Value
                     {
                         Boolean = isCancelled
                     }
@@ -122,10 +123,10 @@ namespace LISSDataManager1V0.ExportTypes
             }
             if (!string.IsNullOrEmpty(description))
             {
-                value.Struct.Member.Add(new XMLSerialisation.Member
+                value.Struct.Member.Add(new Member
                 {
                     Name = "description",
-                    Value = new XMLSerialisation.Value
+                    Value = new Value
                     {
                         String = description
                     }
@@ -133,10 +134,10 @@ namespace LISSDataManager1V0.ExportTypes
             }
             if (!string.IsNullOrEmpty(Replacing))
             {
-                value.Struct.Member.Add(new XMLSerialisation.Member
+                value.Struct.Member.Add(new Member
                 {
                     Name = "Replacing",
-                    Value = new XMLSerialisation.Value
+                    Value = new Value
                     {
                         String = Replacing
                     }
@@ -144,10 +145,10 @@ namespace LISSDataManager1V0.ExportTypes
             }
             if (!string.IsNullOrEmpty(CoverType))
             {
-                value.Struct.Member.Add(new XMLSerialisation.Member
+                value.Struct.Member.Add(new Member
                 {
                     Name = "CoverType",
-                    Value = new XMLSerialisation.Value
+                    Value = new Value
                     {
                         String = CoverType
                     }
@@ -155,10 +156,10 @@ namespace LISSDataManager1V0.ExportTypes
             }
             if (!string.IsNullOrEmpty(WorkInstructions))
             {
-                value.Struct.Member.Add(new XMLSerialisation.Member
+                value.Struct.Member.Add(new Member
                 {
                     Name = "WorkInstructions",
-                    Value = new XMLSerialisation.Value
+                    Value = new Value
                     {
                         String = WorkInstructions
                     }
@@ -166,10 +167,10 @@ namespace LISSDataManager1V0.ExportTypes
             }
             if (!string.IsNullOrEmpty(Type))
             {
-                value.Struct.Member.Add(new XMLSerialisation.Member
+                value.Struct.Member.Add(new Member
                 {
                     Name = "Type",
-                    Value = new XMLSerialisation.Value
+                    Value = new Value
                     {
                         String = Type
                     }
