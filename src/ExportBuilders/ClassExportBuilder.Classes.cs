@@ -23,7 +23,7 @@ namespace LISSDataManager1V0.ExportBuilders
         public static List<ClassExportItem> BuildClassItemList(TimetableDevelopmentFile file, List<LissClassImportItem> classItems, TtStructureCollection ttStructures, DateTime startDate, DateTime finishDate, bool includeMeetings)
         {
             var list = new List<ClassExportItem>();
-            var filedata = file.TimetableData;
+            var fileData = file.TimetableData;
             if (classItems != null && classItems.Count != 0)
             {
                 // Only selected items with valid dates and a valid code are used. This query is
@@ -39,39 +39,39 @@ namespace LISSDataManager1V0.ExportBuilders
                 var result = from ci
                              in validClassItems
                              join cl
-                             in filedata.Classes.Class
+                             in fileData.Classes.Class
                              on ci.ClassCode.ToUpper().Trim()
                              equals (cl.SubjectCode.ToUpper().Trim() + " " + cl.Suffix.ToUpper().Trim()).Trim()
                              join co
-                             in filedata.Courses.Course
+                             in fileData.Courses.Course
                              on cl.ClassID
                              equals co.ClassID
                              join cg
-                             in filedata.ClassGroups.ClassGroup
+                             in fileData.ClassGroups.ClassGroup
                              on co.ClassGroupID
                              equals cg.ClassGroupID
                              into classGroups
                              from classGroup in classGroups.DefaultIfEmpty()
                              join rm
-                             in filedata.RollClasses.RollClass
+                             in fileData.RollClasses.RollClass
                              on classGroup?.RollClassID
                              equals rm.RollClassID
                              into rollClasses
                              from rollClass in rollClasses.DefaultIfEmpty()
                              join yl
-                             in filedata.YearLevels.YearLevel
+                             in fileData.YearLevels.YearLevel
                              on rollClass?.YearLevelID
                              equals yl.YearLevelID
                              into yearLevels
                              from yearLevel in yearLevels.DefaultIfEmpty()
                              join tchr
-                             in filedata.Teachers.Teacher
+                             in fileData.Teachers.Teacher
                              on co.TeacherID
                              equals tchr.TeacherID
                              into teachers
                              from teacher in teachers.DefaultIfEmpty()
                              join fclt
-                             in filedata.Faculties.Faculty
+                             in fileData.Faculties.Faculty
                              on cl.FacultyID
                              equals fclt.FacultyID
                              into faculties
@@ -97,7 +97,7 @@ namespace LISSDataManager1V0.ExportBuilders
 
                 // Duty areas are only exported when both areas and duties exist. Meetings are
                 // exported either way.
-                if (filedata.YardDutyAreas != null && filedata.YardDutyAreas.YardDutyArea.Count != 0 && filedata.YardDuties != null && filedata.YardDuties.YardDuty.Count != 0)
+                if (fileData.YardDutyAreas != null && fileData.YardDutyAreas.YardDutyArea.Count != 0 && fileData.YardDuties != null && fileData.YardDuties.YardDuty.Count != 0)
                 {
                     // Here the teacher join is an inner join, so a duty with no matching teacher
                     // drops out entirely. In the whole-timetable branch the same join is a left
@@ -105,15 +105,15 @@ namespace LISSDataManager1V0.ExportBuilders
                     var yardDutyAreaResult = from ci
                                  in validClassItems
                                  join cl
-                                 in filedata.YardDutyAreas.YardDutyArea
+                                 in fileData.YardDutyAreas.YardDutyArea
                                  on ci.ClassCode.ToUpper().Trim()
                                  equals cl.Code.ToUpper().Trim()
                                  join yd
-                                 in filedata.YardDuties.YardDuty
+                                 in fileData.YardDuties.YardDuty
                                  on cl.YardDutyAreaID
                                  equals yd.YardDutyAreaID
                                  join t
-                                 in filedata.Teachers.Teacher
+                                 in fileData.Teachers.Teacher
                                  on yd.TeacherID
                                  equals t.TeacherID
                                  select new
@@ -150,13 +150,13 @@ namespace LISSDataManager1V0.ExportBuilders
 
                 if (includeMeetings)
                 {
-                    if (filedata.Meetings == null || filedata.Meetings.Meeting.Count == 0)
+                    if (fileData.Meetings == null || fileData.Meetings.Meeting.Count == 0)
                     {
                         return list;
                     }
                     // Both codes are upper-cased and trimmed before they are compared.
                     var meetingsResult = from ci in validClassItems
-                                             join mtng in filedata.Meetings.Meeting
+                                             join mtng in fileData.Meetings.Meeting
                                              on ci.ClassCode.ToUpper().Trim()
                                              equals mtng.Code.ToUpper().Trim()
                                              select new
@@ -194,13 +194,13 @@ namespace LISSDataManager1V0.ExportBuilders
                 // per timetable entry and class, which keeps one teacher per entry. Classes that
                 // only appear in timetable rows with no teacher are not exported.
                 var result = from cl
-                             in filedata.Timetables.Timetable
+                             in fileData.Timetables.Timetable
                              join d
-                             in filedata.Classes.Class
+                             in fileData.Classes.Class
                              on cl.ClassID
                              equals d.ClassID
                              join tchr
-                             in filedata.Teachers.Teacher
+                             in fileData.Teachers.Teacher
                              on cl.TeacherID
                              equals tchr.TeacherID
                              where !string.IsNullOrWhiteSpace(cl.TeacherID)
@@ -208,35 +208,35 @@ namespace LISSDataManager1V0.ExportBuilders
                              select new { clss = grp.Key.clss, tchr = grp.First() } into a
 
                              join cg
-                             in filedata.Courses.Course
+                             in fileData.Courses.Course
                              on a.clss.ClassID
                              equals cg.ClassID
                              join cgrp
-                             in filedata.ClassGroups.ClassGroup
+                             in fileData.ClassGroups.ClassGroup
                              on cg.ClassGroupID
                              equals cgrp.ClassGroupID
                              into classGroups
                              from classGroup in classGroups.DefaultIfEmpty()
                              join rm
-                             in filedata.RollClasses.RollClass
+                             in fileData.RollClasses.RollClass
                              on classGroup?.RollClassID
                              equals rm.RollClassID
                              into rollClasses
                              from rollClass in rollClasses.DefaultIfEmpty()
                              join yl
-                             in filedata.YearLevels.YearLevel
+                             in fileData.YearLevels.YearLevel
                              on rollClass?.YearLevelID
                              equals yl.YearLevelID
                              into yearLevels
                              from yearLevel in yearLevels.DefaultIfEmpty()
                              join tchr
-                             in filedata.Teachers.Teacher
+                             in fileData.Teachers.Teacher
                              on a.tchr.TeacherID
                              equals tchr.TeacherID
                              into teachers
                              from teacher in teachers.DefaultIfEmpty()
                              join fclt
-                             in filedata.Faculties.Faculty
+                             in fileData.Faculties.Faculty
                              on a.clss.FacultyID
                              equals fclt.FacultyID
                              into faculties
@@ -264,16 +264,16 @@ namespace LISSDataManager1V0.ExportBuilders
                 // left-joined, so a duty with no matching teacher gets an empty DefaultTeacher. Each
                 // duty gives its own record, so an area covered by several duties appears more than
                 // once.
-                if (filedata.YardDutyAreas != null && filedata.YardDutyAreas.YardDutyArea.Count != 0 && filedata.YardDuties != null)
+                if (fileData.YardDutyAreas != null && fileData.YardDutyAreas.YardDutyArea.Count != 0 && fileData.YardDuties != null)
                 {
                     var yardDutyAreaResult = from cl
-                                 in filedata.YardDutyAreas.YardDutyArea
+                                 in fileData.YardDutyAreas.YardDutyArea
                                  join yd
-                                 in filedata.YardDuties.YardDuty
+                                 in fileData.YardDuties.YardDuty
                                  on cl.YardDutyAreaID
                                  equals yd.YardDutyAreaID
                                  join t
-                                 in filedata.Teachers.Teacher
+                                 in fileData.Teachers.Teacher
                                  on yd.TeacherID
                                  equals t.TeacherID
                                  into teachers
@@ -304,13 +304,13 @@ namespace LISSDataManager1V0.ExportBuilders
                 }
                 if (includeMeetings)
                 {
-                    if (filedata.Meetings == null || filedata.Meetings.Meeting.Count == 0)
+                    if (fileData.Meetings == null || fileData.Meetings.Meeting.Count == 0)
                     {
                         return list;
                     }
                     // Without selected items, every meeting in the file is exported using the
                     // requested date range and structure "1".
-                    var meetingsResult = from mtng in filedata.Meetings.Meeting
+                    var meetingsResult = from mtng in fileData.Meetings.Meeting
                                              select new
                                              {
                                                  mt = mtng,
