@@ -57,7 +57,7 @@ namespace LISSDataManager1V0.UI
                             // The archive header is only posted when more than one published file
                             // exists. With a single file, the history shows the step results with
                             // no header.
-                            if (_publishedFiles.Count() > 1)
+                            if (_publishedFiles.Count > 1)
                             {
                                 //Not the active timetable, lets post the archive information
                                 Dispatcher.BeginInvoke(new Action(() =>
@@ -255,7 +255,7 @@ namespace LISSDataManager1V0.UI
                     {
                         foreach (TimetableDevelopmentFile dataFile in _publishedFiles)
                         {
-                            if (_publishedFiles.Count() > 1)
+                            if (_publishedFiles.Count > 1)
                             {
                                 //Not the active timetable, lets post the archive information
                                 Dispatcher.BeginInvoke(new Action(() =>
@@ -706,7 +706,7 @@ namespace LISSDataManager1V0.UI
                         {
                             // Like the other history calls, this one is posted through the
                             // Dispatcher from the worker thread.
-                            if (_publishedFiles.Count() > 1)
+                            if (_publishedFiles.Count > 1)
                             {
                                 //Not the active timetable, lets post the archive information
                                 Dispatcher.BeginInvoke(new Action(() =>

@@ -18,7 +18,7 @@ namespace LISSDataManager1V0.UI
         {
             // If this list is empty, no dictionary gets an entry, every Any() below is false, and
             // canExport ends up true, so the export buttons are enabled.
-            List<TimetableDevelopmentFile> ttdfs = getActiveTimetableDevelopmentFiles();
+            List<TimetableDevelopmentFile> timetableFiles = getActiveTimetableDevelopmentFiles();
 
             // Every branch of the second switch, including default, assigns this, so it is always
             // set before the buttons read it.
@@ -27,26 +27,26 @@ namespace LISSDataManager1V0.UI
             // There is one dictionary per issue category, keyed by file label and holding that
             // file's messages. A category an SMS never fills stays empty and can never block
             // export.
-            Dictionary<string, List<string>> results_Period_Times = new Dictionary<string, List<string>>();
-            Dictionary<string, List<string>> results_SubjectCode = new Dictionary<string, List<string>>();
-            Dictionary<string, List<string>> results_ClassCode = new Dictionary<string, List<string>>();
-            Dictionary<string, List<string>> results_SubjectCode_ClassCode = new Dictionary<string, List<string>>();
-            Dictionary<string, List<string>> results_SubjectName = new Dictionary<string, List<string>>();
-            Dictionary<string, List<string>> results_PeriodCode = new Dictionary<string, List<string>>();
-            Dictionary<string, List<string>> results_RoomCode = new Dictionary<string, List<string>>();
-            Dictionary<string, List<string>> results_StudentCode = new Dictionary<string, List<string>>();
-            Dictionary<string, List<string>> results_TeacherCode = new Dictionary<string, List<string>>();
-            Dictionary<string, List<string>> results_YardSessions = new Dictionary<string, List<string>>();
+            Dictionary<string, List<string>> periodTimeIssues = new Dictionary<string, List<string>>();
+            Dictionary<string, List<string>> subjectCodeIssues = new Dictionary<string, List<string>>();
+            Dictionary<string, List<string>> classCodeIssues = new Dictionary<string, List<string>>();
+            Dictionary<string, List<string>> subjectClassCodeIssues = new Dictionary<string, List<string>>();
+            Dictionary<string, List<string>> subjectNameIssues = new Dictionary<string, List<string>>();
+            Dictionary<string, List<string>> periodCodeIssues = new Dictionary<string, List<string>>();
+            Dictionary<string, List<string>> roomCodeIssues = new Dictionary<string, List<string>>();
+            Dictionary<string, List<string>> studentCodeIssues = new Dictionary<string, List<string>>();
+            Dictionary<string, List<string>> teacherCodeIssues = new Dictionary<string, List<string>>();
+            Dictionary<string, List<string>> yardDutyCodeIssues = new Dictionary<string, List<string>>();
 
-            string ttdfFilename;
+            string fileLabel;
 
-            foreach (TimetableDevelopmentFile ttdf in ttdfs)
+            foreach (TimetableDevelopmentFile timetableFile in timetableFiles)
             {
                 // With zero or one file the key is empty, and the report then prints no file
                 // heading. With several files the key is the file name plus its date range, for
                 // example "A.tdf (1/02/2020 - 30/06/2020)". Dictionary.Add throws if two files
                 // give the same label.
-                ttdfFilename = ttdfs.Count() <= 1 ? string.Empty : ttdf.Filename + " (" + ttdf.StartDate.ToShortDateString() + " - " + ttdf.FinishDate.ToShortDateString() + ")";
+                fileLabel = timetableFiles.Count <= 1 ? string.Empty : timetableFile.Filename + " (" + timetableFile.StartDate.ToShortDateString() + " - " + timetableFile.FinishDate.ToShortDateString() + ")";
 
                 // The SMS is read again for every file. This switch and the one after the loop
                 // must list the same SMS names, or a file is checked under one rule set and judged
@@ -54,58 +54,58 @@ namespace LISSDataManager1V0.UI
                 switch (((App)Application.Current).SMS)
                 {
                     case "compass":
-                        results_Period_Times.Add(ttdfFilename, ttdf.ValidatePeriodTimes_Compass());
+                        periodTimeIssues.Add(fileLabel, timetableFile.ValidatePeriodTimes_Compass());
 
                         // Several checks are merged into one category. The AddRange order sets the
                         // order in which their messages are listed.
                         List<string> subjectCodeResults = new List<string>();
-                        subjectCodeResults.AddRange(ttdf.ValidateSubjectCodeCharacters_Compass());
-                        subjectCodeResults.AddRange(ttdf.ValidateSubjectCodeLength_Compass());
-                        results_SubjectCode.Add(ttdfFilename, subjectCodeResults);
+                        subjectCodeResults.AddRange(timetableFile.ValidateSubjectCodeCharacters_Compass());
+                        subjectCodeResults.AddRange(timetableFile.ValidateSubjectCodeLength_Compass());
+                        subjectCodeIssues.Add(fileLabel, subjectCodeResults);
 
-                        results_ClassCode.Add(ttdfFilename, ttdf.ValidateClassCodeSuffix_Compass());
+                        classCodeIssues.Add(fileLabel, timetableFile.ValidateClassCodeSuffix_Compass());
 
                         List<string> subjectNameResults = new List<string>();
-                        subjectNameResults.AddRange(ttdf.ValidateSubjectNameRequiredCharacters_Compass());
-                        subjectNameResults.AddRange(ttdf.ValidateSubjectNameLength_Compass());
-                        subjectNameResults.AddRange(ttdf.ValidateSubjectNameDuplication_Compass());
-                        results_SubjectName.Add(ttdfFilename, subjectNameResults);
+                        subjectNameResults.AddRange(timetableFile.ValidateSubjectNameRequiredCharacters_Compass());
+                        subjectNameResults.AddRange(timetableFile.ValidateSubjectNameLength_Compass());
+                        subjectNameResults.AddRange(timetableFile.ValidateSubjectNameDuplication_Compass());
+                        subjectNameIssues.Add(fileLabel, subjectNameResults);
 
-                        results_SubjectCode_ClassCode.Add(ttdfFilename, ttdf.ValidateSubjectCodeAndClassCodeLength());
+                        subjectClassCodeIssues.Add(fileLabel, timetableFile.ValidateSubjectCodeAndClassCodeLength());
 
                         // The generic period code check also runs here, ahead of the Compass-only
                         // period code checks.
                         List<string> periodCodeResults = new List<string>();
-                        periodCodeResults.AddRange(ttdf.ValidatePeriodCodes());
-                        periodCodeResults.AddRange(ttdf.ValidatePeriodCode_Compass());
-                        periodCodeResults.AddRange(ttdf.ValidatePeriodCodeFirstLetter_Compass());
-                        results_PeriodCode.Add(ttdfFilename, periodCodeResults);
+                        periodCodeResults.AddRange(timetableFile.ValidatePeriodCodes());
+                        periodCodeResults.AddRange(timetableFile.ValidatePeriodCode_Compass());
+                        periodCodeResults.AddRange(timetableFile.ValidatePeriodCodeFirstLetter_Compass());
+                        periodCodeIssues.Add(fileLabel, periodCodeResults);
 
-                        results_RoomCode.Add(ttdfFilename, ttdf.ValidateRoomCodes());
-                        results_StudentCode.Add(ttdfFilename, ttdf.ValidateStudentCodes());
-                        results_TeacherCode.Add(ttdfFilename, ttdf.ValidateTeacherCodes());
-                        results_YardSessions.Add(ttdfFilename, ttdf.ValidateYardDutyCodes());
+                        roomCodeIssues.Add(fileLabel, timetableFile.ValidateRoomCodes());
+                        studentCodeIssues.Add(fileLabel, timetableFile.ValidateStudentCodes());
+                        teacherCodeIssues.Add(fileLabel, timetableFile.ValidateTeacherCodes());
+                        yardDutyCodeIssues.Add(fileLabel, timetableFile.ValidateYardDutyCodes());
                         break;
                     // iWise runs no class code, subject name, room code or subject/class length
                     // checks, so those categories stay empty for it.
                     case "iwise":
-                        results_Period_Times.Add(ttdfFilename, ttdf.ValidatePeriodTimes());
-                        results_SubjectCode.Add(ttdfFilename, ttdf.ValidateSubjectCodes());
-                        results_PeriodCode.Add(ttdfFilename, ttdf.ValidatePeriodCodes());
-                        results_StudentCode.Add(ttdfFilename, ttdf.ValidateStudentCodes());
-                        results_TeacherCode.Add(ttdfFilename, ttdf.ValidateTeacherCodes());
-                        results_YardSessions.Add(ttdfFilename, ttdf.ValidateYardDutyCodes());
+                        periodTimeIssues.Add(fileLabel, timetableFile.ValidatePeriodTimes());
+                        subjectCodeIssues.Add(fileLabel, timetableFile.ValidateSubjectCodes());
+                        periodCodeIssues.Add(fileLabel, timetableFile.ValidatePeriodCodes());
+                        studentCodeIssues.Add(fileLabel, timetableFile.ValidateStudentCodes());
+                        teacherCodeIssues.Add(fileLabel, timetableFile.ValidateTeacherCodes());
+                        yardDutyCodeIssues.Add(fileLabel, timetableFile.ValidateYardDutyCodes());
                         break;
                     // Any SMS value other than "compass" or "iwise" gets this rule set.
                     default:
-                        results_Period_Times.Add(ttdfFilename, ttdf.ValidatePeriodTimes());
-                        results_SubjectCode.Add(ttdfFilename, ttdf.ValidateSubjectCodeLength());
-                        results_SubjectCode_ClassCode.Add(ttdfFilename, ttdf.ValidateSubjectCodeAndClassCodeLength());
-                        results_PeriodCode.Add(ttdfFilename, ttdf.ValidatePeriodCodes());
-                        results_RoomCode.Add(ttdfFilename, ttdf.ValidateRoomCodes());
-                        results_StudentCode.Add(ttdfFilename, ttdf.ValidateStudentCodes());
-                        results_TeacherCode.Add(ttdfFilename, ttdf.ValidateTeacherCodes());
-                        results_YardSessions.Add(ttdfFilename, ttdf.ValidateYardDutyCodes());
+                        periodTimeIssues.Add(fileLabel, timetableFile.ValidatePeriodTimes());
+                        subjectCodeIssues.Add(fileLabel, timetableFile.ValidateSubjectCodeLength());
+                        subjectClassCodeIssues.Add(fileLabel, timetableFile.ValidateSubjectCodeAndClassCodeLength());
+                        periodCodeIssues.Add(fileLabel, timetableFile.ValidatePeriodCodes());
+                        roomCodeIssues.Add(fileLabel, timetableFile.ValidateRoomCodes());
+                        studentCodeIssues.Add(fileLabel, timetableFile.ValidateStudentCodes());
+                        teacherCodeIssues.Add(fileLabel, timetableFile.ValidateTeacherCodes());
+                        yardDutyCodeIssues.Add(fileLabel, timetableFile.ValidateYardDutyCodes());
                         break;
                 }
             }
@@ -117,34 +117,34 @@ namespace LISSDataManager1V0.UI
                 case "compass":
                     // SelectMany flattens the message lists of all files, so Any() is true if any
                     // single file has at least one issue.
-                    canExport = !results_Period_Times.Values.SelectMany(x => x).Any() &&
-                                !results_SubjectCode.Values.SelectMany(x => x).Any() &&
-                                !results_SubjectName.Values.SelectMany(x => x).Any() &&
-                                !results_SubjectCode_ClassCode.Values.SelectMany(x => x).Any() &&
-                                !results_RoomCode.Values.SelectMany(x => x).Any() &&
-                                !results_PeriodCode.Values.SelectMany(x => x).Any() &&
-                                !results_StudentCode.Values.SelectMany(x => x).Any() &&
-                                !results_TeacherCode.Values.SelectMany(x => x).Any() &&
-                                !results_ClassCode.Values.SelectMany(x => x).Any() &&
-                                !results_YardSessions.Values.SelectMany(x => x).Any();
+                    canExport = !periodTimeIssues.Values.SelectMany(x => x).Any() &&
+                                !subjectCodeIssues.Values.SelectMany(x => x).Any() &&
+                                !subjectNameIssues.Values.SelectMany(x => x).Any() &&
+                                !subjectClassCodeIssues.Values.SelectMany(x => x).Any() &&
+                                !roomCodeIssues.Values.SelectMany(x => x).Any() &&
+                                !periodCodeIssues.Values.SelectMany(x => x).Any() &&
+                                !studentCodeIssues.Values.SelectMany(x => x).Any() &&
+                                !teacherCodeIssues.Values.SelectMany(x => x).Any() &&
+                                !classCodeIssues.Values.SelectMany(x => x).Any() &&
+                                !yardDutyCodeIssues.Values.SelectMany(x => x).Any();
                     break;
                 case "iwise":
-                    canExport = !results_Period_Times.Values.SelectMany(x => x).Any() &&
-                                !results_SubjectCode.Values.SelectMany(x => x).Any() &&
-                                !results_PeriodCode.Values.SelectMany(x => x).Any() &&
-                                !results_StudentCode.Values.SelectMany(x => x).Any() &&
-                                !results_TeacherCode.Values.SelectMany(x => x).Any() &&
-                                !results_YardSessions.Values.SelectMany(x => x).Any();
+                    canExport = !periodTimeIssues.Values.SelectMany(x => x).Any() &&
+                                !subjectCodeIssues.Values.SelectMany(x => x).Any() &&
+                                !periodCodeIssues.Values.SelectMany(x => x).Any() &&
+                                !studentCodeIssues.Values.SelectMany(x => x).Any() &&
+                                !teacherCodeIssues.Values.SelectMany(x => x).Any() &&
+                                !yardDutyCodeIssues.Values.SelectMany(x => x).Any();
                     break;
                 default:
-                    canExport = !results_Period_Times.Values.SelectMany(x => x).Any() &&
-                                !results_SubjectCode.Values.SelectMany(x => x).Any() &&
-                                !results_SubjectCode_ClassCode.Values.SelectMany(x => x).Any() &&
-                                !results_RoomCode.Values.SelectMany(x => x).Any() &&
-                                !results_PeriodCode.Values.SelectMany(x => x).Any() &&
-                                !results_StudentCode.Values.SelectMany(x => x).Any() &&
-                                !results_TeacherCode.Values.SelectMany(x => x).Any() &&
-                                !results_YardSessions.Values.SelectMany(x => x).Any();
+                    canExport = !periodTimeIssues.Values.SelectMany(x => x).Any() &&
+                                !subjectCodeIssues.Values.SelectMany(x => x).Any() &&
+                                !subjectClassCodeIssues.Values.SelectMany(x => x).Any() &&
+                                !roomCodeIssues.Values.SelectMany(x => x).Any() &&
+                                !periodCodeIssues.Values.SelectMany(x => x).Any() &&
+                                !studentCodeIssues.Values.SelectMany(x => x).Any() &&
+                                !teacherCodeIssues.Values.SelectMany(x => x).Any() &&
+                                !yardDutyCodeIssues.Values.SelectMany(x => x).Any();
                     break;
             }
 
@@ -167,12 +167,12 @@ namespace LISSDataManager1V0.UI
                 // A section is shown only if some file has messages in it. Once it is shown, every
                 // file in that category is listed, so a file with an empty list still adds its
                 // label and an empty item.
-                if (results_Period_Times.Values.SelectMany(x => x).Any())
+                if (periodTimeIssues.Values.SelectMany(x => x).Any())
                 {
                     // The blank error item separates this section from the one above it.
                     AddConnectionHistoryErrorItem("");
                     AddConnectionHistoryErrorItem("Period Time Issues");
-                    foreach (KeyValuePair<string, List<string>> kvp in results_Period_Times)
+                    foreach (KeyValuePair<string, List<string>> kvp in periodTimeIssues)
                     {
                         // A file heading is written only when there are several files, since a
                         // single file's key is empty.
@@ -183,11 +183,11 @@ namespace LISSDataManager1V0.UI
                     }
                 }
 
-                if (results_PeriodCode.Values.SelectMany(x => x).Any())
+                if (periodCodeIssues.Values.SelectMany(x => x).Any())
                 {
                     AddConnectionHistoryErrorItem("");
                     AddConnectionHistoryErrorItem("Period Code Issues");
-                    foreach (KeyValuePair<string, List<string>> kvp in results_PeriodCode)
+                    foreach (KeyValuePair<string, List<string>> kvp in periodCodeIssues)
                     {
                         if (!string.IsNullOrEmpty(kvp.Key)) AddConnectionHistoryArchiveItem(kvp.Key);
                         AddConnectionHistoryIntegrityItem(string.Join("\n", kvp.Value));
@@ -196,12 +196,12 @@ namespace LISSDataManager1V0.UI
 
                 // Yard duty issues are listed third, before class and subject issues, even though
                 // they were checked last.
-                if (results_YardSessions.Values.SelectMany(x => x).Any())
+                if (yardDutyCodeIssues.Values.SelectMany(x => x).Any())
                 {
                     AddConnectionHistoryErrorItem("");
                     AddConnectionHistoryErrorItem("Yard Duty Session Code Issues");
 
-                    foreach (KeyValuePair<string, List<string>> kvp in results_YardSessions)
+                    foreach (KeyValuePair<string, List<string>> kvp in yardDutyCodeIssues)
                     {
                         if (!string.IsNullOrEmpty(kvp.Key)) AddConnectionHistoryArchiveItem(kvp.Key);
                         AddConnectionHistoryIntegrityItem(string.Join("\n", kvp.Value));
@@ -209,23 +209,23 @@ namespace LISSDataManager1V0.UI
                 }
 
                 // This section can only have content under "compass", the one branch that fills
-                // results_ClassCode.
-                if (results_ClassCode.Values.SelectMany(x => x).Any())
+                // classCodeIssues.
+                if (classCodeIssues.Values.SelectMany(x => x).Any())
                 {
                     AddConnectionHistoryErrorItem("");
                     AddConnectionHistoryErrorItem("Class Code Issues");
-                    foreach (KeyValuePair<string, List<string>> kvp in results_ClassCode)
+                    foreach (KeyValuePair<string, List<string>> kvp in classCodeIssues)
                     {
                         if (!string.IsNullOrEmpty(kvp.Key)) AddConnectionHistoryArchiveItem(kvp.Key);
                         AddConnectionHistoryIntegrityItem(string.Join("\n", kvp.Value));
                     }
                 }
 
-                if (results_SubjectCode.Values.SelectMany(x => x).Any())
+                if (subjectCodeIssues.Values.SelectMany(x => x).Any())
                 {
                     AddConnectionHistoryErrorItem("");
                     AddConnectionHistoryErrorItem("Subject Code Issues");
-                    foreach (KeyValuePair<string, List<string>> kvp in results_SubjectCode)
+                    foreach (KeyValuePair<string, List<string>> kvp in subjectCodeIssues)
                     {
                         if (!string.IsNullOrEmpty(kvp.Key)) AddConnectionHistoryArchiveItem(kvp.Key);
                         AddConnectionHistoryIntegrityItem(string.Join("\n", kvp.Value));
@@ -234,11 +234,11 @@ namespace LISSDataManager1V0.UI
 
                 // Subject name issues come only from the Compass branch. Other SMS values never
                 // add to this dictionary.
-                if (results_SubjectName.Values.SelectMany(x => x).Any())
+                if (subjectNameIssues.Values.SelectMany(x => x).Any())
                 {
                     AddConnectionHistoryErrorItem("");
                     AddConnectionHistoryErrorItem("Subject Name Issues");
-                    foreach (KeyValuePair<string, List<string>> kvp in results_SubjectName)
+                    foreach (KeyValuePair<string, List<string>> kvp in subjectNameIssues)
                     {
                         if (!string.IsNullOrEmpty(kvp.Key)) AddConnectionHistoryArchiveItem(kvp.Key);
                         AddConnectionHistoryIntegrityItem(string.Join("\n", kvp.Value));
@@ -247,44 +247,44 @@ namespace LISSDataManager1V0.UI
 
                 // This section reports the combined subject code and class code length check,
                 // which the Compass and default branches share.
-                if (results_SubjectCode_ClassCode.Values.SelectMany(x => x).Any())
+                if (subjectClassCodeIssues.Values.SelectMany(x => x).Any())
                 {
                     AddConnectionHistoryErrorItem("");
                     AddConnectionHistoryErrorItem("Subject Class Issues");
-                    foreach (KeyValuePair<string, List<string>> kvp in results_SubjectCode_ClassCode)
+                    foreach (KeyValuePair<string, List<string>> kvp in subjectClassCodeIssues)
                     {
                         if (!string.IsNullOrEmpty(kvp.Key)) AddConnectionHistoryArchiveItem(kvp.Key);
                         AddConnectionHistoryIntegrityItem(string.Join("\n", kvp.Value));
                     }
                 }
 
-                if (results_RoomCode.Values.SelectMany(x => x).Any())
+                if (roomCodeIssues.Values.SelectMany(x => x).Any())
                 {
                     AddConnectionHistoryErrorItem("");
                     AddConnectionHistoryErrorItem("Room Code Issues");
-                    foreach (KeyValuePair<string, List<string>> kvp in results_RoomCode)
+                    foreach (KeyValuePair<string, List<string>> kvp in roomCodeIssues)
                     {
                         if (!string.IsNullOrEmpty(kvp.Key)) AddConnectionHistoryArchiveItem(kvp.Key);
                         AddConnectionHistoryIntegrityItem(string.Join("\n", kvp.Value));
                     }
                 }
 
-                if (results_StudentCode.Values.SelectMany(x => x).Any())
+                if (studentCodeIssues.Values.SelectMany(x => x).Any())
                 {
                     AddConnectionHistoryErrorItem("");
                     AddConnectionHistoryErrorItem("Student Code Issues");
-                    foreach (KeyValuePair<string, List<string>> kvp in results_StudentCode)
+                    foreach (KeyValuePair<string, List<string>> kvp in studentCodeIssues)
                     {
                         if (!string.IsNullOrEmpty(kvp.Key)) AddConnectionHistoryArchiveItem(kvp.Key);
                         AddConnectionHistoryIntegrityItem(string.Join("\n", kvp.Value));
                     }
                 }
 
-                if (results_TeacherCode.Values.SelectMany(x => x).Any())
+                if (teacherCodeIssues.Values.SelectMany(x => x).Any())
                 {
                     AddConnectionHistoryErrorItem("");
                     AddConnectionHistoryErrorItem("Teacher Code Issues");
-                    foreach (KeyValuePair<string, List<string>> kvp in results_TeacherCode)
+                    foreach (KeyValuePair<string, List<string>> kvp in teacherCodeIssues)
                     {
                         if (!string.IsNullOrEmpty(kvp.Key)) AddConnectionHistoryArchiveItem(kvp.Key);
                         AddConnectionHistoryIntegrityItem(string.Join("\n", kvp.Value));

@@ -47,18 +47,18 @@ namespace LISSDataManager1V0.UI
                compassSubjectCodeIssueList.AddRange(ttblFile.ValidateSubjectCodeLength_Compass());
                subjectCodeIssues.Add("", compassSubjectCodeIssueList);
                classCodeIssues.Add("", ttblFile.ValidateClassCodeSuffix_Compass());
-               List<string> compasssubjectNameIssueList = new List<string>();
-               compasssubjectNameIssueList.AddRange(ttblFile.ValidateSubjectNameRequiredCharacters_Compass());
-               compasssubjectNameIssueList.AddRange(ttblFile.ValidateSubjectNameLength_Compass());
-               compasssubjectNameIssueList.AddRange(ttblFile.ValidateSubjectNameDuplication_Compass());
-               subjectNameIssues.Add("", compasssubjectNameIssueList);
+               List<string> compassSubjectNameIssueList = new List<string>();
+               compassSubjectNameIssueList.AddRange(ttblFile.ValidateSubjectNameRequiredCharacters_Compass());
+               compassSubjectNameIssueList.AddRange(ttblFile.ValidateSubjectNameLength_Compass());
+               compassSubjectNameIssueList.AddRange(ttblFile.ValidateSubjectNameDuplication_Compass());
+               subjectNameIssues.Add("", compassSubjectNameIssueList);
                subjectClassCodeIssues.Add("", ttblFile.ValidateSubjectCodeAndClassCodeLength());
-               List<string> compassperiodCodeIssueList = new List<string>();
-               compassperiodCodeIssueList.AddRange(ttblFile.ValidatePeriodCodes());
-               compassperiodCodeIssueList.AddRange(ttblFile.ValidatePeriodCode_Compass());
-               compassperiodCodeIssueList.AddRange(ttblFile.ValidatePeriodCodeFirstLetter_Compass());
+               List<string> compassPeriodCodeIssueList = new List<string>();
+               compassPeriodCodeIssueList.AddRange(ttblFile.ValidatePeriodCodes());
+               compassPeriodCodeIssueList.AddRange(ttblFile.ValidatePeriodCode_Compass());
+               compassPeriodCodeIssueList.AddRange(ttblFile.ValidatePeriodCodeFirstLetter_Compass());
 
-               periodCodeIssues.Add("", compassperiodCodeIssueList);
+               periodCodeIssues.Add("", compassPeriodCodeIssueList);
                roomCodeIssues.Add("", ttblFile.ValidateRoomCodes());
                studentCodeIssues.Add("", ttblFile.ValidateStudentCodes());
                teacherCodeIssues.Add("", ttblFile.ValidateTeacherCodes());
@@ -101,44 +101,44 @@ namespace LISSDataManager1V0.UI
                // The ternary reads as "any listed category has a message ? false : yard duty has
                // none". The data is therefore valid only when every listed category is empty. A
                // category left out of this expression would be logged but would not block export.
-               bool compassisValid = periodTimeIssues.Values.SelectMany(x => x).Any() || subjectCodeIssues.Values.SelectMany(x => x).Any() || subjectNameIssues.Values.SelectMany(x => x).Any() || subjectClassCodeIssues.Values.SelectMany(x => x).Any() || roomCodeIssues.Values.SelectMany(x => x).Any() || periodCodeIssues.Values.SelectMany(x => x).Any() || studentCodeIssues.Values.SelectMany(x => x).Any() || teacherCodeIssues.Values.SelectMany(x => x).Any() || classCodeIssues.Values.SelectMany(x => x).Any()
+               bool compassIsValid = periodTimeIssues.Values.SelectMany(x => x).Any() || subjectCodeIssues.Values.SelectMany(x => x).Any() || subjectNameIssues.Values.SelectMany(x => x).Any() || subjectClassCodeIssues.Values.SelectMany(x => x).Any() || roomCodeIssues.Values.SelectMany(x => x).Any() || periodCodeIssues.Values.SelectMany(x => x).Any() || studentCodeIssues.Values.SelectMany(x => x).Any() || teacherCodeIssues.Values.SelectMany(x => x).Any() || classCodeIssues.Values.SelectMany(x => x).Any()
                   ? false
                   : !yardDutyCodeIssues.Values.SelectMany(x => x).Any();
-               isValid = compassisValid;
+               isValid = compassIsValid;
                // All six timetable export buttons follow the same flag, so a single failing check
                // disables every one of them.
-               btnExportClasses_liss.IsEnabled = compassisValid;
-               btnExportClasses_compass.IsEnabled = compassisValid;
-               btnExportStudentClasses.IsEnabled = compassisValid;
-               btnExportAllClasses.IsEnabled = compassisValid;
-               btnTimetableClasses.IsEnabled = compassisValid;
-               btnExportDeltasAndTimetable.IsEnabled = compassisValid;
+               btnExportClasses_liss.IsEnabled = compassIsValid;
+               btnExportClasses_compass.IsEnabled = compassIsValid;
+               btnExportStudentClasses.IsEnabled = compassIsValid;
+               btnExportAllClasses.IsEnabled = compassIsValid;
+               btnTimetableClasses.IsEnabled = compassIsValid;
+               btnExportDeltasAndTimetable.IsEnabled = compassIsValid;
                break;
 
             case "iwise":
                // Room, class-code, subject-name and subject/class categories are left out here to
                // match the checks run for iWise above.
-               bool iwiseisValid = periodTimeIssues.Values.SelectMany(x => x).Any() || subjectCodeIssues.Values.SelectMany(x => x).Any() || periodCodeIssues.Values.SelectMany(x => x).Any() || studentCodeIssues.Values.SelectMany(x => x).Any() || teacherCodeIssues.Values.SelectMany(x => x).Any() ? false : !yardDutyCodeIssues.Values.SelectMany(x => x).Any();
-               isValid = iwiseisValid;
-               btnExportClasses_liss.IsEnabled = iwiseisValid;
-               btnExportClasses_compass.IsEnabled = iwiseisValid;
-               btnExportStudentClasses.IsEnabled = iwiseisValid;
-               btnExportAllClasses.IsEnabled = iwiseisValid;
-               btnTimetableClasses.IsEnabled = iwiseisValid;
-               btnExportDeltasAndTimetable.IsEnabled = iwiseisValid;
+               bool iwiseIsValid = periodTimeIssues.Values.SelectMany(x => x).Any() || subjectCodeIssues.Values.SelectMany(x => x).Any() || periodCodeIssues.Values.SelectMany(x => x).Any() || studentCodeIssues.Values.SelectMany(x => x).Any() || teacherCodeIssues.Values.SelectMany(x => x).Any() ? false : !yardDutyCodeIssues.Values.SelectMany(x => x).Any();
+               isValid = iwiseIsValid;
+               btnExportClasses_liss.IsEnabled = iwiseIsValid;
+               btnExportClasses_compass.IsEnabled = iwiseIsValid;
+               btnExportStudentClasses.IsEnabled = iwiseIsValid;
+               btnExportAllClasses.IsEnabled = iwiseIsValid;
+               btnTimetableClasses.IsEnabled = iwiseIsValid;
+               btnExportDeltasAndTimetable.IsEnabled = iwiseIsValid;
                break;
 
             default:
                // Subject-name and class-code categories are left out, since the default branch
                // never fills them.
-               bool adminisValid = periodTimeIssues.Values.SelectMany(x => x).Any() || subjectCodeIssues.Values.SelectMany(x => x).Any() || subjectClassCodeIssues.Values.SelectMany(x => x).Any() || roomCodeIssues.Values.SelectMany(x => x).Any() || periodCodeIssues.Values.SelectMany(x => x).Any() || studentCodeIssues.Values.SelectMany(x => x).Any() || teacherCodeIssues.Values.SelectMany(x => x).Any() ? false : !yardDutyCodeIssues.Values.SelectMany(x => x).Any();
-               isValid = adminisValid;
-               btnExportClasses_liss.IsEnabled = adminisValid;
-               btnExportClasses_compass.IsEnabled = adminisValid;
-               btnExportStudentClasses.IsEnabled = adminisValid;
-               btnExportAllClasses.IsEnabled = adminisValid;
-               btnTimetableClasses.IsEnabled = adminisValid;
-               btnExportDeltasAndTimetable.IsEnabled = adminisValid;
+               bool adminIsValid = periodTimeIssues.Values.SelectMany(x => x).Any() || subjectCodeIssues.Values.SelectMany(x => x).Any() || subjectClassCodeIssues.Values.SelectMany(x => x).Any() || roomCodeIssues.Values.SelectMany(x => x).Any() || periodCodeIssues.Values.SelectMany(x => x).Any() || studentCodeIssues.Values.SelectMany(x => x).Any() || teacherCodeIssues.Values.SelectMany(x => x).Any() ? false : !yardDutyCodeIssues.Values.SelectMany(x => x).Any();
+               isValid = adminIsValid;
+               btnExportClasses_liss.IsEnabled = adminIsValid;
+               btnExportClasses_compass.IsEnabled = adminIsValid;
+               btnExportStudentClasses.IsEnabled = adminIsValid;
+               btnExportAllClasses.IsEnabled = adminIsValid;
+               btnTimetableClasses.IsEnabled = adminIsValid;
+               btnExportDeltasAndTimetable.IsEnabled = adminIsValid;
                break;
          }
 
