@@ -343,16 +343,16 @@ namespace LISSDataManager1V0.UI
                 {
                     // This runs on a worker thread, so the archive, success and error lines are
                     // posted back through the Dispatcher.
-                    foreach (var t in _publishedFiles)
+                    foreach (var timetableFile in _publishedFiles)
                     {
                         // The archive name and date range are only logged when more than one
                         // timetable is sent, so the lines of each file can be told apart.
                         if (_publishedFiles.Count > 1)
-                            Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryArchiveItem("Sending data from archive " + t.Filename + " (" + t.StartDate.ToShortDateString() + " - " + t.FinishDate.ToShortDateString() + ")")));
+                            Dispatcher.BeginInvoke(new Action(() => AddConnectionHistoryArchiveItem("Sending data from archive " + timetableFile.Filename + " (" + timetableFile.StartDate.ToShortDateString() + " - " + timetableFile.FinishDate.ToShortDateString() + ")")));
 
                         // Each file is sent and reported on its own, so one failed file does not
                         // stop the rest.
-                        if (LissServerActions.ExportBellTimesList(LissConnectionSettings, t, _ttStructures, out var responseText))
+                        if (LissServerActions.ExportBellTimesList(LissConnectionSettings, timetableFile, _ttStructures, out var responseText))
                         {
                             Dispatcher.BeginInvoke(new Action(() =>
                             {
