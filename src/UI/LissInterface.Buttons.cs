@@ -256,7 +256,7 @@ namespace LISSDataManager1V0.UI
         /// Copies the header checkbox state to every visible student row. A null state, from a
         /// three-state checkbox, leaves the rows unchanged.
         /// </summary>
-        private void headerCheckBox_Click(object sender, RoutedEventArgs e)
+        private void headerCheckBox_student_Click(object sender, RoutedEventArgs e)
         {
             foreach (LissStudentImportItem item in _studentSublistItems)
             {

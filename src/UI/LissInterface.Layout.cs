@@ -322,7 +322,7 @@ namespace LISSDataManager1V0.UI
             btnDeleteStudents = new Button { Content = "Delete selected students from the file" };
             btnDeleteStudents.Click += btnDeleteStudents_Click;
             headerCheckBox_student = new CheckBox();
-            headerCheckBox_student.Click += headerCheckBox_Click;
+            headerCheckBox_student.Click += headerCheckBox_student_Click;
             studentDataGrid = new DataGrid();
             // The check column holds a CheckBox as its header, so the header click toggles
             // selection and does not sort. No Binding is set on it, so the ticks are not tied to
