@@ -156,14 +156,14 @@ namespace LISSDataManager1V0.ExportBuilders
                     }
                     // Both codes are upper-cased and trimmed before they are compared.
                     var meetingsResult = from ci in validClassItems
-                                             join mtng in fileData.Meetings.Meeting
-                                             on ci.ClassCode.ToUpper().Trim()
-                                             equals mtng.Code.ToUpper().Trim()
-                                             select new
-                                             {
-                                                 clss = ci,
-                                                 mt = mtng,
-                                             };
+                                         join mtng in fileData.Meetings.Meeting
+                                         on ci.ClassCode.ToUpper().Trim()
+                                         equals mtng.Code.ToUpper().Trim()
+                                         select new
+                                         {
+                                             clss = ci,
+                                             mt = mtng,
+                                         };
 
 
                     foreach (var meeting in meetingsResult)
@@ -311,10 +311,10 @@ namespace LISSDataManager1V0.ExportBuilders
                     // Without selected items, every meeting in the file is exported using the
                     // requested date range and structure "1".
                     var meetingsResult = from mtng in fileData.Meetings.Meeting
-                                             select new
-                                             {
-                                                 mt = mtng,
-                                             };
+                                         select new
+                                         {
+                                             mt = mtng,
+                                         };
 
 
                     foreach (var meeting in meetingsResult)
